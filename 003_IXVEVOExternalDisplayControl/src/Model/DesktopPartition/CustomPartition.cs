@@ -1,0 +1,15 @@
+/*
+ * Carries a custom desktop partition layout, given as a numeric ID and its raw partition bytes,
+ * behind ICustomPartition.
+ */
+using IXVEVO.ExternalDisplayControl.Interfaces;
+using Newtonsoft.Json;
+
+namespace IXVEVO.ExternalDisplayControl.Model.DesktopPartition
+{
+    public class CustomPartition : ICustomPartition
+    {
+        public ulong ID { get; set; }
+        public byte[] Partitions { get; set; }
+    }
+}
