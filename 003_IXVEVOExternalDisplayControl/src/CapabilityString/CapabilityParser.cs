@@ -322,12 +322,12 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
 
                     var data = vcp[i].ToString() + vcp[i + 1].ToString();
                     //Handle where braces are not mantained!
-                    if(!string.IsNullOrEmpty(data) && i + 2 < vcp.Length)
+                    if(!string.IsNullOrEmpty(data) && i + 1 < vcp.Length)
                     {
                         char nextCharacter = '\0';
                         try
                         {
-                            nextCharacter = vcp[i + 2];
+                            nextCharacter = i + 2 < vcp.Length ? vcp[i + 2] : '\0';
                         }
                         catch (Exception e)
                         {

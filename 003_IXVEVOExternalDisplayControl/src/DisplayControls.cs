@@ -1,0 +1,112 @@
+/*
+ * The object a client drives the connected monitors through (IDisplayControls). It finds the
+ * monitors on the device CreatorFactory chose, reads and parses their capability strings, keeps
+ * them in MonitorHelper's list, and reads and sets their features by serial number.
+ */
+using IXVEVO.ExternalControl.Log;
+using IXVEVO.ExternalDisplayControl.CapabilityString;
+using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Factory;
+using IXVEVO.ExternalDisplayControl.Interfaces;
+using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Utilities;
+using System.Collections.Generic;
+using System.Diagnostics.Tracing;
+using System.Linq;
+
+namespace IXVEVO.ExternalDisplayControl
+{
+    public partial class DisplayControls
+    {
+        private readonly ILogger _logger;
+        private readonly CapabilityParser capabilityParser;
+
+        public DisplayControls(ILogger logger)
+        {
+            CreatorFactory.loggerInstance = logger;
+            _logger = logger;
+            capabilityParser = new CapabilityParser(logger);
+            MonitorHelperInstance = MonitorHelper.Instance;
+        }
+
+        public IMonitorHelper MonitorHelperInstance { get; set; }
+
+        public void Initialize(string appLocalDataPath = "")
+        {
+            _logger.WriteLog(EventLevel.Informational, $"DisplayControls : Initialize - {appLocalDataPath}");
+            MonitorHelperInstance.MonitorListDetails = new List<MonitorInfo>();
+        }
+
+        public List<MonitorInfo> GetAllDisplays()
+        {
+            List<MonitorInfo> monitors = CreatorFactory.DeviceInstance.GetMonitors();
+            foreach (MonitorInfo monitor in monitors)
+            {
+                monitor.CapabilityString = capabilityParser.GetMonitorCapabilities(monitor.MonitorHandle);
+            }
+            MonitorHelperInstance.MonitorListDetails = monitors;
+            return monitors;
+        }
+
+        public List<MonitorInfo> GetDisplaysWithDetails()
+        {
+            List<MonitorInfo> monitors = GetAllDisplays();
+            foreach (MonitorInfo monitor in monitors.Where(monitor => !string.IsNullOrEmpty(monitor.CapabilityString)))
+            {
+                capabilityParser.ParseCapability(monitor);
+                capabilityParser.FillCapabilityBasedFeatures(monitor);
+            }
+            return monitors;
+        }
+
+        public List<MonitorInfo> FillVCPBasedDetails(string serialNumber)
+        {
+            if (MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo) && !string.IsNullOrEmpty(monitorInfo.CapabilityString))
+            {
+                capabilityParser.ParseCapability(monitorInfo);
+                capabilityParser.FillCapabilityBasedFeatures(monitorInfo);
+            }
+            return MonitorHelperInstance.MonitorListDetails;
+        }
+
+        public List<VCPMasterFeature> GetSupportedFeatures(string serialNumber)
+        {
+            return MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo) ? monitorInfo.VCPMasterFeatures ?? new List<VCPMasterFeature>() : new List<VCPMasterFeature>();
+        }
+
+        public bool IsFeatureSupported(string serialNumber, VCPMasterFunction masterFunction)
+        {
+            return GetSupportedFeatures(serialNumber).Any(feature => feature.MasterFeature == masterFunction);
+        }
+
+        public bool GetBrightness(string serialNumber, out int value)
+        {
+            return MonitorHelperInstance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.Brightness, out value);
+        }
+
+        public bool GetBrightness(string serialNumber, out int value, out int maxValue)
+        {
+            return MonitorHelperInstance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.Brightness, out value, out maxValue);
+        }
+
+        public bool SetBrightness(string serialNumber, int value)
+        {
+            return MonitorHelperInstance.SetContinuousVCPFeatureValue(VCPMasterFunction.Brightness, serialNumber, value);
+        }
+
+        public bool GetContrast(string serialNumber, out int value)
+        {
+            return MonitorHelperInstance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.Contrast, out value);
+        }
+
+        public bool GetContrast(string serialNumber, out int value, out int maxValue)
+        {
+            return MonitorHelperInstance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.Contrast, out value, out maxValue);
+        }
+
+        public bool SetContrast(string serialNumber, int value)
+        {
+            return MonitorHelperInstance.SetContinuousVCPFeatureValue(VCPMasterFunction.Contrast, serialNumber, value);
+        }
+    }
+}

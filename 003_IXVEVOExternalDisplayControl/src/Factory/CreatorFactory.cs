@@ -1,0 +1,28 @@
+/*
+ * Holds what the device layer's classes share: the logger DisplayControls was built with, and the
+ * monitor device the DDC/CI calls go to. The setting IXVEVO_MONITOR_DEVICE (an environment
+ * variable) chooses the device: "simulated" takes the simulated monitor of stubs/, anything else
+ * the monitors of this Windows machine.
+ */
+using IXVEVO.ExternalControl.Log;
+using IXVEVO.ExternalDisplayControl.Interops;
+using IXVEVO.Stubs.SimulatedMonitor;
+using System;
+
+namespace IXVEVO.ExternalDisplayControl.Factory
+{
+    public static class CreatorFactory
+    {
+        public static ILogger loggerInstance;
+
+        private static readonly Lazy<IDdcCiDevice> deviceInstance = new Lazy<IDdcCiDevice>(() =>
+            "simulated".Equals(Environment.GetEnvironmentVariable("IXVEVO_MONITOR_DEVICE"), StringComparison.OrdinalIgnoreCase)
+                ? new SimulatedMonitorDevice()
+                : new NativeDdcCiDevice());
+
+        public static IDdcCiDevice DeviceInstance
+        {
+            get { return deviceInstance.Value; }
+        }
+    }
+}

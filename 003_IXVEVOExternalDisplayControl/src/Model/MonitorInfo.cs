@@ -1,0 +1,44 @@
+/*
+ * One connected monitor as the device layer knows it: the physical monitor handle DDC/CI calls
+ * go through, its identity, its MCCS capability string and the features parsed from it.
+ */
+using IXVEVO.ExternalDisplayControl.Enumerations;
+using System;
+using System.Collections.Generic;
+
+namespace IXVEVO.ExternalDisplayControl.Model
+{
+    public class MonitorInfo
+    {
+        public IntPtr MonitorHandle { get; set; }
+        public string DeviceName { get; set; }
+        public string UID { get; set; }
+        public string SerialNumber { get; set; }
+        public string ModelName { get; set; }
+        public string CapabilityString { get; set; }
+        public bool IsLegacy { get; set; }
+        public bool IsVCPVersion2 { get; set; }
+        public bool IsHPManufactured { get; set; }
+        public List<VCPMasterFeature> VCPMasterFeatures { get; set; }
+        public List<VCPSubFeature> VCPSubFeatures { get; set; }
+    }
+
+    /// <summary>
+    /// A feature named in the capability string, with the values it lists.
+    /// </summary>
+    public class VCPMasterFeature
+    {
+        public VCPMasterFunction MasterFeature { get; set; }
+        public string FeatureName { get; set; }
+        public string FeatureDescription { get; set; }
+        public FeatureType FeatureType { get; set; }
+        public string VCPCode { get; set; }
+        public List<VCPSubFunction> SubFeatures { get; set; }
+    }
+
+    public class VCPSubFeature
+    {
+        public VCPSubFunction SubFeature { get; set; }
+        public string SubFeatureName { get; set; }
+    }
+}

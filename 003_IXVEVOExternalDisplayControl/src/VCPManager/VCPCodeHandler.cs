@@ -1,0 +1,86 @@
+/*
+ * Keeps the MCCS command byte (and, for features reached through a sub code, the sub code) of
+ * each VCPMasterFunction, whether its value is continuous or a choice, and the raw value of each
+ * VCPSubFunction a choice feature takes. Only features with a code in the MCCS standard are in
+ * the table; a function without an entry has command byte 0 and maps to no feature.
+ */
+using IXVEVO.ExternalDisplayControl.Enumerations;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace IXVEVO.ExternalDisplayControl.VCPManager
+{
+    public sealed class VCPCodeHandler
+    {
+        private sealed class VCPCode
+        {
+            public VCPMasterFunction Function;
+            public byte Code;
+            public byte SubCode;
+            public bool IsSubCode;
+            public FeatureType FeatureType;
+            public Dictionary<VCPSubFunction, int> Values = new Dictionary<VCPSubFunction, int>();
+        }
+
+        private static readonly VCPCodeHandler instance = new VCPCodeHandler();
+
+        private readonly List<VCPCode> codes = new List<VCPCode>
+        {
+            new VCPCode { Function = VCPMasterFunction.Brightness, Code = 0x10, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.Contrast, Code = 0x12, FeatureType = FeatureType.Continuous },
+            new VCPCode
+            {
+                Function = VCPMasterFunction.SelectColorPreset, Code = 0x14, FeatureType = FeatureType.NonContinuous,
+                Values = new Dictionary<VCPSubFunction, int>
+                {
+                    { VCPSubFunction.srgb, 0x01 }, { VCPSubFunction.Native, 0x02 }, { VCPSubFunction.Talor5000k, 0x04 },
+                    { VCPSubFunction.Talor6500k, 0x05 }, { VCPSubFunction.Talor7500k, 0x06 }, { VCPSubFunction.Talor8200k, 0x07 },
+                    { VCPSubFunction.Talor9300k, 0x08 }
+                }
+            },
+            new VCPCode { Function = VCPMasterFunction.DisplayUsageTime, Code = 0xC0, FeatureType = FeatureType.Continuous }
+        };
+
+        public static VCPCodeHandler Instance
+        {
+            get { return instance; }
+        }
+
+        /// <summary>
+        /// Gives the command byte, the sub code and the value kind of a function; false when the
+        /// function has no code.
+        /// </summary>
+        public bool GetHexValueOfVCPMasterFunction(VCPMasterFunction masterFunction, out bool isSubCode, out FeatureType featureType, out byte code, out byte subCode)
+        {
+            VCPCode vcpCode = codes.FirstOrDefault(item => item.Function == masterFunction);
+            isSubCode = vcpCode?.IsSubCode ?? false;
+            featureType = vcpCode?.FeatureType ?? FeatureType.Continuous;
+            code = vcpCode?.Code ?? 0;
+            subCode = vcpCode?.SubCode ?? 0;
+            return vcpCode != null;
+        }
+
+        public VCPMasterFunction GetVCPMasterFunctionOfByte(byte code)
+        {
+            return codes.FirstOrDefault(item => item.Code == code && !item.IsSubCode)?.Function ?? VCPMasterFunction.Default;
+        }
+
+        public VCPMasterFunction GetVCPMasterFunctionOfByte(byte code, byte subCode)
+        {
+            return codes.FirstOrDefault(item => item.Code == code && item.IsSubCode && item.SubCode == subCode)?.Function ?? VCPMasterFunction.Default;
+        }
+
+        public VCPSubFunction GetVCPSubFunctionOfByte(int value, VCPMasterFunction masterFunction)
+        {
+            VCPCode vcpCode = codes.FirstOrDefault(item => item.Function == masterFunction);
+            return vcpCode?.Values.FirstOrDefault(pair => pair.Value == value).Key ?? VCPSubFunction.Default;
+        }
+
+        public bool GetHexValueOfVCPSubFunction(VCPMasterFunction masterFunction, VCPSubFunction subFunction, out int value)
+        {
+            value = 0;
+            VCPCode vcpCode = codes.FirstOrDefault(item => item.Function == masterFunction);
+            return vcpCode != null && vcpCode.Values.TryGetValue(subFunction, out value);
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using IXVEVO.ExternalControl.Log;
+using IXVEVO.ExternalDisplayControl;
+using IXVEVO.ExternalDisplayControl.CapabilityString;
+using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Utilities;
+using IXVEVO.Stubs.SimulatedMonitor;
+using System;
+using System.Diagnostics.Tracing;
+using System.Linq;
+using Xunit;
+
+namespace IXVEVO.DisplayCenter.Tests
+{
+    public class SimulatedMonitorTests
+    {
+        private sealed class NullLogger : ILogger
+        {
+            public void Clean() { }
+            public void LogException(string source, Exception ex) { }
+            public void LogException(Exception ex) { }
+            public void WriteLog(string source, EventLevel logType, string message) { }
+            public void WriteLog(EventLevel logType, string message) { }
+        }
+
+        private const string Serial = SimulatedMonitorDevice.SerialNumber;
+        private readonly DisplayControls displayControls;
+
+        public SimulatedMonitorTests()
+        {
+            Environment.SetEnvironmentVariable("IXVEVO_MONITOR_DEVICE", "simulated");
+            displayControls = new DisplayControls(new NullLogger());
+            displayControls.Initialize();
+            displayControls.GetDisplaysWithDetails();
+        }
+
+        [Fact]
+        public void Brightness_SetOnTheEnumeratedMonitor_ReadsBack()
+        {
+            Assert.Equal(Serial, displayControls.GetAllDisplays().Single().SerialNumber);
+            displayControls.FillVCPBasedDetails(Serial);
+            Assert.True(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.Brightness));
+
+            Assert.True(displayControls.SetBrightness(Serial, 40));
+            Assert.True(displayControls.GetBrightness(Serial, out int value, out int maxValue));
+            Assert.Equal(40, value);
+            Assert.Equal(100, maxValue);
+        }
+
+        [Fact]
+        public void CapabilityParser_FillsFeaturesAndTheirValues_UpToTheLastCode()
+        {
+            var monitor = new MonitorInfo { SerialNumber = "A", CapabilityString = "(prot(monitor)type(LCD)vcp(10 12 14(04 05 08) 60(0F 11) C0)mccs_ver(2.2))" };
+
+            new CapabilityParser(new NullLogger()).FillCapabilityBasedFeatures(monitor);
+
+            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DisplayUsageTime },
+                monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
+            Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
+                monitor.VCPMasterFeatures[2].SubFeatures);
+        }
+
+        [Fact]
+        public void NonContinuousFeature_IsReadAndSetAsItsSubFunction()
+        {
+            var helper = displayControls.MonitorHelperInstance;
+
+            Assert.Equal(VCPErrorCode.Success, helper.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SelectColorPreset, Serial, VCPSubFunction.Talor9300k));
+            Assert.Equal(VCPErrorCode.Success, helper.GetNonContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.SelectColorPreset, out VCPSubFunction preset));
+            Assert.Equal(VCPSubFunction.Talor9300k, preset);
+            Assert.True(helper.GetSupportedVCPSubFunction(Serial, VCPMasterFunction.SelectColorPreset, out var presets));
+            Assert.Contains(VCPSubFunction.Talor6500k, presets);
+        }
+
+        [Fact]
+        public void UnsupportedFeatureOrMonitor_GivesItsErrorCode()
+        {
+            var helper = displayControls.MonitorHelperInstance;
+
+            Assert.False(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.ColorGamut));
+            Assert.Equal(VCPErrorCode.ReadingError, helper.GetContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.ColorGamut, out _));
+            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.ColorGamut, Serial, 1));
+            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SelectColorPreset, Serial, VCPSubFunction.AdobeRGB));
+            Assert.Equal(VCPErrorCode.DisplayNotFound, helper.GetContinuousVCPFeatureWithErrorCode("NOSUCH", VCPMasterFunction.Brightness, out _));
+            Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.ViewingModes, out _));
+        }
+    }
+}
