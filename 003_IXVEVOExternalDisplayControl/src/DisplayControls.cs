@@ -4,11 +4,12 @@
  * them in MonitorHelper's list, and reads and sets their features by serial number.
  */
 using IXVEVO.ExternalControl.Log;
-using IXVEVO.ExternalDisplayControl.CapabilityString;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Factory;
 using IXVEVO.ExternalDisplayControl.Interfaces;
+using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.MonitorDetails;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
@@ -19,17 +20,23 @@ namespace IXVEVO.ExternalDisplayControl
     public partial class DisplayControls
     {
         private readonly ILogger _logger;
-        private readonly CapabilityParser capabilityParser;
+        private readonly DisplayEnumerator displayEnumerator;
 
         public DisplayControls(ILogger logger)
         {
             CreatorFactory.loggerInstance = logger;
             _logger = logger;
-            capabilityParser = new CapabilityParser(logger);
+            displayEnumerator = new DisplayEnumerator(logger);
             MonitorHelperInstance = MonitorHelper.Instance;
+            ITAdminHandler = new ITAdminHandler(logger, displayEnumerator);
+            Theft = new TheftHandler(logger);
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }
+
+        public IITAdminHandler ITAdminHandler { get; set; }
+
+        public ITheftHandler Theft { get; set; }
 
         public void Initialize(string appLocalDataPath = "")
         {
@@ -39,11 +46,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         public List<MonitorInfo> GetAllDisplays()
         {
-            List<MonitorInfo> monitors = CreatorFactory.DeviceInstance.GetMonitors();
-            foreach (MonitorInfo monitor in monitors)
-            {
-                monitor.CapabilityString = capabilityParser.GetMonitorCapabilities(monitor.MonitorHandle);
-            }
+            List<MonitorInfo> monitors = displayEnumerator.GetMonitors();
             MonitorHelperInstance.MonitorListDetails = monitors;
             return monitors;
         }
@@ -51,20 +54,19 @@ namespace IXVEVO.ExternalDisplayControl
         public List<MonitorInfo> GetDisplaysWithDetails()
         {
             List<MonitorInfo> monitors = GetAllDisplays();
-            foreach (MonitorInfo monitor in monitors.Where(monitor => !string.IsNullOrEmpty(monitor.CapabilityString)))
+            for (int index = 0; index < monitors.Count; index++)
             {
-                capabilityParser.ParseCapability(monitor);
-                capabilityParser.FillCapabilityBasedFeatures(monitor);
+                MonitorInfo monitor = monitors[index];
+                displayEnumerator.FillVCPBasedDetails(ref monitor);
             }
             return monitors;
         }
 
         public List<MonitorInfo> FillVCPBasedDetails(string serialNumber)
         {
-            if (MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo) && !string.IsNullOrEmpty(monitorInfo.CapabilityString))
+            if (MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo))
             {
-                capabilityParser.ParseCapability(monitorInfo);
-                capabilityParser.FillCapabilityBasedFeatures(monitorInfo);
+                displayEnumerator.FillVCPBasedDetails(ref monitorInfo);
             }
             return MonitorHelperInstance.MonitorListDetails;
         }
