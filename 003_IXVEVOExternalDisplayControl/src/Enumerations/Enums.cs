@@ -116,7 +116,6 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         WarmBoostValue,
         WarmBoost,
         srgb,
-        DisplayP3,
         AdobeRGB,
         BT709,
         Native
