@@ -9,6 +9,7 @@ using IXVEVO.ExternalDisplayControl.Factory;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using System.Collections.Generic;
@@ -30,6 +31,7 @@ namespace IXVEVO.ExternalDisplayControl
             MonitorHelperInstance = MonitorHelper.Instance;
             ITAdminHandler = new ITAdminHandler(logger, displayEnumerator);
             Theft = new TheftHandler(logger);
+            EnhanceLightHandler = new EnhanceLightHandler();
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }
@@ -37,6 +39,8 @@ namespace IXVEVO.ExternalDisplayControl
         public IITAdminHandler ITAdminHandler { get; set; }
 
         public ITheftHandler Theft { get; set; }
+
+        public IEnhanceLightHandler EnhanceLightHandler { get; set; }
 
         public void Initialize(string appLocalDataPath = "")
         {

@@ -224,4 +224,21 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Success = 0,
         UnknownError = 1
     }
+
+    public enum DeviceType
+    {
+        Monitor,
+        USB
+    }
+
+    public enum ConnectionStatus
+    {
+        Connected,
+        Disconnected
+    }
+
+    public enum ChangeEventType
+    {
+        DisplayChange
+    }
 }

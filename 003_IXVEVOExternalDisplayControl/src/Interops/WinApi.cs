@@ -5,6 +5,7 @@
  */
 using IXVEVO.ExternalDisplayControl.Factory;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Structures;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -45,6 +46,25 @@ namespace IXVEVO.ExternalDisplayControl.Interops
         {
             return CreatorFactory.DeviceInstance.SetVCPFeature(monitorHandle, code, value);
         }
+
+        [DllImport("user32.dll")]
+        public static extern int GetDisplayConfigBufferSizes(QueryDeviceConfigFlags flags, out uint numPathArrayElements, out uint numModeInfoArrayElements);
+
+        [DllImport("user32.dll")]
+        public static extern int QueryDisplayConfig(QueryDeviceConfigFlags flags, ref uint numPathArrayElements, [Out] DisplayConfigPathInfo[] pathInfoArray,
+            ref uint numModeInfoArrayElements, [Out] DisplayConfigModeInfo[] modeInfoArray, out DisplayConfigTopologyId currentTopologyId);
+
+        [DllImport("shcore.dll")]
+        public static extern int GetDpiForMonitor(IntPtr monitorHandle, MonitorDPIType dpiType, out uint dpiX, out uint dpiY);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr SetWindowPos(IntPtr windowHandle, int insertAfter, int x, int y, int width, int height, int flags);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern bool MoveWindow(IntPtr windowHandle, int x, int y, int width, int height, bool repaint);
+
+        [DllImport("user32.dll", CharSet = CharSet.Ansi)]
+        public static extern int ChangeDisplaySettingsExA(string deviceName, ref DevMode devMode, IntPtr windowHandle, int flags, IntPtr param);
 
         public static int GetLastError()
         {

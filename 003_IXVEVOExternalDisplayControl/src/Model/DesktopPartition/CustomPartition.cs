@@ -2,7 +2,7 @@
  * Carries a custom desktop partition layout, given as a numeric ID and its raw partition bytes,
  * behind ICustomPartition.
  */
-using IXVEVO.ExternalDisplayControl.Interfaces;
+using IXVEVO.DisplayCenter.Common.Interfaces;
 using Newtonsoft.Json;
 
 namespace IXVEVO.ExternalDisplayControl.Model.DesktopPartition
