@@ -9,6 +9,7 @@ using IXVEVO.ExternalDisplayControl.Factory;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Model.ColorPresets;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
 using IXVEVO.ExternalDisplayControl.Utilities;
@@ -32,6 +33,8 @@ namespace IXVEVO.ExternalDisplayControl
             ITAdminHandler = new ITAdminHandler(logger, displayEnumerator);
             Theft = new TheftHandler(logger);
             EnhanceLightHandler = new EnhanceLightHandler();
+            ColorPreset = new ColorPresetHandlerV2(logger, displayEnumerator);
+            ColorFilter = new ColorFilterHandler();
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }
@@ -41,6 +44,10 @@ namespace IXVEVO.ExternalDisplayControl
         public ITheftHandler Theft { get; set; }
 
         public IEnhanceLightHandler EnhanceLightHandler { get; set; }
+
+        public IColorPresetHandler ColorPreset { get; set; }
+
+        public IColorFilterHandler ColorFilter { get; set; }
 
         public void Initialize(string appLocalDataPath = "")
         {

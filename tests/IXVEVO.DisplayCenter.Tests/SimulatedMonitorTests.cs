@@ -2,6 +2,7 @@ using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl;
 using IXVEVO.ExternalDisplayControl.CapabilityString;
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using IXVEVO.Stubs.SimulatedMonitor;
@@ -83,6 +84,32 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SelectColorPreset, Serial, VCPSubFunction.AdobeRGB));
             Assert.Equal(VCPErrorCode.DisplayNotFound, helper.GetContinuousVCPFeatureWithErrorCode("NOSUCH", VCPMasterFunction.Brightness, out _));
             Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.ViewingModes, out _));
+        }
+
+        [Fact]
+        public void ColorPreset_SetThroughTheHandler_ReadsBack_AndAnUnlistedPresetIsRefused()
+        {
+            Assert.True(displayControls.ColorPreset.SetColorPresetValue(Serial, VCPSubFunction.Talor5000k));
+            VCPSubFunction preset = VCPSubFunction.Default;
+            Assert.True(displayControls.ColorPreset.GetColorPresetValue(Serial, ref preset));
+            Assert.Equal(VCPSubFunction.Talor5000k, preset);
+
+            // The simulated monitor lists its codes without nesting, so it is a legacy monitor:
+            // the preset goes to the master feature that lists it.
+            var presets = (IColorPresetHandlerV2)displayControls.ColorPreset;
+            Assert.Equal(VCPErrorCode.Success, presets.SetColorPresetValue(Serial, VCPSubFunction.Talor9300k));
+            Assert.Equal(VCPErrorCode.Success, presets.GetColorPresetValue(Serial, out VCPSubFunction read));
+            Assert.Equal(VCPSubFunction.Talor9300k, read);
+            Assert.Equal(VCPErrorCode.Failure, presets.SetColorPresetValue(Serial, VCPSubFunction.AdobeRGB));
+        }
+
+        [Fact]
+        public void ColorFilterStrength_OutsideZeroTo255_IsRefusedAndKeepsTheLastValue()
+        {
+            Assert.True(displayControls.ColorFilter.SetColorFilterStrength(128));
+            Assert.False(displayControls.ColorFilter.SetColorFilterStrength(256));
+            Assert.False(displayControls.ColorFilter.SetColorFilterStrength(-1));
+            Assert.Equal(128, displayControls.ColorFilter.GetColorFilterStrength());
         }
     }
 }
