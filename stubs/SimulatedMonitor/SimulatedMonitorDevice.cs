@@ -30,7 +30,7 @@ namespace IXVEVO.Stubs.SimulatedMonitor
 
         public List<MonitorInfo> GetMonitors()
         {
-            return new List<MonitorInfo> { new MonitorInfo { MonitorHandle = handle, DeviceName = @"\\.\DISPLAY1", UID = "SIM1", SerialNumber = SerialNumber, ModelName = "IXVEVO Simulated 27" } };
+            return new List<MonitorInfo> { new MonitorInfo { MonitorHandle = handle, DeviceName = @"\\.\DISPLAY1\Monitor0", UID = "SIM1", SerialNumber = SerialNumber, ModelName = "IXVEVO Simulated 27" } };
         }
 
         public bool GetCapabilitiesStringLength(IntPtr monitorHandle, ref uint length)

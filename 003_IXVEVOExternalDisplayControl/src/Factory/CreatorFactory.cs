@@ -6,6 +6,7 @@
  */
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Interops;
+using IXVEVO.ExternalDisplayControl.Utilities;
 using IXVEVO.Stubs.SimulatedMonitor;
 using System;
 
@@ -19,6 +20,13 @@ namespace IXVEVO.ExternalDisplayControl.Factory
             "simulated".Equals(Environment.GetEnvironmentVariable("IXVEVO_MONITOR_DEVICE"), StringComparison.OrdinalIgnoreCase)
                 ? new SimulatedMonitorDevice()
                 : new NativeDdcCiDevice());
+
+        private static readonly Lazy<EdidReader> edidReaderInstance = new Lazy<EdidReader>(() => new EdidReader(loggerInstance));
+
+        public static EdidReader EdidReaderInstance
+        {
+            get { return edidReaderInstance.Value; }
+        }
 
         public static IDdcCiDevice DeviceInstance
         {

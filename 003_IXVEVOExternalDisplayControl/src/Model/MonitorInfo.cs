@@ -21,6 +21,24 @@ namespace IXVEVO.ExternalDisplayControl.Model
         public bool IsHPManufactured { get; set; }
         public List<VCPMasterFeature> VCPMasterFeatures { get; set; }
         public List<VCPSubFeature> VCPSubFeatures { get; set; }
+        public List<DetailedTiming> DetailedTimeList { get; set; }
+        public bool Isduplicatemode { get; set; }
+        public bool Is4KAboveDisplay { get; set; }
+        public string CurrentResolution { get; set; }
+        public int CurrentFrequency { get; set; }
+        public int MaximumFrequency { get; set; }
+        public DisplayOrientation DisplayOrientation { get; set; }
+        public List<int> SupportedFrequencies { get; set; }
+        public Dictionary<int, List<string>> SupportedResolutions { get; set; }
+    }
+
+    /// <summary>
+    /// A detailed timing of the monitor's EDID: its addressable width and height in pixels.
+    /// </summary>
+    public class DetailedTiming
+    {
+        public int Haddr { get; set; }
+        public int Vaddr { get; set; }
     }
 
     /// <summary>

@@ -25,6 +25,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
             foreach (MonitorInfo monitor in monitors)
             {
                 monitor.CapabilityString = capabilityParser.GetMonitorCapabilities(monitor.MonitorHandle);
+                monitor.DetailedTimeList = CreatorFactory.EdidReaderInstance.ReadDetailedTimeList(monitor.UID);
             }
             return monitors;
         }
