@@ -241,4 +241,14 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
     {
         DisplayChange
     }
+
+    /// <summary>
+    /// Command bytes of the Realtek HID get requests, echoed at byte 1 of the reply.
+    /// </summary>
+    public enum HidCommand : byte
+    {
+        GetAudioPreset = 0x20,
+        GetNoiseCancellation = 0x40,
+        GetDspReady = 0x50
+    }
 }
