@@ -1,6 +1,7 @@
 /*
- * The logger the device layer writes to. The program hands one in (the SDK bridge adapts its own
- * logger to it); CreatorFactory keeps the one that DisplayControls was built with.
+ * The logger the device layer (parts 003 and 006) writes to. The program hands one in (the SDK
+ * bridge adapts its own logger to it); CreatorFactory keeps the one that DisplayControls was built
+ * with, and CalibrationLogger the one the colour calibration writes to.
  */
 using System;
 using System.Diagnostics.Tracing;
