@@ -15,15 +15,6 @@ namespace IXVEVO.DisplayCenter.Tests
 {
     public class SimulatedMonitorTests
     {
-        private sealed class NullLogger : ILogger
-        {
-            public void Clean() { }
-            public void LogException(string source, Exception ex) { }
-            public void LogException(Exception ex) { }
-            public void WriteLog(string source, EventLevel logType, string message) { }
-            public void WriteLog(EventLevel logType, string message) { }
-        }
-
         private const string Serial = SimulatedMonitorDevice.SerialNumber;
         private readonly DisplayControls displayControls;
 

@@ -6,7 +6,7 @@
  * GLHDRCommandHelper, and ResetHandler restores the scaler-based choice for the next read.
  */
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using System;
 

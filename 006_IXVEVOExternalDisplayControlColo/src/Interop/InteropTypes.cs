@@ -1,6 +1,6 @@
 /*
  * Types that the native calls in GLHubCommandsAPI and RealtekHidComandsAPI pass. Their native
- * layouts are not known here; no caller reads a field yet.
+ * layouts are not known here: they hold only the fields that a caller reads.
  */
 using System.Runtime.InteropServices;
 
@@ -28,6 +28,10 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Interop
     [StructLayout(LayoutKind.Sequential)]
     public struct Device_Info
     {
+        /// <summary>
+        /// The device instance that RH_OpenHid opens.
+        /// </summary>
+        public uint dwDevInst;
     }
 
     /// <summary>
