@@ -4,7 +4,9 @@ using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 using IXVEVO.Stubs.SimulatedCalibration;
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 
@@ -103,6 +105,35 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.Equal(Status.Failure, helper.EnableDisableHDRDemoMode(true));
             Assert.Equal(Status.Failure, helper.UploadHDRPanelGamma(new ushort[1024], 0));
             Assert.False(channel.HDRDemoMode);
+        }
+
+        [Fact]
+        public void SimulatedDevices_DownloadedFromTheirPath_KeepTheValidFiles_AndAMissingPathIsANetworkError()
+        {
+            string folder = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(folder, "devices.cat"), "<Devices><Device File=\"tablet.xml\" /><Device File=\"unnamed.xml\" /></Devices>");
+            File.WriteAllText(Path.Combine(folder, "tablet.xml"), "<Simulation><SetLinearSection Value=\"1\" /><SimulationInfo><Name UI=\"Tablet\" Osd=\"TAB\" /></SimulationInfo></Simulation>");
+            File.WriteAllText(Path.Combine(folder, "unnamed.xml"), "<Simulation><SimulationInfo /></Simulation>");
+
+            using (var handler = new SimDeviceDownloadHandler { Path = new Uri(folder).AbsoluteUri + "/" })
+            {
+                Assert.Equal(DownloadStatus.Successful, Download(handler));
+                Assert.Equal("Tablet", handler.SimulatedDevice.Devices.Single().Name);
+                Assert.Equal("TAB", handler.SimulatedDevice.Devices.Single().SimulationInfo.Name.Osd);
+            }
+            using (var handler = new SimDeviceDownloadHandler { Path = new Uri(Path.Combine(folder, "missing")).AbsoluteUri + "/" })
+            {
+                Assert.Equal(DownloadStatus.NetworkError, Download(handler));
+                Assert.Null(handler.SimulatedDevice);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        private static DownloadStatus Download(SimDeviceDownloadHandler handler)
+        {
+            handler.StartDownloadSimulatedDeviceFile();
+            SpinWait.SpinUntil(() => handler.DownloadStatus != DownloadStatus.Started, 10000);
+            return handler.DownloadStatus;
         }
     }
 }
