@@ -75,7 +75,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             {
                 return false;
             }
-            presetNames = Encoding.ASCII.GetString(reply).Split('\0').Where(name => name.Length > 0).ToArray();
+            presetNames = CalibrationHelper.PresetNames(reply, 0, reply.Length);
             return true;
         }
 
@@ -91,11 +91,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
         protected byte[] CreateTxBuffer(int length, byte frameType)
         {
-            byte[] txdata = new byte[length];
-            txdata[0] = frameType;
-            txdata[1] = CalibrationHelper.HighByteOfWord((ushort)length);
-            txdata[2] = CalibrationHelper.LowByteOfWord((ushort)length);
-            return txdata;
+            return CalibrationHelper.CreateFrame(length, frameType);
         }
 
         /// <summary>

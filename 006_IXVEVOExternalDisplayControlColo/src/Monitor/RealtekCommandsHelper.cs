@@ -10,7 +10,6 @@ using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop.Common;
 using System;
 using System.Diagnostics.Tracing;
-using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -68,9 +67,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
             {
                 return false;
             }
-            byte[] txdata = new byte[7];
-            txdata[0] = 0xF0;
-            txdata[2] = (byte)txdata.Length;
+            byte[] txdata = CalibrationHelper.CreateFrame(7, 0xF0);
             txdata[4] = (byte)HDRCommands.GLC;
             txdata[5] = (byte)HDRCommands.ReadColorPresetNames;
             txdata[6] = CalibrationHelper.Checksum(txdata);
@@ -91,7 +88,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
                 CalibrationLogger.Instance.Logger.WriteLog(EventLevel.Warning, "RealtekCommandsHelper:GetColorPresetNames: no reply");
                 return false;
             }
-            presetNames = Encoding.ASCII.GetString(reply, 2, reply[1]).Split('\0').Where(name => name.Length > 0).ToArray();
+            presetNames = CalibrationHelper.PresetNames(reply, 2, reply[1]);
             return true;
         }
 
