@@ -16,7 +16,7 @@ using IXVEVO.ExternalDisplayControl.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
-using CameraAIFeature = IXVEVO.DisplayCenter.Common.Enums.CameraAIFeature;
+using CameraAIFeature = IXVEVO.DisplayCenter.Enums.CameraAIFeature;
 using CameraControlProperty = IXVEVO.ExternalDisplayControl.MediaFoundation.Enumerators.CameraControlProperty;
 using VideoProcAmpFlags = IXVEVO.ExternalDisplayControl.MediaFoundation.Enumerators.VideoProcAmpFlags;
 using VideoProcAmpProperty = IXVEVO.ExternalDisplayControl.MediaFoundation.Enumerators.VideoProcAmpProperty;

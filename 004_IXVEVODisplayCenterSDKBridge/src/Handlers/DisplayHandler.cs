@@ -1,14 +1,14 @@
 namespace IXVEVO.DisplayCenter.SDKBridge.Handlers
 {
     using IXVEVO.DisplayCenter.Common.Enums;
-    using IXVEVO.DisplayCenter.Common.Enums.DeviceEnums;
+    using static IXVEVO.DisplayCenter.Common.Enums.DeviceEnums;
     using IXVEVO.DisplayCenter.Common.Interfaces;
     using IXVEVO.DisplayCenter.Common.Models;
     using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
     using IXVEVO.DisplayCenter.SDKBridge.Mappers;
     using IXVEVO.DisplayCenter.SDKBridge.Models;
     using IXVEVO.DisplayCenter.SDKBridge.Services;
-    using IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
+    using static IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
     using IXVEVO.Displays.Log;
     using IXVEVO.ExternalDisplayControl.Enumerations;
     using IXVEVO.ExternalDisplayControl.Utilities;

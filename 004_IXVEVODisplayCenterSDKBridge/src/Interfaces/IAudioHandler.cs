@@ -1,5 +1,6 @@
 using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using VCPErrorCode = IXVEVO.DisplayCenter.Common.Enums.VCPErrorCode;
 
 namespace IXVEVO.DisplayCenter.SDKBridge.Interfaces
 {

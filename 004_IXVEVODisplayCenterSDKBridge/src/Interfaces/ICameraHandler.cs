@@ -3,6 +3,7 @@ using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using System;
 using System.Collections.Generic;
+using CameraAIFeature = IXVEVO.DisplayCenter.Enums.CameraAIFeature;
 
 namespace IXVEVO.DisplayCenter.SDKBridge.Interfaces
 {

@@ -11,7 +11,7 @@ using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.Common.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.SDKBridge.Services;
-using IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
+using static IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@
  * through the four events. Firmware work differs in scope: InitializeFWUpdateService takes a
  * serial number, while CheckFirmwareUpdateAvailable and DownloadAndFlash take none.
  */
-using IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
+using static IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
 using IXVEVO.ExternalDisplayControl.Model;
 using System;
 using System.Collections;

@@ -34,7 +34,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
 
         public bool EnableCalibrationReminder(string serialNumber, ReminderType reminderType, Int32 occurrenceValue, NotificationType notificationType, DayOfWeek dayOfWeek = DayOfWeek.Sunday)
         {
-            return CalibrationReminderHandler.EnableCalibrationReminder(serialNumber, reminderType, occurrenceValue, notificationType, dayOfWeek);
+            return CalibrationReminderHandler.EnableCalibrationReminder(serialNumber, (ColorCalibration.Common.ReminderType)reminderType, occurrenceValue, (ColorCalibration.Common.NotificationType)notificationType, dayOfWeek);
         }
 
         public void DeleteCalibrationReminderSchedule(string serialNumber)
