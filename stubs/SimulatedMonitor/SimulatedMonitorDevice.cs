@@ -1,8 +1,9 @@
 /*
  * Stand-in for a monitor on DDC/CI (a device, not rebuilt here). It is chosen by the setting
  * IXVEVO_MONITOR_DEVICE=simulated (see CreatorFactory). It reports one monitor, answers its MCCS
- * capability string, keeps a value per VCP code that a set changes and a get reads back, and fails
- * a get or set of a code the capability string does not list, as a monitor does.
+ * capability string, keeps a value per VCP code that a set changes and a get reads back, puts the
+ * factory values back on the MCCS restore commands, and fails a get or set of a code the capability
+ * string does not list, as a monitor does.
  */
 using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Model;
@@ -15,18 +16,46 @@ namespace IXVEVO.Stubs.SimulatedMonitor
     public class SimulatedMonitorDevice : IDdcCiDevice
     {
         public const string SerialNumber = "SIM0000001";
-        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(10 12 14(04 05 06 08) C0)mccs_ver(2.2))";
+        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(04 05 08 10 12 14(04 05 06 08) 16 18 1A 60(0F 11 12) 62 87 8D(01 02) C0 C9)mccs_ver(2.2))";
 
         private static readonly IntPtr handle = new IntPtr(1);
 
         // Code => (current value, maximum value).
         private readonly Dictionary<byte, int[]> values = new Dictionary<byte, int[]>
         {
+            { 0x04, new[] { 0, 1 } },
+            { 0x05, new[] { 0, 1 } },
+            { 0x08, new[] { 0, 1 } },
             { 0x10, new[] { 50, 100 } },
             { 0x12, new[] { 75, 100 } },
             { 0x14, new[] { 0x05, 0x0B } },
-            { 0xC0, new[] { 1200, 0xFFFF } }
+            { 0x16, new[] { 100, 100 } },
+            { 0x18, new[] { 100, 100 } },
+            { 0x1A, new[] { 100, 100 } },
+            { 0x60, new[] { 0x0F, 0x12 } },
+            { 0x62, new[] { 30, 100 } },
+            { 0x87, new[] { 5, 10 } },
+            { 0x8D, new[] { 0x02, 0x02 } },
+            { 0xC0, new[] { 1200, 0xFFFF } },
+            { 0xC9, new[] { 0x0102, 0xFFFF } }
         };
+
+        // The MCCS restore commands (0x04 all, 0x05 luminance and contrast, 0x08 colour) and the
+        // codes each puts back to its factory value.
+        private static readonly Dictionary<byte, byte[]> restoredCodes = new Dictionary<byte, byte[]>
+        {
+            { 0x04, new byte[] { 0x10, 0x12, 0x14, 0x16, 0x18, 0x1A, 0x62, 0x87, 0x8D } },
+            { 0x05, new byte[] { 0x10, 0x12 } },
+            { 0x08, new byte[] { 0x14, 0x16, 0x18, 0x1A } }
+        };
+
+        private readonly Dictionary<byte, int> factoryValues = new Dictionary<byte, int>();
+
+        public SimulatedMonitorDevice()
+        {
+            foreach (KeyValuePair<byte, int[]> value in values)
+                factoryValues[value.Key] = value.Value[0];
+        }
 
         public List<MonitorInfo> GetMonitors()
         {
@@ -62,6 +91,13 @@ namespace IXVEVO.Stubs.SimulatedMonitor
         {
             if (monitorHandle != handle || !values.TryGetValue(code, out int[] current) || value < 0 || value > current[1])
                 return false;
+            if (restoredCodes.TryGetValue(code, out byte[] restored))
+            {
+                if (value != 0)
+                    foreach (byte restoredCode in restored)
+                        values[restoredCode][0] = factoryValues[restoredCode];
+                return true;
+            }
             current[0] = value;
             return true;
         }

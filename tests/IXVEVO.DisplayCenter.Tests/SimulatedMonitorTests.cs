@@ -46,7 +46,7 @@ namespace IXVEVO.DisplayCenter.Tests
 
             new CapabilityParser(new NullLogger()).FillCapabilityBasedFeatures(monitor);
 
-            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DisplayUsageTime },
+            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.InputSelect, VCPMasterFunction.DisplayUsageTime },
                 monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
             Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
                 monitor.VCPMasterFeatures[2].SubFeatures);

@@ -2,7 +2,8 @@
  * Keeps the MCCS command byte (and, for features reached through a sub code, the sub code) of
  * each VCPMasterFunction, whether its value is continuous or a choice, and the raw value of each
  * VCPSubFunction a choice feature takes. Only features with a code in the MCCS standard are in
- * the table; a function without an entry has command byte 0 and maps to no feature.
+ * the table (with the standard's values for the input sources and the speaker mute); a function
+ * without an entry has command byte 0 and maps to no feature.
  */
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using System.Collections.Generic;
@@ -38,7 +39,30 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                     { VCPSubFunction.Talor9300k, 0x08 }
                 }
             },
-            new VCPCode { Function = VCPMasterFunction.DisplayUsageTime, Code = 0xC0, FeatureType = FeatureType.Continuous }
+            new VCPCode { Function = VCPMasterFunction.DisplayUsageTime, Code = 0xC0, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.RestoreFactoryDefault, Code = 0x04, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.RestoreLuminanceContrastDefaults, Code = 0x05, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.RestoreFactoryColorDefaults, Code = 0x08, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VideoGainRed, Code = 0x16, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VideoGainGreen, Code = 0x18, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VideoGainBlue, Code = 0x1A, FeatureType = FeatureType.Continuous },
+            new VCPCode
+            {
+                Function = VCPMasterFunction.InputSelect, Code = 0x60, FeatureType = FeatureType.NonContinuous,
+                Values = new Dictionary<VCPSubFunction, int>
+                {
+                    { VCPSubFunction.VGA1, 0x01 }, { VCPSubFunction.VGA2, 0x02 }, { VCPSubFunction.DVI1, 0x03 }, { VCPSubFunction.DVI2, 0x04 },
+                    { VCPSubFunction.DP1, 0x0F }, { VCPSubFunction.DP2, 0x10 }, { VCPSubFunction.HDMI1, 0x11 }, { VCPSubFunction.HDMI2, 0x12 }
+                }
+            },
+            new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Code = 0x62, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.Sharpness, Code = 0x87, FeatureType = FeatureType.Continuous },
+            new VCPCode
+            {
+                Function = VCPMasterFunction.AudioMuteOrScreenBlank, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
+                Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.SPEAKER_MUTE, 0x01 }, { VCPSubFunction.SPEAKER_UNMUTE, 0x02 } }
+            },
+            new VCPCode { Function = VCPMasterFunction.DisplayFirmwareLevel, Code = 0xC9, FeatureType = FeatureType.Continuous }
         };
 
         public static VCPCodeHandler Instance

@@ -13,6 +13,9 @@ namespace IXVEVO.DisplayCenter.Common.Enums
         WritingError = 4,
         OSDOpenError = 5,
         DisplayNotFound = 6,
-        SubFunctionNotExist = 7
+        SubFunctionNotExist = 7,
+        Timeout = 8,
+        ApplyChangeError = 9,
+        InvalidParameter = 10
     }
 }
