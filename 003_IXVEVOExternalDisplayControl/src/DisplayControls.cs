@@ -7,10 +7,14 @@ using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Factory;
 using IXVEVO.ExternalDisplayControl.Interfaces;
+using IXVEVO.ExternalDisplayControl.Interfaces.Model.FTPDownload;
+using IXVEVO.ExternalDisplayControl.Interfaces.Model.Installer;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Model.ColorPresets;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
+using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
+using IXVEVO.ExternalDisplayControl.Model.Installer;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using System.Collections.Generic;
@@ -35,6 +39,11 @@ namespace IXVEVO.ExternalDisplayControl
             EnhanceLightHandler = new EnhanceLightHandler();
             ColorPreset = new ColorPresetHandlerV2(logger, displayEnumerator);
             ColorFilter = new ColorFilterHandler();
+            FTPDownloadHandler = new FTPDownloadHandler();
+            InstallerHandler = new InstallerHandler();
+            OSDAutoSync = new OSDAutoSyncHandler(MonitorHelperInstance);
+            AudioHandler = new RealtekHIDHandler(logger);
+            WindowHandler = EventWindowHandler.Instance;
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }
@@ -48,6 +57,16 @@ namespace IXVEVO.ExternalDisplayControl
         public IColorPresetHandler ColorPreset { get; set; }
 
         public IColorFilterHandler ColorFilter { get; set; }
+
+        public IFTPDownloadHandler FTPDownloadHandler { get; set; }
+
+        public IInstallerHandler InstallerHandler { get; set; }
+
+        public IOSDAutoSyncHandler OSDAutoSync { get; set; }
+
+        public IAudioHandler AudioHandler { get; set; }
+
+        public EventWindowHandler WindowHandler { get; set; }
 
         public void Initialize(string appLocalDataPath = "")
         {

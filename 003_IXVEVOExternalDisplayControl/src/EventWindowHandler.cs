@@ -7,6 +7,7 @@
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -31,7 +32,7 @@ namespace IXVEVO.ExternalDisplayControl
         public event DisplayModeChangedHandler DisplayModeChangedWithChangeType;
         public event CalibrationReminderHandler CalibrationReminderEvent;
 
-        private readonly EventWindow eventWindow;
+        private EventWindow eventWindow;
 
         public static EventWindowHandler Instance
         {
@@ -39,6 +40,16 @@ namespace IXVEVO.ExternalDisplayControl
         }
 
         private EventWindowHandler()
+        {
+            // The window is a Windows Forms window: on another system there are no window messages.
+            if (OperatingSystem.IsWindows())
+            {
+                CreateEventWindow();
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CreateEventWindow()
         {
             eventWindow = new EventWindow();
             eventWindow.WndProcCalled += (sender, message) => ProcessMessage(message.Msg, message.WParam, message.LParam);

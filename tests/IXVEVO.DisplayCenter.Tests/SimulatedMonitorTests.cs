@@ -40,6 +40,48 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
+        public void InputSpeakerAndFirmware_UseTheMccsValues_AndTheRestoreCommandPutsBackTheFactoryBrightness()
+        {
+            Assert.True(displayControls.GetSupportedInputSourceValues(Serial, out var inputs));
+            Assert.Equal(new[] { VCPSubFunction.DP1, VCPSubFunction.HDMI1, VCPSubFunction.HDMI2 }, inputs);
+            Assert.True(displayControls.SetInputSelect(Serial, VCPSubFunction.HDMI2));
+            Assert.True(displayControls.GetInputSelect(Serial, out VCPSubFunction input));
+            Assert.Equal(VCPSubFunction.HDMI2, input);
+            Assert.False(displayControls.SetInputSelect(Serial, VCPSubFunction.USBC1));
+
+            Assert.True(displayControls.SetSpeakerMute(Serial, VCPSubFunction.SPEAKER_MUTE));
+            Assert.True(displayControls.GetSpeakerMuteStatus(Serial, out bool muted) && muted);
+            Assert.True(displayControls.GetFirmwareVersion(Serial, out string firmware));
+            Assert.Equal("1.02", firmware);
+
+            Assert.True(displayControls.SetBrightness(Serial, 10));
+            Assert.True(displayControls.ExecuteBrightnessContrastReset(Serial));
+            Assert.True(displayControls.GetBrightness(Serial, out int brightness));
+            Assert.Equal(50, brightness);
+        }
+
+        [Fact]
+        public void OsdAutoSync_ReportsAFeatureChangedOnTheMonitorItself()
+        {
+            var changed = new System.Threading.Tasks.TaskCompletionSource<System.Collections.Generic.List<VCPMasterFunction>>();
+            displayControls.OSDAutoSync.OSDValueChanged += functions => changed.TrySetResult(functions);
+            displayControls.OSDAutoSync.StartOSDAutoSync(Serial, new System.Collections.Generic.List<VCPMasterFunction> { VCPMasterFunction.Contrast, VCPMasterFunction.Sharpness });
+            try
+            {
+                Assert.True(displayControls.MonitorHelperInstance.GetMonitorInfo(Serial, out MonitorInfo monitor));
+                displayControls.MonitorHelperInstance.GetContinuousVCPFeatureValue(Serial, VCPMasterFunction.Sharpness, out int sharpness);
+                Assert.True(ExternalDisplayControl.Factory.CreatorFactory.DeviceInstance.SetVCPFeature(monitor.MonitorHandle, 0x87, sharpness == 7 ? 8 : 7));
+
+                Assert.True(changed.Task.Wait(TimeSpan.FromSeconds(10)));
+                Assert.Equal(new[] { VCPMasterFunction.Sharpness }, changed.Task.Result);
+            }
+            finally
+            {
+                displayControls.OSDAutoSync.StopOSDAutoSync();
+            }
+        }
+
+        [Fact]
         public void CapabilityParser_FillsFeaturesAndTheirValues_UpToTheLastCode()
         {
             var monitor = new MonitorInfo { SerialNumber = "A", CapabilityString = "(prot(monitor)type(LCD)vcp(10 12 14(04 05 08) 60(0F 11) C0)mccs_ver(2.2))" };

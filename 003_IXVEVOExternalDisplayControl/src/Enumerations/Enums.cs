@@ -1209,6 +1209,23 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Disconnected
     }
 
+    public enum SchedulerOccurrence
+    {
+        Once = 0,
+        Today,
+        Tomorrow,
+        Everyday,
+        Weekdays,
+        Weekends,
+        CustomDays
+    }
+
+    public enum SchedulerAction
+    {
+        PowerOff = 0,
+        Sleep
+    }
+
     public enum ChangeEventType
     {
         DisplayChange

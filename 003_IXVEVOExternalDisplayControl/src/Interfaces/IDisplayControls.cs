@@ -19,7 +19,7 @@ using IXVEVO.ExternalDisplayControl.Model.Camera;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Model;
-using IXVEVO.ExternalDisplayControl.Interops.EventHooks;
+using static IXVEVO.ExternalDisplayControl.Interops.EventHooks;
 using System.Threading.Tasks;
 using IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate;
 using IXVEVO.ExternalDisplayControl.Model.Calibration;

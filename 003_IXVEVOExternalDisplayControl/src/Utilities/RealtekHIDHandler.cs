@@ -11,6 +11,7 @@
 using HidLibrary;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
@@ -23,7 +24,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
     /// <summary>
     /// All calls on one instance share one pair of wait events and one reply buffer.
     /// </summary>
-    internal class RealtekHIDHandler
+    internal class RealtekHIDHandler : IAudioHandler
     {
         #region [Private Members]
         /// <summary>
@@ -109,7 +110,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// </summary>
         /// <param name="audioPreset">Audio preset to be set</param>
         /// <returns>Returns true if successful.</returns>
-        internal bool SetAudioPreset(AudioPreset audioPreset)
+        public bool SetAudioPreset(AudioPreset audioPreset)
         {
             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::SetAudioPreset- Start");
             // Stays false unless at least one device confirms the write within the timeout; one
@@ -195,7 +196,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// </summary>
         /// <param name="audioPreset">current Audio preset</param>
         /// <returns>Returns true if successful.</returns>
-        internal bool GetAudioPreset(out AudioPreset audioPreset)
+        public bool GetAudioPreset(out AudioPreset audioPreset)
         {
             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::GetAudioPreset- Start");
             // Returned whenever no device is found, the read times out or the status byte is not a
@@ -295,7 +296,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// </summary>
         /// <param name="Enable">required state for cancellation feature</param>
         /// <returns>Returns true if successful.</returns>
-        internal bool SetNoiseCancellation(bool Enable)
+        public bool SetNoiseCancellation(bool Enable)
         {
             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::SetNoiseCancellation- Start");
             bool writeSuccess = false;
@@ -385,7 +386,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// false: cancellation feature is disabled.
         /// </param>
         /// <returns>Returns true if successful.</returns>
-        internal bool GetNoiseCancellation(out bool isEnabled)
+        public bool GetNoiseCancellation(out bool isEnabled)
         {
             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::GetNoiseCancellation- Start");
             isEnabled = false;
@@ -474,7 +475,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// false: DSP is disabled.
         /// </param>
         /// <returns>Returns true if successful.</returns>
-        internal bool GetDSPReady(out bool isEnabled)
+        public bool GetDSPReady(out bool isEnabled)
         {
             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::GetDspReady- Start");
             isEnabled = false;

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace IXVEVO.ExternalDisplayControl.Model.DesktopPartition
 {
-    public class CustomPartition : ICustomPartition
+    public class CustomPartition : Interfaces.ICustomPartition
     {
         public ulong ID { get; set; }
         public byte[] Partitions { get; set; }

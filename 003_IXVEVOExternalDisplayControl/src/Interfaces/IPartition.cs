@@ -1,0 +1,14 @@
+/*
+ * The device layer's names of the app's partition contracts (IXVEVO.DisplayCenter.Common.Interfaces),
+ * under which IDisplayControls hands partitions in and out.
+ */
+namespace IXVEVO.ExternalDisplayControl.Interfaces
+{
+    public interface IPartition : DisplayCenter.Common.Interfaces.IPartition
+    {
+    }
+
+    public interface ICustomPartition : DisplayCenter.Common.Interfaces.ICustomPartition
+    {
+    }
+}

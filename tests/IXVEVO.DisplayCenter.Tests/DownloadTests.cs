@@ -1,0 +1,83 @@
+using IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate;
+using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace IXVEVO.DisplayCenter.Tests
+{
+    /// <summary>
+    /// Downloads from a download server of the test's own on this machine.
+    /// </summary>
+    public sealed class DownloadTests : IDisposable
+    {
+        private readonly HttpListener server = new HttpListener();
+        private readonly string baseUrl;
+        private readonly string downloadFolder = Path.Combine(Path.GetTempPath(), "ixvevo-download-" + Guid.NewGuid().ToString("N"));
+
+        public DownloadTests()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            baseUrl = $"http://localhost:{port}/displays/";
+            server.Prefixes.Add(baseUrl);
+            server.Start();
+            Task.Run(Serve);
+        }
+
+        private async Task Serve()
+        {
+            while (server.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = await server.GetContextAsync(); } catch (Exception) { return; }
+                byte[] body = context.Request.Url.AbsolutePath switch
+                {
+                    "/displays/DeviceBridge/version.txt" => Encoding.UTF8.GetBytes("2.10.0"),
+                    "/displays/DeviceBridge/setup.zip" => new byte[] { 0x50, 0x4B, 1, 2, 3 },
+                    _ => null
+                };
+                context.Response.StatusCode = body == null ? 404 : 200;
+                if (body != null)
+                    await context.Response.OutputStream.WriteAsync(body);
+                context.Response.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            if (Directory.Exists(downloadFolder))
+                Directory.Delete(downloadFolder, true);
+        }
+
+        [Fact]
+        public async Task NewerVersion_IsFound_AndItsPackageDownloaded()
+        {
+            var handler = new FTPDownloadHandler();
+
+            string available = await handler.ReadFromFTP(new UriBuilder(baseUrl + "DeviceBridge/version.txt"));
+            Assert.True(handler.CheckFTPVersion("2.9.1", available));
+            Assert.False(handler.CheckFTPVersion("2.10.0", available));
+
+            Assert.Equal(FirmwareFlashStatus.FlashSuccess, await handler.DownloadApplication(downloadFolder, new UriBuilder(baseUrl + "DeviceBridge/setup.zip")));
+            Assert.Equal(new byte[] { 0x50, 0x4B, 1, 2, 3 }, File.ReadAllBytes(Path.Combine(downloadFolder, "setup.zip")));
+        }
+
+        [Fact]
+        public async Task MissingPackage_FailsTheDownload_AndLeavesNoFile()
+        {
+            var handler = new FTPDownloadHandler();
+
+            Assert.Equal(FirmwareFlashStatus.FAILED, await handler.DownloadApplication(downloadFolder, new UriBuilder(baseUrl + "DeviceBridge/missing.zip")));
+            Assert.False(File.Exists(Path.Combine(downloadFolder, "missing.zip")));
+            Assert.Equal(string.Empty, await handler.ReadFromFTP(new UriBuilder(baseUrl + "Firmware/version.txt")));
+        }
+    }
+}
