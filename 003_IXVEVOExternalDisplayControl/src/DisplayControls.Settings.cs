@@ -2,13 +2,19 @@
  * The monitor settings of IDisplayControls: each is a VCP feature of the monitor chosen by serial
  * number, read and set through MonitorHelper (a choice feature as a VCPSubFunction, a continuous
  * one as a number), or a Windows display mode read and set through ResolutionOrientationHelper.
+ * Saved settings are kept per monitor in the user's local application data
+ * (IXVEVO\IXVEVO External Control\Settings).
  */
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Structures;
 using IXVEVO.ExternalDisplayControl.Utilities;
+using IXVEVO.ExternalDisplayControl.VCPManager;
 using System;
+using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace IXVEVO.ExternalDisplayControl
@@ -795,6 +801,92 @@ namespace IXVEVO.ExternalDisplayControl
             bool result = ColorPreset.GetSupportedColorPresetValues(serialNumber, out List<VCPSubFunction> presets);
             presetResult = result ? presets.ToDictionary(preset => (int)preset, preset => preset.ToString()) : new Dictionary<int, string>();
             return result;
+        }
+
+        /// <summary>
+        /// Saves the monitor's current value of each function (a number, or the VCPSubFunction of a
+        /// choice) to its settings file, for RestoreSettings.
+        /// </summary>
+        public bool SaveSettings(string serialNumber, List<VCPMasterFunction> vCPMasterFunctions)
+        {
+            if (!MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo))
+            {
+                return false;
+            }
+            Dictionary<VCPMasterFunction, int> settings = new Dictionary<VCPMasterFunction, int>();
+            foreach (VCPMasterFunction function in vCPMasterFunctions ?? new List<VCPMasterFunction>())
+            {
+                if (MonitorHelperInstance.GetVCPFeatureValue(function, monitorInfo.MonitorHandle, out int value))
+                {
+                    settings[function] = value;
+                }
+            }
+            try
+            {
+                Directory.CreateDirectory(SavedSettingsFolder);
+                File.WriteAllText(SavedSettingsFile(serialNumber), JsonConvert.SerializeObject(settings));
+                return settings.Count > 0;
+            }
+            catch (Exception ex)
+            {
+                _logger?.LogException(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Writes the saved values back to the monitor; false when none are saved or a write fails.
+        /// </summary>
+        public bool RestoreSettings(string serialNumber)
+        {
+            string file = SavedSettingsFile(serialNumber);
+            if (!File.Exists(file) || !MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitorInfo))
+            {
+                return false;
+            }
+            Dictionary<VCPMasterFunction, int> settings = JsonConvert.DeserializeObject<Dictionary<VCPMasterFunction, int>>(File.ReadAllText(file));
+            bool result = settings.Count > 0;
+            foreach (KeyValuePair<VCPMasterFunction, int> setting in settings)
+            {
+                VCPCodeHandler.Instance.GetHexValueOfVCPMasterFunction(setting.Key, out _, out FeatureType featureType, out _, out _);
+                result &= featureType == FeatureType.NonContinuous
+                    ? MonitorHelperInstance.SetNonContinuousVCPFeatureValue(setting.Key, (VCPSubFunction)setting.Value, monitorInfo.MonitorHandle)
+                    : MonitorHelperInstance.SetContinuousVCPFeatureValue(setting.Key, setting.Value, monitorInfo.MonitorHandle);
+            }
+            return result;
+        }
+
+        public bool GetSystemVolume(out int speakerVolume)
+        {
+            return SystemVolume.GetVolume(out speakerVolume);
+        }
+
+        public void SetSystemVolume(int volumeValue)
+        {
+            SystemVolume.SetVolume(volumeValue);
+        }
+
+        public void SetMasterVolumeMute(bool value)
+        {
+            SystemVolume.SetMute(value);
+        }
+
+        public void ClearSettingsOnUnInstalling()
+        {
+            if (Directory.Exists(SavedSettingsFolder))
+            {
+                Directory.Delete(SavedSettingsFolder, true);
+            }
+        }
+
+        private static string SavedSettingsFolder
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "IXVEVO", "IXVEVO External Control", "Settings"); }
+        }
+
+        private static string SavedSettingsFile(string serialNumber)
+        {
+            return Path.Combine(SavedSettingsFolder, string.Concat(serialNumber.Split(Path.GetInvalidFileNameChars())) + ".json");
         }
 
         private bool GetChoice(string serialNumber, VCPMasterFunction function, out VCPSubFunction value)

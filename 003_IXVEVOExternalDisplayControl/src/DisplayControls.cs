@@ -74,6 +74,12 @@ namespace IXVEVO.ExternalDisplayControl
             MonitorHelperInstance.MonitorListDetails = new List<MonitorInfo>();
         }
 
+        public void DeInitialize()
+        {
+            OSDAutoSync.StopOSDAutoSync();
+            MonitorHelperInstance.MonitorListDetails = new List<MonitorInfo>();
+        }
+
         public List<MonitorInfo> GetAllDisplays()
         {
             List<MonitorInfo> monitors = displayEnumerator.GetMonitors();

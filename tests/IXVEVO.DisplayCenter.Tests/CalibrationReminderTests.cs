@@ -3,7 +3,6 @@ using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Models.Calibration;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 using ReminderUtility = IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationReminder.CalibrationReminderHandler;
@@ -11,8 +10,7 @@ using ReminderUtility = IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrati
 namespace IXVEVO.DisplayCenter.Tests
 {
     /// <summary>
-    /// Calibration reminders through the SDK bridge's handler, as the calibration view sets them, saved
-    /// in a local application data folder of the test's own.
+    /// Calibration reminders through the SDK bridge's handler, as the calibration view sets them.
     /// </summary>
     public class CalibrationReminderTests
     {
@@ -22,8 +20,6 @@ namespace IXVEVO.DisplayCenter.Tests
 
         public CalibrationReminderTests()
         {
-            string dataHome = Path.Combine(Path.GetTempPath(), "ixvevo-reminder-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             handler = new CalibrationReminderHandler(new ReminderUtility(new NullLogger()));
             handler.CalibrationReminderEvent += serial => reminded.Add(serial);
         }

@@ -61,6 +61,25 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
+        public void SavedSettings_AreWrittenBackToTheMonitor()
+        {
+            Assert.True(displayControls.SetContrast(Serial, 60));
+            Assert.True(displayControls.SetInputSelect(Serial, VCPSubFunction.DP1));
+            Assert.True(displayControls.SaveSettings(Serial, new System.Collections.Generic.List<VCPMasterFunction> { VCPMasterFunction.Contrast, VCPMasterFunction.InputSelect }));
+
+            Assert.True(displayControls.SetContrast(Serial, 20));
+            Assert.True(displayControls.SetInputSelect(Serial, VCPSubFunction.HDMI1));
+            Assert.True(displayControls.RestoreSettings(Serial));
+
+            Assert.True(displayControls.GetContrast(Serial, out int contrast));
+            Assert.Equal(60, contrast);
+            Assert.True(displayControls.GetInputSelect(Serial, out VCPSubFunction input));
+            Assert.Equal(VCPSubFunction.DP1, input);
+            displayControls.ClearSettingsOnUnInstalling();
+            Assert.False(displayControls.RestoreSettings(Serial));
+        }
+
+        [Fact]
         public void OsdAutoSync_ReportsAFeatureChangedOnTheMonitorItself()
         {
             var changed = new System.Threading.Tasks.TaskCompletionSource<System.Collections.Generic.List<VCPMasterFunction>>();
