@@ -12,6 +12,7 @@ using IXVEVO.ExternalDisplayControl.Interfaces.Model.Installer;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Model.ColorPresets;
+using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
 using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
 using IXVEVO.ExternalDisplayControl.Model.Installer;
@@ -41,6 +42,7 @@ namespace IXVEVO.ExternalDisplayControl
             ColorFilter = new ColorFilterHandler();
             FTPDownloadHandler = new FTPDownloadHandler();
             InstallerHandler = new InstallerHandler();
+            DownloadAndInstall = new DownloadAndInstall(FTPDownloadHandler, InstallerHandler);
             OSDAutoSync = new OSDAutoSyncHandler(MonitorHelperInstance);
             AudioHandler = new RealtekHIDHandler(logger);
             WindowHandler = EventWindowHandler.Instance;
@@ -61,6 +63,8 @@ namespace IXVEVO.ExternalDisplayControl
         public IFTPDownloadHandler FTPDownloadHandler { get; set; }
 
         public IInstallerHandler InstallerHandler { get; set; }
+
+        public IDownloadAndInstall DownloadAndInstall { get; set; }
 
         public IOSDAutoSyncHandler OSDAutoSync { get; set; }
 

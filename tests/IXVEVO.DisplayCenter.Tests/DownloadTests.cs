@@ -1,7 +1,10 @@
+using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate;
+using IXVEVO.ExternalDisplayControl.Model.Installer;
 using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -41,6 +44,7 @@ namespace IXVEVO.DisplayCenter.Tests
                 {
                     "/displays/DeviceBridge/version.txt" => Encoding.UTF8.GetBytes("2.10.0"),
                     "/displays/DeviceBridge/setup.zip" => new byte[] { 0x50, 0x4B, 1, 2, 3 },
+                    "/displays/devicebridge/windows/DB.zip" => InstallerPackage(),
                     _ => null
                 };
                 context.Response.StatusCode = body == null ? 404 : 200;
@@ -48,6 +52,15 @@ namespace IXVEVO.DisplayCenter.Tests
                     await context.Response.OutputStream.WriteAsync(body);
                 context.Response.Close();
             }
+        }
+
+        private static byte[] InstallerPackage()
+        {
+            using var package = new MemoryStream();
+            using (var archive = new ZipArchive(package, ZipArchiveMode.Create))
+            using (var installer = archive.CreateEntry("DBSetup.exe").Open())
+                installer.Write(Encoding.ASCII.GetBytes("MZ unsigned"));
+            return package.ToArray();
         }
 
         public void Dispose()
@@ -78,6 +91,18 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.Equal(FirmwareFlashStatus.FAILED, await handler.DownloadApplication(downloadFolder, new UriBuilder(baseUrl + "DeviceBridge/missing.zip")));
             Assert.False(File.Exists(Path.Combine(downloadFolder, "missing.zip")));
             Assert.Equal(string.Empty, await handler.ReadFromFTP(new UriBuilder(baseUrl + "Firmware/version.txt")));
+        }
+
+        [Fact]
+        public void DeviceBridgePackage_IsDownloadedAndUnpacked_ButItsUnsignedInstallerIsNotRun()
+        {
+            var handler = new FTPDownloadHandler();
+            var deviceBridge = new DownloadAndInstall(handler, new InstallerHandler());
+
+            Assert.False(deviceBridge.InstallBegin(baseUrl + "devicebridge/windows/DB.zip", downloadFolder));
+            Assert.True(File.Exists(Path.Combine(downloadFolder, "DBSetup.exe")));
+
+            Assert.False(deviceBridge.InstallBegin(baseUrl + "devicebridge/windows/missing.zip", Path.Combine(downloadFolder, "other")));
         }
     }
 }
