@@ -1226,6 +1226,24 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Sleep
     }
 
+    public enum FOVType
+    {
+        WIDE = 0,
+        MEDIUM,
+        NARROW
+    }
+
+    /// <summary>
+    /// The camera's AI features, in the order of the camera SDK's commands.
+    /// </summary>
+    public enum CameraAIFeature
+    {
+        HPFI_CMD_HDR = 0,
+        HPFI_CMD_AUTOFRAMING,
+        HPFI_CMD_COLORBLUR,
+        HPFI_CMD_FACEAE
+    }
+
     public enum ChangeEventType
     {
         DisplayChange
