@@ -11,6 +11,7 @@ using IXVEVO.ExternalDisplayControl.Interfaces.Model.FTPDownload;
 using IXVEVO.ExternalDisplayControl.Interfaces.Model.Installer;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Model.Calibration;
 using IXVEVO.ExternalDisplayControl.Model.ColorPresets;
 using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
@@ -24,7 +25,7 @@ using System.Linq;
 
 namespace IXVEVO.ExternalDisplayControl
 {
-    public partial class DisplayControls
+    public partial class DisplayControls : IDisplayControls
     {
         private readonly ILogger _logger;
         private readonly DisplayEnumerator displayEnumerator;
@@ -46,6 +47,7 @@ namespace IXVEVO.ExternalDisplayControl
             OSDAutoSync = new OSDAutoSyncHandler(MonitorHelperInstance);
             AudioHandler = new RealtekHIDHandler(logger);
             WindowHandler = EventWindowHandler.Instance;
+            Calibration = new CalibrationHandler();
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }
@@ -81,6 +83,7 @@ namespace IXVEVO.ExternalDisplayControl
         public void DeInitialize()
         {
             OSDAutoSync.StopOSDAutoSync();
+            DesktopPartitionHandler?.DeInitialize();
             MonitorHelperInstance.MonitorListDetails = new List<MonitorInfo>();
         }
 

@@ -1121,7 +1121,8 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         None = 0,
         AdobeRGB,
         BT709,
-        DisplayP3
+        DisplayP3,
+        sRGB
     }
 
     /// <summary>
@@ -1189,6 +1190,60 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Enabled = 1,
         Disabled = 2,
         Default = 3
+    }
+
+    public enum CalibrationMode
+    {
+        CALIBRATION_MODE = 0,
+        CALIBRATION_EDITMODE,
+        CALIBRATION_2NDCHANNELMODE,
+        CALIBRATION_2NDCHANNELMODE_FORHDR,
+        CALIBRATION_3RDCHANNELMODE
+    }
+
+    public enum CalibrationStatus
+    {
+        Initializing = 0,
+        VerifyingConfig,
+        FetchFactoryMeasurements,
+        ReadMeasurements,
+        SetBackLight,
+        LuminanceCalibration,
+        MatrixCalibration,
+        SetMatrixCalibration,
+        LutCalibration,
+        SetLutCalibration,
+        CalculatingLUTs,
+        CreateGammaTable,
+        CreatePanelInfo,
+        CreateHDRGammaTable,
+        CreateHDRPanelInfo,
+        UploadHDRPanelGamma,
+        SaveHDRAdjustment,
+        ExitHDRMode,
+        ExitModeHDR,
+        Uploading,
+        SavingData,
+        GeneratingIcc,
+        IccProfileComplete,
+        ValidationStarted,
+        Validating,
+        ValidatingCalibData
+    }
+
+    public enum DownloadStatus
+    {
+        CheckForDownload = 0,
+        Downloading,
+        DownloadSuccessful,
+        ConnectionError
+    }
+
+    public enum ExecutionStatus
+    {
+        Started = 0,
+        Completed,
+        Failed
     }
 
     public enum ErrorCode

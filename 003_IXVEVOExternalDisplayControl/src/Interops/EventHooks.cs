@@ -27,7 +27,7 @@ namespace IXVEVO.ExternalDisplayControl.Interops
             // The coordinates are scaled by 96/DisplayUtil.CurrentDPI with integer truncation. At
             // 144 DPI a drop at (300, 151) is stored as (200, 100); at the default 96 the point is
             // unchanged.
-            var unScaledPoint = Helpers.DisplayUtil.GetUnScaledPoint(new DesktopPartition.Interop.Structures.Point(x, y));
+            var unScaledPoint = Helpers.DisplayUtil.GetUnScaledPoint(new IXVEVO.DesktopPartition.Interop.Structures.Point(x, y));
             X = unScaledPoint.x;
             Y = unScaledPoint.y;            
         }

@@ -30,6 +30,11 @@ namespace IXVEVO.ExternalDisplayControl.Model
         public DisplayOrientation DisplayOrientation { get; set; }
         public List<int> SupportedFrequencies { get; set; }
         public Dictionary<int, List<string>> SupportedResolutions { get; set; }
+
+        /// <summary>
+        /// The monitor's work area on the desktop, in physical pixels.
+        /// </summary>
+        public IXVEVO.DesktopPartition.Interop.Structures.Rect WorkArea { get; set; }
     }
 
     /// <summary>

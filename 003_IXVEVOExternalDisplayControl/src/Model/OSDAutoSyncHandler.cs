@@ -45,6 +45,11 @@ namespace IXVEVO.ExternalDisplayControl.Model
             }
         }
 
+        /// <summary>
+        /// The monitor the sync follows while it runs.
+        /// </summary>
+        internal string FollowedSerialNumber => timer != null ? serialNumber : null;
+
         public void StopOSDAutoSync()
         {
             lock (syncLock)

@@ -116,6 +116,23 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationReminder
         }
 
         /// <summary>
+        /// Records a calibration of the monitor just made, at the backlight usage backLightHours:
+        /// the reminder counts from here.
+        /// </summary>
+        public void UpdateCalibrationData(string serialNumber, int backLightHours)
+        {
+            List<CalibrationReminderData> reminders = ReadSavedData();
+            CalibrationReminderData reminder = reminders.FirstOrDefault(item => item.SerialNumber == serialNumber);
+            if (reminder == null)
+            {
+                reminders.Add(reminder = new CalibrationReminderData { SerialNumber = serialNumber });
+            }
+            reminder.CalibrationDateTime = DateTime.Now;
+            reminder.BackLightHours = backLightHours;
+            Save(reminders);
+        }
+
+        /// <summary>
         /// A full Windows path (drive letter, no invalid characters) that does not climb with "..".
         /// </summary>
         public bool ValidateFilePath(string filePath)

@@ -13,5 +13,18 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
             Realtek,
             MediaTek
         }
+
+        /// <summary>
+        /// The colorimeters a calibration can measure with.
+        /// </summary>
+        public enum ColoriMeterTypes
+        {
+            Unknown = 0,
+            X_Rite_i1Pro,
+            Datacolor_Spyder,
+            Klein,
+            CRMeter,
+            UDP_Enabled_Sensor
+        }
     }
 }
