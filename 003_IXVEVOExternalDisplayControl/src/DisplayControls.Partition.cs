@@ -164,7 +164,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         private static Rect MonitorArea(MonitorInfo monitor)
         {
-            var area = DisplayUtil.GetUnScaledRect(monitor.WorkArea);
+            var area = DisplayUtil.GetUnScaledRect(new IXVEVO.DesktopPartition.Interop.Structures.Rect(monitor.Rectangle.Left, monitor.Rectangle.Top, monitor.Rectangle.Right, monitor.Rectangle.Bottom));
             return new Rect(area.left, area.top, area.right - area.left, area.bottom - area.top);
         }
     }

@@ -59,7 +59,7 @@ namespace IXVEVO.Stubs.SimulatedMonitor
 
         public List<MonitorInfo> GetMonitors()
         {
-            return new List<MonitorInfo> { new MonitorInfo { MonitorHandle = handle, DeviceName = @"\\.\DISPLAY1\Monitor0", UID = "SIM1", SerialNumber = SerialNumber, ModelName = "IXVEVO Simulated 27", WorkArea = new IXVEVO.DesktopPartition.Interop.Structures.Rect(0, 0, 2560, 1400) } };
+            return new List<MonitorInfo> { new MonitorInfo { MonitorHandle = handle, DeviceName = @"\\.\DISPLAY1\Monitor0", UID = "SIM1", SerialNumber = SerialNumber, ModelName = "IXVEVO Simulated 27", Rectangle = new System.Drawing.Rectangle(0, 0, 2560, 1400) } };
         }
 
         public bool GetCapabilitiesStringLength(IntPtr monitorHandle, ref uint length)

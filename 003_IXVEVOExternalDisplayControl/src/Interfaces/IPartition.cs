@@ -6,6 +6,10 @@ namespace IXVEVO.ExternalDisplayControl.Interfaces
 {
     public interface IPartition : DisplayCenter.Common.Interfaces.IPartition
     {
+        /// <summary>
+        /// The zone's rectangle, the Rect of the app's contract.
+        /// </summary>
+        System.Drawing.Rectangle Rectangle { get; }
     }
 
     public interface ICustomPartition : DisplayCenter.Common.Interfaces.ICustomPartition

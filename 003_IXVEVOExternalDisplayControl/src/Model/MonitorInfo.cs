@@ -34,7 +34,30 @@ namespace IXVEVO.ExternalDisplayControl.Model
         /// <summary>
         /// The monitor's work area on the desktop, in physical pixels.
         /// </summary>
-        public IXVEVO.DesktopPartition.Interop.Structures.Rect WorkArea { get; set; }
+        public System.Drawing.Rectangle Rectangle { get; set; }
+
+        /// <summary>
+        /// The name the monitor's EDID gives, which ModelName holds.
+        /// </summary>
+        public string UserFriendlyName => ModelName;
+
+        /// <summary>
+        /// The monitor's power draw in watts by brightness step; null when it is not known.
+        /// </summary>
+        public Dictionary<int, double> PowerConsumptionCollection { get; set; }
+
+        /// <summary>
+        /// Null when the monitor's scaler is not known.
+        /// </summary>
+        public FirmwareInfo FirmwareInfo { get; set; }
+    }
+
+    /// <summary>
+    /// The monitor's firmware: the maker of its scaler.
+    /// </summary>
+    public class FirmwareInfo
+    {
+        public string ScalarManufacture { get; set; }
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Handlers
     using IXVEVO.DisplayCenter.Common.Models;
     using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
     using IXVEVO.DisplayCenter.SDKBridge.Mappers;
+    using EnumMappers = IXVEVO.DisplayCenter.SDKBridge.Mappers.EnumMappers;
     using IXVEVO.DisplayCenter.SDKBridge.Models;
     using IXVEVO.DisplayCenter.SDKBridge.Services;
     using static IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;

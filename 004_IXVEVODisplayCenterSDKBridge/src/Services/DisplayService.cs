@@ -26,6 +26,10 @@ using IXVEVO.ExternalDisplayControl.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using ICameraHandler = IXVEVO.ExternalDisplayControl.Interfaces.Model.Camera.ICameraHandler;
+using IDownloadAndInstall = IXVEVO.ExternalDisplayControl.Interfaces.IDownloadAndInstall;
+using IFTPDownloadHandler = IXVEVO.ExternalDisplayControl.Interfaces.Model.FTPDownload.IFTPDownloadHandler;
+using IInstallerHandler = IXVEVO.ExternalDisplayControl.Interfaces.Model.Installer.IInstallerHandler;
 
 namespace IXVEVO.DisplayCenter.SDKBridge.Services
 {
@@ -224,14 +228,13 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		}
 
 		/// <summary>
-		/// Getters that return a VCPSubFunction set the out value to its default first because the
-		/// library takes it by ref, and C# requires a ref argument to be definitely assigned. If
-		/// the library leaves it unchanged, the caller receives that default.
+		/// Getters that return a VCPSubFunction set the out value to its default first; the
+		/// library's out parameter then sets the value the caller receives.
 		/// </summary>
 		public bool GetBlackStretch(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetBlackStretch(serialNumber, ref vcpSubFunction);
+			return displayControls.GetBlackStretch(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetBlackStretch(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -242,7 +245,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetInputSelect(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetInputSelect(serialNumber, ref vcpSubFunction);
+			return displayControls.GetInputSelect(serialNumber, out vcpSubFunction);
 		}
 
 		/// <summary>
@@ -262,7 +265,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetInputAutoSwitch(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetInputAutoSwitch(serialNumber, ref vcpSubFunction);
+			return displayControls.GetInputAutoSwitch(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetInputAutoSwitch(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -273,7 +276,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetHotPlugDetection(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetHotPlugDetection(serialNumber, ref vcpSubFunction);
+			return displayControls.GetHotPlugDetection(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetHotPlugDetection(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -294,7 +297,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetCurrentSplitScreenMode(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetCurrentSplitScreenMode(serialNumber, ref vcpSubFunction);
+			return displayControls.GetCurrentSplitScreenMode(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetSplitScreenMode(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -305,7 +308,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetDeviceBridgeFileTransfer(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetDeviceBridgeFileTransfer(serialNumber, ref vcpSubFunction);
+			return displayControls.GetDeviceBridgeFileTransfer(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetDeviceBridgeFileTransfer(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -316,7 +319,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetAmbientLightSensorStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetAmbientLightSensorStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetAmbientLightSensorStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetAmbientLightSensorStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -327,7 +330,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetDynamicContrast(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetDynamicContrast(serialNumber, ref vcpSubFunction);
+			return displayControls.GetDynamicContrast(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetDynamicContrast(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -338,7 +341,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetUSBCConfiguration(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetUSBCConfiguration(serialNumber, ref vcpSubFunction);
+			return displayControls.GetUSBCConfiguration(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetUSBCConfiguration(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -354,13 +357,13 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetMicrophoneNoiseCancellation(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetMicrophoneNoiseCancellation(serialNumber, ref vcpSubFunction);
+			return displayControls.GetMicrophoneNoiseCancellation(serialNumber, out vcpSubFunction);
 		}
 
 		public bool GetAINoiseCancellation(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetAINoiseCancellation(serialNumber, ref vcpSubFunction);
+			return displayControls.GetAINoiseCancellation(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetAINoiseCancellation(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -371,7 +374,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetAudioPresetStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetAudioPresetStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetAudioPresetStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetAudioPresetStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -470,13 +473,13 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		}
 
 		/// <summary>
-		/// Orientation uses the same default-then-ref step, with DisplayOrientation in place of
+		/// Orientation uses the same default-then-out step, with DisplayOrientation in place of
 		/// VCPSubFunction.
 		/// </summary>
 		public bool GetOrientation(string serialNumber, out DisplayOrientation orientation)
 		{
 			orientation = default(DisplayOrientation);
-			return displayControls.GetOrientation(serialNumber, ref orientation);
+			return displayControls.GetOrientation(serialNumber, out orientation);
 		}
 
 		public bool SetOrientation(string serialNumber, DisplayOrientation displayOrientation)
@@ -526,7 +529,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetPowerMode(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetPowerMode(serialNumber, ref vcpSubFunction);
+			return displayControls.GetPowerMode(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetPowerMode(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -737,12 +740,12 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 
 		/// <summary>
 		/// From here on, many settings report VCPErrorCode instead of bool, so failures carry a
-		/// code. Their out value still starts at its default before the ref call.
+		/// code. Their out value still starts at its default before the out call.
 		/// </summary>
 		public VCPErrorCode GetAutoSleepModeStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetAutoSleepModeStatus(serialNumber,ref vcpSubFunction);
+			return displayControls.GetAutoSleepModeStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetAutoSleepModeStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -753,7 +756,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetOSDLanguage(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetOSDLanguage(serialNumber, ref vcpSubFunction);
+			return displayControls.GetOSDLanguage(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetOSDLanguage(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -764,7 +767,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetKVMControlStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetKVMControlStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetKVMControlStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetKVMControlStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -790,7 +793,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetResponseTime(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetResponseTime(serialNumber, ref vcpSubFunction);
+			return displayControls.GetResponseTime(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetResponseTime(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -810,7 +813,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetOSDMessageStatus(string serialNumber, VCPMasterFunction vcpMasterFunction, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetOSDMessageStatus(serialNumber, vcpMasterFunction, ref vcpSubFunction);
+			return displayControls.GetOSDMessageStatus(serialNumber, vcpMasterFunction, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetOSDMessageStatus(string serialNumber, VCPMasterFunction vcpMasterFunction, VCPSubFunction vcpSubFunction)
@@ -825,7 +828,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetPersistentUSBCInputState(string serialNumber, out OnOffStatus status)
 		{
 			status = default(OnOffStatus);
-			return displayControls.GetPersistentUSBCInputState(serialNumber, ref status);
+			return displayControls.GetPersistentUSBCInputState(serialNumber, out status);
 		}
 
 		public VCPErrorCode SetPersistentUSBCInputState(string serialNumber, OnOffStatus status)
@@ -880,7 +883,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetWebCamStatus(string serialNumber, out WebCamStatus webCamStatus)
 		{
 			webCamStatus = default(WebCamStatus);
-			return displayControls.GetWebCamStatus(serialNumber, ref webCamStatus);
+			return displayControls.GetWebCamStatus(serialNumber, out webCamStatus);
 		}
 
 		public VCPErrorCode SetWebCamStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -959,7 +962,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 			subFunction = default(VCPSubFunction);
 			// Calls the WithErrorCode variant so that a VCPErrorCode comes back rather than a
 			// bool.
-			return MonitorHelper.Instance.GetNonContinuousVCPFeatureWithErrorCode(serialNumber, masterFunction, ref subFunction);
+			return MonitorHelper.Instance.GetNonContinuousVCPFeatureWithErrorCode(serialNumber, masterFunction, out subFunction);
 		}
 
 		public VCPErrorCode SetNonContinuousVCPFeatureValue(string serialNumber, VCPMasterFunction masterFunction, VCPSubFunction subFunction)
@@ -1013,7 +1016,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetMarkers(string serialNumber, out OnOffStatus markerStatus)
 		{
 			markerStatus = default(OnOffStatus);
-			return displayControls.GetMarkers(serialNumber, ref markerStatus);
+			return displayControls.GetMarkers(serialNumber, out markerStatus);
 		}
 
 		public VCPErrorCode GetMarkerSettings(string serialNumber, out List<VCPSubFunction> markerSettings)
@@ -1059,7 +1062,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetVideoLevelControl(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetVideoLevelControl(serialNumber, ref vcpSubFunction);
+			return displayControls.GetVideoLevelControl(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetVideoLevelControl(string serialNumber, VCPSubFunction currentVideoLevelControl)
@@ -1070,7 +1073,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetConferencingMode(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetConferencingMode(serialNumber, ref vcpSubFunction);
+			return displayControls.GetConferencingMode(serialNumber, out vcpSubFunction);
 		}		
 
 		public VCPErrorCode SetDTSVirtual(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1092,6 +1095,18 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool SetColorBlindFilterStatus(string serialNumber, bool isFilterEnabled)
 		{
 			displayControls.ColorFilter.SetColorFilterEnableStatus(isFilterEnabled);
+			return true;
+		}
+
+		public bool GetColorBlindFilterPlatformStatus(string serialNumber, out ColorFilterPlatformStatus platformStatus)
+		{
+			platformStatus = displayControls.ColorFilter.GetColorFilterPlatformStatus();
+			return true;
+		}
+
+		public bool GetColorBlindFilterType(string serialNumber, out ColorFilterType filterType)
+		{
+			filterType = displayControls.ColorFilter.GetColorFilterType();
 			return true;
 		}
 
@@ -1119,7 +1134,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetPresenceDetection(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetPresenceDetectionStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetPresenceDetectionStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetPresenceDetection(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1135,7 +1150,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
         public VCPErrorCode GetAudioMenuStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
         {
             vcpSubFunction = default(VCPSubFunction);
-            return displayControls.GetAudioMenuStatus(serialNumber, ref vcpSubFunction);
+            return displayControls.GetAudioMenuStatus(serialNumber, out vcpSubFunction);
         }
 
         public VCPErrorCode SetAudioMenuStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1146,7 +1161,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
         public VCPErrorCode GetPixelRefreshRunningStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetPixelRefreshRunningStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetPixelRefreshRunningStatus(serialNumber, out vcpSubFunction);
 		}
 
 		/// <summary>
@@ -1166,7 +1181,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetTTSStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetTTSStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetTTSStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetTTSStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1185,7 +1200,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetTTSVolumeLevelStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetTTSVolumeLevelStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetTTSVolumeLevelStatus(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetTTSVolumeLevelStatus(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1199,7 +1214,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetTTSAdapterStatus(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetTTSAdapterStatus(serialNumber, ref vcpSubFunction);
+			return displayControls.GetTTSAdapterStatus(serialNumber, out vcpSubFunction);
 		}
 
 		/// <summary>
@@ -1208,7 +1223,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetTheftDeterrence(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.Theft.GetTheftDeterrence(serialNumber, ref vcpSubFunction);
+			return displayControls.Theft.GetTheftDeterrence(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetTheftDeterrence(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1219,7 +1234,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public bool GetTheftMode(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.Theft.GetTheftMode(serialNumber, ref vcpSubFunction);
+			return displayControls.Theft.GetTheftMode(serialNumber, out vcpSubFunction);
 		}
 
 		/// <summary>
@@ -1272,7 +1287,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetCurrentDisplayPortMode(string serialNumber, out VCPSubFunction curValue)
 		{
 			curValue = default(VCPSubFunction);
-			return displayControls.GetCurrentDisplayPortMode(serialNumber, ref curValue);
+			return displayControls.GetCurrentDisplayPortMode(serialNumber, out curValue);
 		}
 
 		public VCPErrorCode SetDisplayPortMode(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1283,7 +1298,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetPIPPosition(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls. GetPIPPosition(serialNumber, ref vcpSubFunction);
+			return displayControls. GetPIPPosition(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetPIPPosition(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1294,7 +1309,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetHDRSettings(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetHDRSettings(serialNumber, ref vcpSubFunction);
+			return displayControls.GetHDRSettings(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetHDRSettings(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1305,7 +1320,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetHDRClippingLevel(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetHDRClippingLevel(serialNumber, ref vcpSubFunction);
+			return displayControls.GetHDRClippingLevel(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetHDRClippingLevel(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1337,7 +1352,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetmacOSColorSync(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetmacOSColorSync(serialNumber, ref vcpSubFunction);
+			return displayControls.GetmacOSColorSync(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetmacOSColorSync(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1348,7 +1363,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetCurrentBlueChannelSetting(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetCurrentBlueChannelSetting(serialNumber, ref vcpSubFunction);
+			return displayControls.GetCurrentBlueChannelSetting(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetCurrentBlueChannelSetting(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1359,7 +1374,7 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 		public VCPErrorCode GetHotPlugInitiateSetting(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetHotPlugInitiateSetting(serialNumber, ref vcpSubFunction);
+			return displayControls.GetHotPlugInitiateSetting(serialNumber, out vcpSubFunction);
 		}
 
 		public VCPErrorCode SetHotPlugInitiateSetting(string serialNumber, VCPSubFunction vcpSubFunction)
@@ -1377,12 +1392,12 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 
 		/// <summary>
 		/// Microphone mode reports bool, unlike the VCPErrorCode getters around it, and uses the
-		/// same default-then-ref step.
+		/// same default-then-out step.
 		/// </summary>
 		public bool GetMicrophoneMode(string serialNumber, out VCPSubFunction vcpSubFunction)
 		{
 			vcpSubFunction = default(VCPSubFunction);
-			return displayControls.GetMicrophoneMode(serialNumber, ref vcpSubFunction);
+			return displayControls.GetMicrophoneMode(serialNumber, out vcpSubFunction);
 		}
 
 		public bool SetMicrophoneMode(string serialNumber, VCPSubFunction vcpSubFunction)
