@@ -15,7 +15,7 @@ namespace IXVEVO.DisplayCenter.Tests
     /// <summary>
     /// The colour calibration's preset and HDR commands on the simulated monitor's calibration channel.
     /// </summary>
-    [Collection("Simulated calibration channel")]
+    [Collection("Simulated monitor")]
     public class ColorCalibrationTests : IDisposable
     {
         private const string Serial = SimulatedCalibrationChannel.SerialNumber;

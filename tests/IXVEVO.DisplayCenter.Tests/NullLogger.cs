@@ -4,7 +4,7 @@ using System.Diagnostics.Tracing;
 
 namespace IXVEVO.DisplayCenter.Tests
 {
-    internal sealed class NullLogger : ILogger
+    internal sealed class NullLogger : ILogger, IXVEVO.Displays.Log.ILogger
     {
         public void Clean() { }
         public void LogException(string source, Exception ex) { }

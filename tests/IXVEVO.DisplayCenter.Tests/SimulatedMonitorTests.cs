@@ -13,6 +13,7 @@ using Xunit;
 
 namespace IXVEVO.DisplayCenter.Tests
 {
+    [Collection("Simulated monitor")]
     public class SimulatedMonitorTests
     {
         private const string Serial = SimulatedMonitorDevice.SerialNumber;

@@ -1,0 +1,105 @@
+using IXVEVO.DisplayCenter.Common.Enums;
+using IXVEVO.DisplayCenter.Common.Interfaces;
+using IXVEVO.DisplayCenter.Common.Struct;
+using IXVEVO.DisplayCenter.SDKBridge.Handlers;
+using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
+using IXVEVO.DisplayCenter.SDKBridge.Mappers;
+using IXVEVO.DisplayCenter.SDKBridge.Mappers.EnumMappers;
+using IXVEVO.DisplayCenter.SDKBridge.Services;
+using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Utilities;
+using IXVEVO.Stubs.SimulatedMonitor;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace IXVEVO.DisplayCenter.Tests
+{
+    /// <summary>
+    /// The monitor jobs through the SDK bridge's display service and calibration handler, as its
+    /// DisplayHandler builds them, down to the simulated monitor. DisplayHandler itself holds WPF
+    /// types, which do not load on Linux.
+    /// </summary>
+    [Collection("Simulated monitor")]
+    public class DisplayServiceTests
+    {
+        private const string Serial = SimulatedMonitorDevice.SerialNumber;
+        private readonly DisplayService service;
+        private readonly ICalibrationHandler calibration;
+
+        public DisplayServiceTests()
+        {
+            Environment.SetEnvironmentVariable("IXVEVO_MONITOR_DEVICE", "simulated");
+            service = new DisplayService(new LogMapper(new NullLogger()));
+            calibration = new CalibrationHandler(service);
+            Assert.Equal(Serial, service.GetDisplays().Single().SerialNumber);
+            Assert.True(service.InitializeDisplay(Serial));
+        }
+
+        [Fact]
+        public void Settings_AreSetAndReadBack_WithTheAppsValues()
+        {
+            Assert.True(service.SetBrightness(Serial, 65));
+            Assert.True(service.GetBrightness(Serial, out int brightness));
+            Assert.Equal(65, brightness);
+
+            Assert.True(service.SetInputSelect(Serial, VCPSubFunction.HDMI1));
+            Assert.True(service.GetInputSelect(Serial, out VCPSubFunction input));
+            Assert.Equal(SubVcpFunction.HDMI1, VCPFunctionMapper.MapEnumByName<VCPSubFunction, SubVcpFunction>(input));
+
+            Assert.True(service.SetDisplaySpeakerVolume(Serial, 30));
+            Assert.True(service.GetDisplaySpeakerVolume(Serial, out int volume));
+            Assert.Equal(30, volume);
+        }
+
+        [Fact]
+        public void FeatureTheMonitorLacks_IsReportedAsMissing()
+        {
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.ReadingError, service.GetConferencingMode(Serial, out _));
+            Assert.False(service.SetInputSelect(Serial, VCPSubFunction.USBC1));
+        }
+
+        [Fact]
+        public async Task Calibration_MeasuresThePatches_SavesItsReport_AndRestartsTheReminder()
+        {
+            Assert.True(calibration.IsCalibrationSupported(Serial));
+            calibration.ResetCalibrationValues();
+            calibration.SetGamutType("P3");
+            calibration.SetWhitePoint("D65");
+            calibration.SetGammaValue("2.2");
+            calibration.SetCalibrationPresetName("Studio P3");
+            var done = new TaskCompletionSource<List<ValidationData>>();
+            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
+
+            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
+            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal(7, patches.Count);
+            Assert.All(patches, patch => Assert.True(patch.DeltaE < 1, $"{patch.Name}: {patch.DeltaE}"));
+            Assert.True(service.GetCalibrationReport(Serial, Presets.DisplayP3, out string json));
+            var report = Newtonsoft.Json.JsonConvert.DeserializeObject<Common.Models.CalibrationReportData>(json);
+            Assert.Equal("Studio P3", report.PresetName);
+            Assert.Equal(patches.Select(patch => patch.Name), report.PatternData.Select(pattern => pattern.PatternName));
+            Assert.True(calibration.CreateIccProfile());
+            MonitorHelper.Instance.GetContinuousVCPFeatureValue(Serial, ExternalDisplayControl.Enumerations.VCPMasterFunction.DisplayUsageTime, out int hours);
+            Assert.Equal(hours, calibration.CalibrationReminder.CalibrationReminderHandler.ReadSavedData().Single(item => item.SerialNumber == Serial).BackLightHours);
+        }
+
+        [Fact]
+        public async Task Validation_AgainstAnotherGamut_ShowsTheDifference()
+        {
+            calibration.ResetCalibrationValues();
+            calibration.SetGamutType("sRGB/BT.709");
+            var done = new TaskCompletionSource<List<ValidationData>>();
+            calibration.ValidationSucceeded += results => done.TrySetResult(results);
+
+            calibration.ValidateCalibration(Serial);
+            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.True(patches.Single(patch => patch.Name == "Green 100").DeltaE > 5);
+            Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
+        }
+    }
+}
