@@ -17,6 +17,7 @@ using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
 using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
 using IXVEVO.ExternalDisplayControl.Model.Installer;
+using IXVEVO.ExternalDisplayControl.Model.Scheduler;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using System.Collections.Generic;
@@ -48,6 +49,7 @@ namespace IXVEVO.ExternalDisplayControl
             AudioHandler = new RealtekHIDHandler(logger);
             WindowHandler = EventWindowHandler.Instance;
             Calibration = new CalibrationHandler();
+            PowerSchedulerHandler = new PowerSchedulerHandler(MonitorHelperInstance, SavedSettingsFolder);
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }

@@ -1,5 +1,4 @@
-using IXVEVO.DisplayCenter.Common.Enums;
-using IXVEVO.DisplayCenter.Common.Interfaces;
+using SubVcpFunction = IXVEVO.DisplayCenter.Common.Enums.SubVcpFunction;
 using IXVEVO.DisplayCenter.Common.Struct;
 using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
@@ -7,10 +6,13 @@ using IXVEVO.DisplayCenter.SDKBridge.Mappers;
 using IXVEVO.DisplayCenter.SDKBridge.Mappers.EnumMappers;
 using IXVEVO.DisplayCenter.SDKBridge.Services;
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Model.Scheduler;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using IXVEVO.Stubs.SimulatedMonitor;
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
@@ -59,6 +61,30 @@ namespace IXVEVO.DisplayCenter.Tests
         {
             Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.ReadingError, service.GetConferencingMode(Serial, out _));
             Assert.False(service.SetInputSelect(Serial, VCPSubFunction.USBC1));
+        }
+
+        [Fact]
+        public void PowerSchedule_IsSaved_AndPowersTheMonitorOffOnItsDaysOnly()
+        {
+            Assert.False(service.EnableScheduler(Serial, SchedulerAction.Sleep, "22:30", SchedulerOccurrence.CustomDays));
+            Assert.True(service.EnableScheduler(Serial, SchedulerAction.PowerOff, "22:30", SchedulerOccurrence.Weekdays));
+            var data = new ArrayList();
+            Assert.True(service.GetSchedulerDetails(Serial, ref data));
+            Assert.Equal(new object[] { SchedulerAction.PowerOff, "22:30", SchedulerOccurrence.Weekdays, string.Empty }, data.ToArray());
+
+            string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IXVEVO", "IXVEVO External Control", "Settings");
+            var scheduler = new PowerSchedulerHandler(MonitorHelper.Instance, settings);
+            Assert.True(service.SetPowerMode(Serial, VCPSubFunction.On));
+            scheduler.Poll(new DateTime(2026, 12, 26, 23, 0, 0));
+            scheduler.Poll(new DateTime(2026, 12, 28, 22, 0, 0));
+            Assert.True(service.GetPowerMode(Serial, out VCPSubFunction mode));
+            Assert.Equal(VCPSubFunction.On, mode);
+            scheduler.Poll(new DateTime(2026, 12, 28, 22, 31, 0));
+            Assert.True(service.GetPowerMode(Serial, out mode));
+            Assert.Equal(VCPSubFunction.Off, mode);
+
+            Assert.True(service.DisableScheduler(Serial));
+            Assert.False(service.GetSchedulerDetails(Serial, ref data));
         }
 
         [Fact]

@@ -649,6 +649,7 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         None,
         Off,
         On,
+        Standby,
         Enable,
         Disable,
         Brightness,

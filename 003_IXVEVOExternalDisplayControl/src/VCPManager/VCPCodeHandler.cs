@@ -62,7 +62,12 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                 Function = VCPMasterFunction.AudioMuteOrScreenBlank, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.SPEAKER_MUTE, 0x01 }, { VCPSubFunction.SPEAKER_UNMUTE, 0x02 } }
             },
-            new VCPCode { Function = VCPMasterFunction.DisplayFirmwareLevel, Code = 0xC9, FeatureType = FeatureType.Continuous }
+            new VCPCode { Function = VCPMasterFunction.DisplayFirmwareLevel, Code = 0xC9, FeatureType = FeatureType.Continuous },
+            new VCPCode
+            {
+                Function = VCPMasterFunction.PowerMode, Code = 0xD6, FeatureType = FeatureType.NonContinuous,
+                Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.On, 0x01 }, { VCPSubFunction.Standby, 0x04 }, { VCPSubFunction.Off, 0x05 } }
+            }
         };
 
         public static VCPCodeHandler Instance
