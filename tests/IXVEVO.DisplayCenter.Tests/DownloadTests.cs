@@ -1,7 +1,11 @@
+using IXVEVO.DisplayCenter.SDKBridge.Mappers;
+using IXVEVO.DisplayCenter.SDKBridge.Services;
 using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate;
 using IXVEVO.ExternalDisplayControl.Model.Installer;
 using IXVEVO.ExternalDisplayControl.Model.FTPDownload;
+using IXVEVO.ExternalDisplayControl.Utilities;
+using IXVEVO.Stubs.SimulatedMonitor;
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -16,6 +20,7 @@ namespace IXVEVO.DisplayCenter.Tests
     /// <summary>
     /// Downloads from a download server of the test's own on this machine.
     /// </summary>
+    [Collection("Simulated monitor")]
     public sealed class DownloadTests : IDisposable
     {
         private readonly HttpListener server = new HttpListener();
@@ -45,6 +50,11 @@ namespace IXVEVO.DisplayCenter.Tests
                     "/displays/DeviceBridge/version.txt" => Encoding.UTF8.GetBytes("2.10.0"),
                     "/displays/DeviceBridge/setup.zip" => new byte[] { 0x50, 0x4B, 1, 2, 3 },
                     "/displays/devicebridge/windows/DB.zip" => InstallerPackage(),
+                    "/displays/FirmwareManifest.json" => Encoding.UTF8.GetBytes("{\"Devices\":[{\"Model\":\"IXVEVO Simulated 27\",\"Version\":\"1.10\",\"File\":\"z27/fw110.zip\"}]}"),
+                    "/displays/z27/fw110.zip" => InstallerPackage(),
+                    "/displays/current/FirmwareManifest.json" => Encoding.UTF8.GetBytes("{\"Devices\":[{\"Model\":\"IXVEVO Simulated 27\",\"Version\":\"1.02\",\"File\":\"fw.zip\"}]}"),
+                    "/displays/broken/FirmwareManifest.json" => Encoding.UTF8.GetBytes("{\"Devices\": ["),
+                    "/displays/old/FirmwareManifest.json" => Encoding.UTF8.GetBytes("{\"Devices\":[{\"Model\":\"IXVEVO Simulated 27\"}]}"),
                     _ => null
                 };
                 context.Response.StatusCode = body == null ? 404 : 200;
@@ -103,6 +113,28 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(File.Exists(Path.Combine(downloadFolder, "DBSetup.exe")));
 
             Assert.False(deviceBridge.InstallBegin(baseUrl + "devicebridge/windows/missing.zip", Path.Combine(downloadFolder, "other")));
+        }
+
+        [Fact]
+        public async Task FirmwareUpdate_IsFoundInTheManifest_ButItsUnsignedUpdaterIsNotRun()
+        {
+            Environment.SetEnvironmentVariable("IXVEVO_MONITOR_DEVICE", "simulated");
+            var service = new DisplayService(new LogMapper(new NullLogger()));
+            service.GetDisplays();
+            service.InitializeFWUpdateService(SimulatedMonitorDevice.SerialNumber);
+            var expected = new (string Folder, FirmwareUpdateError Error)[]
+            {
+                ("none/", FirmwareUpdateError.NoManifestFile), ("broken/", FirmwareUpdateError.ManifestParsingFailure),
+                ("old/", FirmwareUpdateError.ManifestSyntaxMismatch), ("current/", FirmwareUpdateError.DeviceFwAlreadyUptoDate), ("", FirmwareUpdateError.Success)
+            };
+            foreach (var (folder, error) in expected)
+            {
+                MonitorHelper.Instance.BaseFtpUrl = new UriBuilder(baseUrl + folder);
+                Assert.Equal(error, await service.CheckFirmwareUpdateAvailable());
+            }
+
+            Assert.Equal(FirmwareFlashStatus.FAILED, service.DownloadAndFlash());
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "IXVEVO", "firmware", "DBSetup.exe")));
         }
     }
 }
