@@ -12,6 +12,7 @@ using IXVEVO.ExternalDisplayControl.Interfaces.Model.Installer;
 using IXVEVO.ExternalDisplayControl.ITAdministrationFunctions;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Model.Calibration;
+using IXVEVO.ExternalDisplayControl.Model.Camera;
 using IXVEVO.ExternalDisplayControl.Model.ColorPresets;
 using IXVEVO.ExternalDisplayControl.Model.DownloadAndInstall;
 using IXVEVO.ExternalDisplayControl.Model.EnhanceLight;
@@ -50,6 +51,7 @@ namespace IXVEVO.ExternalDisplayControl
             WindowHandler = EventWindowHandler.Instance;
             Calibration = new CalibrationHandler();
             PowerSchedulerHandler = new PowerSchedulerHandler(MonitorHelperInstance, SavedSettingsFolder);
+            CameraHandler = new CameraHandler(MonitorHelperInstance);
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }

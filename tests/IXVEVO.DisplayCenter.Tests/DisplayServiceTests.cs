@@ -88,6 +88,30 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
+        public void CameraSettings_AreSetWithinTheirRange_TheFieldOfViewFollowsTheZoom_AndResetRestoresThem()
+        {
+            var camera = service.CameraHandler;
+            string deviceID = camera.GetAllCameraDevices().Single().DevicePath;
+
+            Assert.True(camera.SetBrightnessStatus(deviceID, 200));
+            Assert.False(camera.SetBrightnessStatus(deviceID, 300));
+            Assert.True(camera.GetBrightnessStatus(deviceID, out var brightness));
+            Assert.Equal((0, 255, 200), (brightness.Minimum, brightness.Maximum, brightness.CurrentValue));
+
+            Assert.True(camera.SetFOVValue(deviceID, FOVType.NARROW, out var zoom));
+            Assert.Equal(400, zoom.CurrentValue);
+            Assert.True(camera.SetZoomStatus(deviceID, 260));
+            Assert.True(camera.GetFOVValue(deviceID, out FOVType fov));
+            Assert.Equal(FOVType.MEDIUM, fov);
+
+            Assert.True(camera.ExecuteCameraReset(deviceID));
+            Assert.True(camera.GetBrightnessStatus(deviceID, out brightness));
+            Assert.Equal(128, brightness.CurrentValue);
+            Assert.True(camera.GetFOVValue(deviceID, out fov));
+            Assert.Equal(FOVType.WIDE, fov);
+        }
+
+        [Fact]
         public async Task Calibration_MeasuresThePatches_SavesItsReport_AndRestartsTheReminder()
         {
             Assert.True(calibration.IsCalibrationSupported(Serial));
