@@ -47,6 +47,14 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(service.GetBrightness(Serial, out int brightness));
             Assert.Equal(65, brightness);
 
+            Assert.True(service.SetContrast(Serial, 40));
+            Assert.True(service.GetContrast(Serial, out int contrast));
+            Assert.Equal(40, contrast);
+
+            Assert.True(service.SetColorPresetValue(Serial, VCPSubFunction.Talor5000k));
+            Assert.True(service.GetColorPresetValue(Serial, out VCPSubFunction preset));
+            Assert.Equal(VCPSubFunction.Talor5000k, preset);
+
             Assert.True(service.SetInputSelect(Serial, VCPSubFunction.HDMI1));
             Assert.True(service.GetInputSelect(Serial, out VCPSubFunction input));
             Assert.Equal(SubVcpFunction.HDMI1, VCPFunctionMapper.MapEnumByName<VCPSubFunction, SubVcpFunction>(input));
