@@ -82,6 +82,7 @@ namespace IXVEVO.ExternalDisplayControl
         {
             _logger.WriteLog(EventLevel.Informational, $"DisplayControls : Initialize - {appLocalDataPath}");
             MonitorHelperInstance.MonitorListDetails = new List<MonitorInfo>();
+            MonitorHelperInstance.SetBaseFtpUrlPath();
         }
 
         public void DeInitialize()
