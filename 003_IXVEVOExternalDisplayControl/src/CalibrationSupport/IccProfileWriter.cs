@@ -71,9 +71,10 @@ namespace IXVEVO.ExternalDisplayControl.CalibrationSupport
         }
 
         /// <summary>
-        /// The matrix from linear RGB to XYZ with white at Y = 1.
+        /// The matrix from linear RGB to XYZ with white at Y = 1, of the xy chromaticities of red,
+        /// green, blue and white.
         /// </summary>
-        private static double[,] RgbToXyz(double[,] xy)
+        internal static double[,] RgbToXyz(double[,] xy)
         {
             double[,] primaries = new double[3, 3];
             for (int i = 0; i < 3; i++)

@@ -73,6 +73,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         private double[] customGamut, customWhitePoint;
         private int brightness, presetNumber;
         private volatile bool stopReading;
+        private double[,] lastMeasurement;
 
         public event Action<ExecutionStatus> GLHubDriverDownloadStatusChanged;
         public event Action<ExecutionStatus> GLHubDriverInstallationStatusChanged;
@@ -455,8 +456,6 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             report = File.Exists(file) ? File.ReadAllText(file) : string.Empty;
             return report.Length > 0;
         }
-
-        private double[,] lastMeasurement;
 
         private static string IccProfilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "IXVEVO", "IXVEVO External Control", "Calibration", "Calibrated.icc");
 
