@@ -12,6 +12,7 @@ using IXVEVO.DesktopPartition.Controls;
 using IXVEVO.DesktopPartition.Helper;
 using IXVEVO.DesktopPartition.Interfaces;
 using IXVEVO.DesktopPartition.Interop;
+using IXVEVO.DesktopPartition.Interop.NativeMethod;
 using IXVEVO.DesktopPartition.Interop.Structures;
 using IXVEVO.DesktopPartition.Model;
 using IXVEVO.ExternalControl.Log;

@@ -17,6 +17,7 @@ using IXVEVO.DesktopPartition.Interfaces;
 using IXVEVO.DesktopPartition.Interop.Structures;
 using IXVEVO.DesktopPartition.Helper;
 using IXVEVO.DesktopPartition.Controls;
+using IXVEVO.DesktopPartition.Interop.NativeMethod;
 using IXVEVO.ExternalControl.Log;
 using Rect = System.Windows.Rect;
 

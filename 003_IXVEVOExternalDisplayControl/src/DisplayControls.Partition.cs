@@ -1,9 +1,11 @@
 /*
  * The desktop partition members of IDisplayControls. DisplayControls hands them to the desktop
  * partition handler (part 002), with the chosen monitor's work area in device-independent pixels
- * where the handler places a preview or overlay, and the current DPI where it moves a window.
- * Without a handler the calls do nothing and report nothing found.
+ * where the handler places a preview or overlay, and the current DPI where it moves a window. The
+ * partitions, rectangles and dropped windows pass between this part's types and the handler's.
+ * The handler is built on Windows only; without it the calls do nothing and report nothing found.
  */
+using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.DesktopPartition.Interfaces;
 using IXVEVO.ExternalDisplayControl.Helpers;
 using IXVEVO.ExternalDisplayControl.Interfaces;
@@ -12,9 +14,13 @@ using IXVEVO.ExternalDisplayControl.Model.DesktopPartition;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
 using static IXVEVO.ExternalDisplayControl.Interops.EventHooks;
+using Zone = IXVEVO.DesktopPartition.Model.Partition;
+using IZone = IXVEVO.DesktopPartition.Interfaces.IPartition;
+using ZoneRectModel = IXVEVO.DesktopPartition.Model.PartitionRectModel;
 
 namespace IXVEVO.ExternalDisplayControl
 {
@@ -22,10 +28,13 @@ namespace IXVEVO.ExternalDisplayControl
     {
         public IDesktopPartitionHandler DesktopPartitionHandler { get; set; }
 
-        public event DragDropEventDelegate OnWindowDropped
+        public event DragDropEventDelegate OnWindowDropped;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void CreateDesktopPartitionHandler(ILogger logger)
         {
-            add { if (DesktopPartitionHandler != null) DesktopPartitionHandler.OnWindowDropped += value; }
-            remove { if (DesktopPartitionHandler != null) DesktopPartitionHandler.OnWindowDropped -= value; }
+            DesktopPartitionHandler = new IXVEVO.DesktopPartition.DesktopPartitionHandler(logger);
+            DesktopPartitionHandler.OnWindowDropped += e => OnWindowDropped?.Invoke(new Interops.DragDropEventArgs(e.HWND, e.Pt.x, e.Pt.y));
         }
 
         /// <summary>
@@ -67,21 +76,24 @@ namespace IXVEVO.ExternalDisplayControl
         public List<IPartition> GetCurrentDesktopPartition(string serialNumber, out bool isCustom)
         {
             isCustom = false;
-            return DesktopPartitionHandler?.GetPartition(serialNumber, out isCustom);
+            return ToPartitions(DesktopPartitionHandler?.GetPartition(serialNumber, out isCustom));
         }
 
         public List<IPartition> GetCurrentDesktopPartition(string serialNumber, out bool isCustom, out ulong ID)
         {
             isCustom = false;
             ID = 0;
-            return DesktopPartitionHandler?.GetPartition(serialNumber, out isCustom, out ID);
+            return ToPartitions(DesktopPartitionHandler?.GetPartition(serialNumber, out isCustom, out ID));
         }
 
         public void SetCustomDesktopPartition(string serialNumber, List<IPartition> partitions, double actualHeight, double actualWidth)
         {
             if (MonitorHelperInstance.GetMonitorInfo(serialNumber, out MonitorInfo monitor))
             {
-                DesktopPartitionHandler?.SetCustomPartition(serialNumber, MonitorArea(monitor), partitions, actualHeight, actualWidth);
+                DesktopPartitionHandler?.SetCustomPartition(serialNumber, MonitorArea(monitor), partitions.Select(partition => (IZone)new Zone(partition.Index, partition.Row, partition.Column, partition.RowSpan, partition.ColSpan, partition.CategoryID, partition.TileID, partition.PartitionID)
+                {
+                    Rect = new Rect(partition.Rectangle.X, partition.Rectangle.Y, partition.Rectangle.Width, partition.Rectangle.Height)
+                }).ToList(), actualHeight, actualWidth);
             }
         }
 
@@ -109,7 +121,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         public List<List<IPartition>> GetSupportedStandardDesktopPartitions()
         {
-            return DesktopPartitionHandler?.GetSupportedStandardDesktopPartitions() ?? new List<List<IPartition>>();
+            return DesktopPartitionHandler?.GetSupportedStandardDesktopPartitions().Select(ToPartitions).ToList() ?? new List<List<IPartition>>();
         }
 
         public bool DeleteCustomPartition(string serialNumber, ulong ID)
@@ -119,7 +131,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         public List<ICustomPartition> GetCustomDesktopPartitions(string serialNumber)
         {
-            return DesktopPartitionHandler?.GetCustomDesktopPartitions(serialNumber);
+            return DesktopPartitionHandler?.GetCustomDesktopPartitions(serialNumber)?.Select(partition => (ICustomPartition)new CustomPartition { ID = partition.ID, Partitions = partition.Partitions }).ToList();
         }
 
         public bool IsShiftKeyEnabled()
@@ -136,7 +148,8 @@ namespace IXVEVO.ExternalDisplayControl
         {
             windowtitle = new StringBuilder();
             partitionUniqueId = string.Empty;
-            return DesktopPartitionHandler?.RemovePartitionWindows(hwnd, DisplayUtil.CurrentDPI, out windowtitle, out partitionUniqueId);
+            ZoneRectModel zone = DesktopPartitionHandler?.RemovePartitionWindows(hwnd, DisplayUtil.CurrentDPI, out windowtitle, out partitionUniqueId);
+            return zone == null ? null : new PartitionRectModel { Left = zone.Left, Right = zone.Right, Top = zone.Top, Bottom = zone.Bottom };
         }
 
         public string CheckandGetMonitorSerialNo(int x, int y)
@@ -151,7 +164,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         public bool MoveAppToPartition(string appName, PartitionRectModel rect)
         {
-            return DesktopPartitionHandler?.MoveAppToPartition(appName, rect, DisplayUtil.CurrentDPI) ?? false;
+            return DesktopPartitionHandler?.MoveAppToPartition(appName, new ZoneRectModel { Left = rect.Left, Right = rect.Right, Top = rect.Top, Bottom = rect.Bottom }, DisplayUtil.CurrentDPI) ?? false;
         }
 
         public void ShowMonitorPreview(string serialNumber)
@@ -160,6 +173,25 @@ namespace IXVEVO.ExternalDisplayControl
             {
                 DesktopPartitionHandler?.ShowMonitorPreview(MonitorArea(monitor));
             }
+        }
+
+        /// <summary>
+        /// The handler's zones as this part's partitions, each rectangle cut to whole pixels.
+        /// </summary>
+        private static List<IPartition> ToPartitions(List<IZone> zones)
+        {
+            return zones?.Select(zone => (IPartition)new Partition
+            {
+                Index = zone.Index,
+                Row = zone.Row,
+                Column = zone.Column,
+                RowSpan = zone.RowSpan,
+                ColSpan = zone.ColSpan,
+                CategoryID = zone.CategoryID,
+                TileID = zone.TileID,
+                PartitionID = zone.PartitionID,
+                Rectangle = new System.Drawing.Rectangle((int)zone.Rect.X, (int)zone.Rect.Y, (int)zone.Rect.Width, (int)zone.Rect.Height)
+            }).ToList();
         }
 
         private static Rect MonitorArea(MonitorInfo monitor)

@@ -52,6 +52,11 @@ namespace IXVEVO.ExternalDisplayControl
             Calibration = new CalibrationHandler();
             PowerSchedulerHandler = new PowerSchedulerHandler(MonitorHelperInstance, SavedSettingsFolder);
             CameraHandler = new CameraHandler(MonitorHelperInstance);
+            // The desktop partition's windows, window hooks and registry are Windows calls.
+            if (System.OperatingSystem.IsWindows())
+            {
+                CreateDesktopPartitionHandler(logger);
+            }
         }
 
         public IMonitorHelper MonitorHelperInstance { get; set; }

@@ -14,9 +14,7 @@ using System.Runtime.ExceptionServices;
 using System.Security;
 
 using IXVEVO.DesktopPartition.Interop.Structures;
-using IXVEVO.DesktopPartition.Interop.Threading;
 using IXVEVO.DesktopPartition.Interop.NativeMethod;
-using IXVEVO.DesktopPartition.Interop.Handle;
 using IXVEVO.ExternalControl.Log;
 
 namespace IXVEVO.DesktopPartition.Interop

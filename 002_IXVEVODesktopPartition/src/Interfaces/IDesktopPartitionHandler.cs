@@ -1,15 +1,15 @@
 /*
- * The desktop partition (part 002's DesktopPartitionHandler) as DisplayControls drives it: saved
+ * The desktop partition (DesktopPartitionHandler) as part 003's DisplayControls drives it: saved
  * standard and custom layouts per monitor serial number, their previews and overlay windows on a
  * monitor's area, the drag-and-drop of windows into zones and the restore of saved applications.
  */
-using IXVEVO.ExternalDisplayControl.Interfaces;
-using IXVEVO.ExternalDisplayControl.Model.DesktopPartition;
+using IXVEVO.DesktopPartition.Interfaces;
+using IXVEVO.DesktopPartition.Model;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows;
-using static IXVEVO.ExternalDisplayControl.Interops.EventHooks;
+using static IXVEVO.DesktopPartition.Interop.EventHooks;
 
 namespace IXVEVO.ExternalDisplayControl.DesktopPartition.Interfaces
 {
