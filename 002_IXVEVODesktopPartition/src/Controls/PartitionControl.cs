@@ -79,7 +79,8 @@ namespace IXVEVO.DesktopPartition.Controls
 
             _partitions.Clear();
             ID = BitConverter.ToUInt64(bytes, 0);
-            for (int offset = PartitionUtils._sizeofUInt64; offset + 8 * PartitionUtils._sizeofInt32 <= bytes.Length; offset += 8 * PartitionUtils._sizeofInt32)
+            const int recordSize = 8 * PartitionUtils._sizeofInt32;
+            for (int offset = PartitionUtils._sizeofUInt64; offset + recordSize <= bytes.Length; offset += recordSize)
             {
                 Int32[] values = new Int32[8];
                 for (int i = 0; i < values.Length; i++)
@@ -105,10 +106,10 @@ namespace IXVEVO.DesktopPartition.Controls
                 columns = Math.Max(columns, partition.Column + partition.ColSpan);
             }
 
+            double eachWidth = rect.Width / columns;
+            double eachHeight = rect.Height / rows;
             foreach (IPartition partition in _partitions)
             {
-                double eachWidth = rect.Width / columns;
-                double eachHeight = rect.Height / rows;
                 partition.Rect = new Rect(rect.Left + partition.Column * eachWidth, rect.Top + partition.Row * eachHeight, partition.ColSpan * eachWidth, partition.RowSpan * eachHeight);
             }
             ShowPartitions(rect);
