@@ -9,6 +9,7 @@
  * highlights nothing until that has run.
  */
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;

@@ -2,6 +2,7 @@
  * Message payload naming the menu tab a panel switch should show.
  */
 using CommunityToolkit.Mvvm.Messaging;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 
 namespace IXVEVO.DisplayCenter.UI.Helpers

@@ -45,17 +45,17 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 // then cast to ThemeType without a range check, so an undefined number reaches
                 // ChangeTheme's default branch.
                 _ = int.TryParse(value, out int  _themeValue)? _themeValue: _themeValue = 0;
-                logger?.WriteLog(EventLevel.Informational, "#" + "----HPDC Theme :  " + Enum.GetName(typeof(IXVEVO.DisplayCenter.UI.Enums.ThemeType), _themeValue) + " !---" + "#");
-                IXVEVO.DisplayCenter.UI.Enums.ThemeType themeValue = (IXVEVO.DisplayCenter.UI.Enums.ThemeType)_themeValue;
+                logger?.WriteLog(EventLevel.Informational, "#" + "----HPDC Theme :  " + Enum.GetName(typeof(IXVEVO.DisplayCenter.Enums.ThemeType), _themeValue) + " !---" + "#");
+                IXVEVO.DisplayCenter.Enums.ThemeType themeValue = (IXVEVO.DisplayCenter.Enums.ThemeType)_themeValue;
 
                 switch (themeValue)
                 {
-                    case IXVEVO.DisplayCenter.UI.Enums.ThemeType.Default:
+                    case IXVEVO.DisplayCenter.Enums.ThemeType.Default:
                         ApplyOsTheme();
                         break;
                     default:
                         ApplicationSetter.ThemeValue = _themeValue;
-                        ChangeTheme((IXVEVO.DisplayCenter.UI.Enums.ThemeType)_themeValue);
+                        ChangeTheme((IXVEVO.DisplayCenter.Enums.ThemeType)_themeValue);
                         break;
                 }
             }
@@ -85,15 +85,15 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
             {
                 logger?.WriteLog(EventLevel.Informational, "#" + "----System default theme is Light !---" + "#");
                 logger?.WriteLog(EventLevel.Informational, "Applying Light theme");
-                ApplicationSetter.ThemeValue = (int)IXVEVO.DisplayCenter.UI.Enums.ThemeType.Light;
-                ChangeTheme(IXVEVO.DisplayCenter.UI.Enums.ThemeType.Light);
+                ApplicationSetter.ThemeValue = (int)IXVEVO.DisplayCenter.Enums.ThemeType.Light;
+                ChangeTheme(IXVEVO.DisplayCenter.Enums.ThemeType.Light);
             }
             else
             {
                 logger?.WriteLog(EventLevel.Informational, "#" + "----System default theme is Dark !---" + "#");
                 logger?.WriteLog(EventLevel.Informational, "Applying Dark theme");
-                ApplicationSetter.ThemeValue = (int)IXVEVO.DisplayCenter.UI.Enums.ThemeType.Dark;
-                ChangeTheme(IXVEVO.DisplayCenter.UI.Enums.ThemeType.Dark);
+                ApplicationSetter.ThemeValue = (int)IXVEVO.DisplayCenter.Enums.ThemeType.Dark;
+                ChangeTheme(IXVEVO.DisplayCenter.Enums.ThemeType.Dark);
             }
         }
 
@@ -102,18 +102,18 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
         /// Possible Themes are Dark and Light.
         /// </summary>
         /// <param name="themeValue">the theme to apply</param>
-        public static void ChangeTheme(IXVEVO.DisplayCenter.UI.Enums.ThemeType themeValue)
+        public static void ChangeTheme(IXVEVO.DisplayCenter.Enums.ThemeType themeValue)
         {
             Uri uri;
             // Undefined or Default values load the dark dictionary but are still stored unchanged
             // by the lines after the switch.
             switch (themeValue)
             {
-                case IXVEVO.DisplayCenter.UI.Enums.ThemeType.Dark:
+                case IXVEVO.DisplayCenter.Enums.ThemeType.Dark:
                     uri = new Uri("/Themes/DarkThemeStyle.xaml", UriKind.Relative);
                     ApplicationSetter.IsLightTheme = false;
                     break;
-                case IXVEVO.DisplayCenter.UI.Enums.ThemeType.Light:
+                case IXVEVO.DisplayCenter.Enums.ThemeType.Light:
                     uri = new Uri("/Themes/LightThemeStyle.xaml", UriKind.Relative);
                     ApplicationSetter.IsLightTheme = true;
                     break;

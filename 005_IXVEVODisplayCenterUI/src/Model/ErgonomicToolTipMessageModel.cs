@@ -1,6 +1,7 @@
 /*
  * Message object carrying which ergonomics tooltip is concerned.
  */
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 
 namespace IXVEVO.DisplayCenter.UI.Model

@@ -2,6 +2,7 @@
  * Tracks the last ergonomics tutorial page plus visited pages and tooltips; both lists start
  * empty, so callers can add without null checks.
  */
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using System.Collections.Generic;
 

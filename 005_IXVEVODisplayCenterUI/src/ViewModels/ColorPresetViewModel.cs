@@ -25,7 +25,7 @@ using System.Resources;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
-using Color = IXVEVO.DisplayCenter.UI.Enums.Color;
+using Color = IXVEVO.DisplayCenter.Enums.Color;
 using Resources = IXVEVO.DisplayCenter.UI.Resources.Resources;
 
 

@@ -13,6 +13,7 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.SDKBridge;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.ErgonomicsTutorial;
 using IXVEVO.DisplayCenter.UI.Helpers;

@@ -9,7 +9,7 @@
  * broadcasts the monitor's preset names with WeakReferenceMessenger.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
-using IXVEVO.DisplayCenter.Common.Enums.ColorSpace;
+//@@using IXVEVO.DisplayCenter.Common.Enums.ColorSpace;
 using IXVEVO.DisplayCenter.Common.Struct;
 using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
