@@ -486,7 +486,17 @@ namespace IXVEVO.DisplayCenter.Enums
 
         display = 3,
 
-        audioPopup = 4
+        audioPopup = 4,
+
+        DeviceView = 5,
+
+        SettingsPage = 6,
+
+        ProgressScreen = 7,
+
+        ErganomicsPage = 8,
+
+        FeaturePage = 9
     }
 
     public enum ProfileType

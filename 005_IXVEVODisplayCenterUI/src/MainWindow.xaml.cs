@@ -629,13 +629,13 @@ namespace IXVEVO.DisplayCenter.UI
                             UpdateGridView(monitorScreen);
                             LoadDeviceView();
                             break;
-                        case PageType.About:
+                        case PageType.about:
                             AboutClick();
                             break;
                         case PageType.SettingsPage:
                             LoadSettingsPage();
                             break;
-                        case PageType.Feedback:
+                        case PageType.feedback:
                             FeedBackClick();
                             break;
                         case PageType.ErganomicsPage:
@@ -1036,7 +1036,7 @@ namespace IXVEVO.DisplayCenter.UI
                     WeakReferenceMessenger.Default.Send(new EnhanceLightSoftLight(true));
                     if (string.IsNullOrEmpty(ApplicationSetter.SelectedDeviceSerial))
                     {
-                        ApplicationSetter.SelectedMenu = MenuTab.display;
+                        ApplicationSetter.SelectedMenu = MenuTab.Display;
                     }
 
                     ApplicationSetter.IsDisplayChangeTriggered = false;
@@ -1047,7 +1047,7 @@ namespace IXVEVO.DisplayCenter.UI
                     // holds at this point.
                     VCPErrorCode result = _displayHandler.GetOSDMessageStatus(_monitorDetail.SerialNum,
                         VcpFunction.OSD, out SubVcpFunction osdStatus);
-                    if (result == VCPErrorCode.ERROR_SDK_NOT_INITIALIZED) //Added for local, not showing the OSD proper UI if the monitors are not connected physically.
+                    if (result == VCPErrorCode.DisplayNotFound) //Added for local, not showing the OSD proper UI if the monitors are not connected physically.
                     {
                         _logger.WriteLog(EventLevel.Warning, "Monitor OSD open Error");
                         GridViewHolder.Children.Clear();
@@ -1365,7 +1365,7 @@ namespace IXVEVO.DisplayCenter.UI
                         break;
                     case WindowState.Minimized:
                         ApplicationSetter.IsMinimized = true;
-                        if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                        if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                         {
                             if (ApplicationSetter.IsCameraStreaming)
                             {
@@ -1376,7 +1376,7 @@ namespace IXVEVO.DisplayCenter.UI
                         break;
                     case WindowState.Normal:
                         ApplicationSetter.IsMinimized = false;
-                        if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                        if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                         {
                             if (!ApplicationSetter.IsSettingTabSelected && !ApplicationSetter.IsCameraStreaming)
                             {
@@ -2281,13 +2281,13 @@ namespace IXVEVO.DisplayCenter.UI
                     _logger.WriteLog(EventLevel.Informational, $"Soft Light Window Restore Light type {lightType}");
                     switch (lightType)
                     {
-                        case LightType.Left:
+                        case LightType.LeftRight:
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateLeftColor((byte)RedGreenBluePercentage, r, g, b);
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateRightColor((byte)RedGreenBluePercentage, r, g, b);
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateLightWidth(value, value);
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateCenterOfLeftAndRightOpacity(0);
                             break;
-                        case LightType.Top:
+                        case LightType.TopBottam:
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateTopColor((byte)RedGreenBluePercentage, r, g, b);
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateBottomColor((byte)RedGreenBluePercentage, r, g, b);
                             ((OverlayLighting)(object)monitorDetail.OverlayLighting)?.UpdateLightHeight(value, value);
@@ -2370,7 +2370,7 @@ namespace IXVEVO.DisplayCenter.UI
                 case PBT_APMRESUMEAUTOMATIC:
                     try
                     {
-                        if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                        if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                         {
                             if (!ApplicationSetter.IsMinimized)
                             {

@@ -113,7 +113,7 @@ namespace IXVEVO.DisplayCenter.UI
             services.AddTransient<VideoLevelControlViewModel>();
             services.AddTransient<DesktopPartitionViewModel>();
             services.AddTransient<PowerModeControlViewModel>();
-            services.AddTransient<ColorCalibrationViewModel>();
+            services.AddTransient<ViewModels.ColorCalibrationViewModel>();
             services.AddTransient<EnhanceLightSettingsViewModel>();
             services.AddTransient<ColorBlindPresetViewModel>();
             services.AddTransient<PresenceDetectionViewModel>();

@@ -2,6 +2,7 @@
  * Shows an element only when the bound collection of Color values contains the Color named by the
  * converter parameter, and collapses it otherwise. Conversion works in one direction only.
  */
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using System;
 using System.Collections.ObjectModel;

@@ -10,6 +10,7 @@
 
 using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;

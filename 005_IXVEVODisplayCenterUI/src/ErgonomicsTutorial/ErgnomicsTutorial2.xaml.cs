@@ -13,6 +13,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;

@@ -8,6 +8,7 @@
  * finds its element by XAML name, so the names and the switch cases must stay in step.
  */
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;

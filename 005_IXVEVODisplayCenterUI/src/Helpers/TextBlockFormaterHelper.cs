@@ -8,6 +8,7 @@
  * message over the default weak-reference messenger.
  */
 using CommunityToolkit.Mvvm.Messaging;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.Displays.Log;
 using Microsoft.Extensions.DependencyInjection;
 using System;
@@ -233,7 +234,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
             WeakReferenceMessenger.Default.Send<IXVEVO.DisplayCenter.UI.Helpers.PanelSwitchMessageModel>(new()
             {
 
-                Targettab = IXVEVO.DisplayCenter.UI.Enums.MenuTab.display
+                Targettab = IXVEVO.DisplayCenter.Enums.MenuTab.Display
 
             });
         }

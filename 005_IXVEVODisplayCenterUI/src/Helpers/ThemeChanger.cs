@@ -50,7 +50,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
 
                 switch (themeValue)
                 {
-                    case IXVEVO.DisplayCenter.Enums.ThemeType.Default:
+                    case IXVEVO.DisplayCenter.Enums.ThemeType.OsAutomatic:
                         ApplyOsTheme();
                         break;
                     default:

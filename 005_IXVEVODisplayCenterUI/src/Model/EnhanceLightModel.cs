@@ -554,21 +554,21 @@ namespace IXVEVO.DisplayCenter.UI.Model
                 // overlay error ends at the catch and is logged.
                 switch (_lightType)
                 {
-                    case IXVEVO.DisplayCenter.Enums.LightType.SideLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.LeftRight:
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLeftColor((byte)alpha, red, green, blue);
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRightColor((byte)alpha, red, green, blue);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottomLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottam:
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBottomColor((byte)alpha, red, green, blue);
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateTopColor((byte)alpha, red, green, blue);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.BorderLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Border:
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBorderColor((byte)alpha, red, green, blue);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.RingLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Ring:
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRingColor((byte)alpha, red, green, blue);
                         break;
                 }
@@ -591,22 +591,22 @@ namespace IXVEVO.DisplayCenter.UI.Model
                 // example, size 30 with maximum 50 gives position 0.6.
                 switch (_lightType)
                 {
-                    case IXVEVO.DisplayCenter.Enums.LightType.SideLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.LeftRight:
                         ColorSliderThumbColor = new SolidColorBrush(gscCommonSlider.GetRelativeColor(Convert.ToDouble(lightSize) / 50));
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLightWidth(lightSize, lightSize);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottomLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottam:
                         ColorSliderThumbColor = new SolidColorBrush(gscCommonSlider.GetRelativeColor(Convert.ToDouble(lightSize) / 50));
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLightHeight(lightSize, lightSize);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.BorderLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Border:
                         ColorSliderThumbColor = new SolidColorBrush(gscCommonSlider.GetRelativeColor(Convert.ToDouble(lightSize) / maxLightSize));
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBorderThickness(lightSize);
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.RingLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Ring:
                         ColorSliderThumbColor = new SolidColorBrush(gscCommonSlider.GetRelativeColor(Convert.ToDouble(lightSize) / maxLightSize));
                         ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRingThickness(lightSize);
                         break;
@@ -744,27 +744,27 @@ namespace IXVEVO.DisplayCenter.UI.Model
                 {
                     switch (_lightType)
                     {
-                        case IXVEVO.DisplayCenter.Enums.LightType.SideLight:
+                        case IXVEVO.DisplayCenter.Enums.LightType.LeftRight:
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLeftColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRightColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLightWidth(lightSize, lightSize);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateCenterOfLeftAndRightOpacity(0);
                             break;
 
-                        case IXVEVO.DisplayCenter.Enums.LightType.TopBottomLight:
+                        case IXVEVO.DisplayCenter.Enums.LightType.TopBottam:
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateTopColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBottomColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateLightHeight(lightSize, lightSize);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateCenterOfTopAndBottomOpacity(0);
                             break;
 
-                        case IXVEVO.DisplayCenter.Enums.LightType.BorderLight:
+                        case IXVEVO.DisplayCenter.Enums.LightType.Border:
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBorderColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateBorderThickness(lightSize);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateCenterOfBorderOpacity(0);
                             break;
 
-                        case IXVEVO.DisplayCenter.Enums.LightType.RingLight:
+                        case IXVEVO.DisplayCenter.Enums.LightType.Ring:
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRingColor((byte)alpha, red, green, blue);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRingThickness(lightSize);
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.UpdateRingDiameter(ringDiameter);
@@ -793,20 +793,20 @@ namespace IXVEVO.DisplayCenter.UI.Model
             {
                 switch (_lightType)
                 {
-                    case IXVEVO.DisplayCenter.Enums.LightType.SideLight:
-                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottomLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.LeftRight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.TopBottam:
                         // A fixed maximum that matches the size / 50 thumb scaling in
                         // UpdateLightSize; LightSize is left as it is.
                         MaxLightSize = 50;
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.BorderLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Border:
                         AdjustBorderValueBasedOnScreenSize(((OverlayLighting)_monitorDetail.OverlayLighting)?.Screen?.WorkingArea.Width,
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.Screen.WorkingArea.Height);
                         MinLightSize = 10;
                         break;
 
-                    case IXVEVO.DisplayCenter.Enums.LightType.RingLight:
+                    case IXVEVO.DisplayCenter.Enums.LightType.Ring:
                         AdjustRingValueBasedOnScreenSize(((OverlayLighting)_monitorDetail.OverlayLighting)?.Screen?.WorkingArea.Width,
                             ((OverlayLighting)_monitorDetail.OverlayLighting)?.Screen.WorkingArea.Height);
                         MinLightSize = 50;

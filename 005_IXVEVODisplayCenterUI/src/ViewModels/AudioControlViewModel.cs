@@ -13,6 +13,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;
@@ -243,7 +244,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             AudioPresetVisibility = SupportedValues != null && SupportedValues.Count >= 1 ? Visibility.Visible : Visibility.Collapsed;
 
             // On a failed read, the enable flags and the cached selection stay as they were.
-            if (!_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, vcpFunction, ref currentPreset))
+            if (!_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, vcpFunction, out currentPreset))
             {
                 return;
             }
@@ -293,7 +294,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SubVcpFunction inputSource = default;
                 // A failed read is only logged; inputSource keeps its default and the volume is
                 // read for that value.
-                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, ref inputSource))
+                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, out inputSource))
                 {
                     _logger.WriteLog(EventLevel.Warning, "LoadSpekerVolume: GetInputSelect failed.");
                 }
@@ -342,7 +343,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
 
                 SubVcpFunction inputSource = default;
-                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, ref inputSource))
+                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, out inputSource))
                 {
                     _logger.WriteLog(EventLevel.Warning, "LoadSpekerVolume: GetInputSelect failed.");
                 }
@@ -433,7 +434,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void SyncMicrophoneNoiseCancellation(VcpFunction vcpFunction = VcpFunction.MicrophoneNoiseCancellation)
         {
             SubVcpFunction currentValue = default;
-            if (_displayHandler.AudioHandler.GetMicrophoneNoiseCancellation(_monitorDetail.SerialNum, ref currentValue))
+            if (_displayHandler.AudioHandler.GetMicrophoneNoiseCancellation(_monitorDetail.SerialNum, out currentValue))
             {
                 selectedMicrophonePreset = currentValue == SubVcpFunction.MicrophoneNoiseCancellationOn ? TRUE : FALSE;
                 OnPropertyRaised("SelectedMicrophonePreset");
@@ -466,7 +467,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void SyncAINoiseCancellation(VcpFunction vcpFunction)
         {
             SubVcpFunction currentValue = default;
-            if (_displayHandler.AudioHandler.GetAINoiseCancellation(_monitorDetail.SerialNum, ref currentValue))
+            if (_displayHandler.AudioHandler.GetAINoiseCancellation(_monitorDetail.SerialNum, out currentValue))
             {
                 selectedAINoisePreset = currentValue == SubVcpFunction.AINoiseCancellationOn ? TRUE : FALSE;
                 OnPropertyRaised("SelectedAINoisePreset");
@@ -517,7 +518,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             SubVcpFunction currentValue = default;
             // TRUE only when the read succeeds and reports On; a failed read counts as off.
-            return _displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.DTXVirtualX, ref currentValue)
+            return _displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.DTXVirtualX, out currentValue)
                 && currentValue == SubVcpFunction.DTXVirtualXOn ? TRUE : FALSE;
         }
 
@@ -528,7 +529,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void LoadConferenceMode(VcpFunction vcpFunction = VcpFunction.None)
         {
             SubVcpFunction currentMode = default;
-            if (!valueChanging && _displayHandler.GetConferencingMode(_monitorDetail.SerialNum, ref currentMode) == VCPErrorCode.Success)
+            if (!valueChanging && _displayHandler.GetConferencingMode(_monitorDetail.SerialNum, out currentMode) == VCPErrorCode.Success)
             {
                 selectedConferenceMode = currentMode;
                 OnPropertyRaised("SelectedConferenceMode");
@@ -538,7 +539,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void LoadMicrophoneMode(VcpFunction vcpFunction = VcpFunction.None)
         {
             SubVcpFunction currentMode = default;
-            if (!valueChanging && _displayHandler.GetMicrophoneMode(_monitorDetail.SerialNum, ref currentMode))
+            if (!valueChanging && _displayHandler.GetMicrophoneMode(_monitorDetail.SerialNum, out currentMode))
             {
                 // Derived from the conference mode field and MicrophonePresetVisibility, and
                 // updated only when the mode read succeeds.
@@ -557,7 +558,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void SyncAudioMenuStatus(VcpFunction vcpFunction = VcpFunction.AudioMenuStatus)
         {
             SubVcpFunction menuStatus = default;
-            if (_displayHandler.GetAudioMenuStatus(_monitorDetail.SerialNum, ref menuStatus) == VCPErrorCode.Success)
+            if (_displayHandler.GetAudioMenuStatus(_monitorDetail.SerialNum, out menuStatus) == VCPErrorCode.Success)
             {
                 // Any status other than AudioMenuDisabled counts as enabled.
                 bool isEnabled = menuStatus != SubVcpFunction.AudioMenuDisabled;
@@ -606,7 +607,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SubVcpFunction inputSource = default;
                 // Unlike the loaders, a failed input read stops here with false, because the write
                 // target cannot be chosen.
-                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, ref inputSource))
+                if (!_displayHandler.GetInputSelect(_monitorDetail.SerialNum, out inputSource))
                 {
                     _logger.WriteLog(EventLevel.Warning, "SetSpeakerVolume: GetInputSelect failed.");
                     return false;
@@ -829,7 +830,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         SubVcpFunction currentPreset = default;
                         // The read result is not checked. Assigning through the setter writes to
                         // the monitor only when the value differs from the cached preset.
-                        _displayHandler.AudioHandler.GetAudioPresetStatus(_monitorDetail.SerialNum, ref currentPreset);
+                        _displayHandler.AudioHandler.GetAudioPresetStatus(_monitorDetail.SerialNum, out currentPreset);
                         SelectedAudioPreset = currentPreset;
                         BasicEnabled = false;
                         AudioPresetEnabled = true;

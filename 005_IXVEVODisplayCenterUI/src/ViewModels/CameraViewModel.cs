@@ -31,6 +31,7 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using IXVEVO.Displays.Log;
 using IXVEVO.DisplayCenter.UI.Helpers;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Model;
 using IXVEVO.DisplayCenter.UI.Views;
@@ -555,7 +556,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
                 else if (_displayHandler?.CameraHandler == null && SelectedDevice != null)
                 {
-                    if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                    if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                     {
                         foreach (var item in Devices)
                         {
@@ -658,7 +659,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 // the camera or light page is shown, and the scan ends either way.
                                 if (device.DevicePath == SelectedDevice?.DevicePath)
                                 {
-                                    if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                                    if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                                     {
                                         _logger.WriteLog(EventLevel.Informational, "Current camera instance matches with the camera in the camera list ");
                                         SetSelectedDevice(device);
@@ -690,11 +691,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 // No device is selected yet. On the camera or light page the first
                                 // camera is selected and started. After that first iteration,
                                 // later iterations compare against it in the branch above.
-                                if (ApplicationSetter.SelectedMenu == MenuTab.camera || ApplicationSetter.SelectedMenu == MenuTab.enhanceLight)
+                                if (ApplicationSetter.SelectedMenu == MenuTab.Camera || ApplicationSetter.SelectedMenu == MenuTab.EnhancedLight)
                                 {
                                     SetSelectedDevice(Devices[0]);
                                     ErrorText = Visibility.Collapsed;
-                                    if (ApplicationSetter.SelectedMenu == MenuTab.camera)
+                                    if (ApplicationSetter.SelectedMenu == MenuTab.Camera)
                                     {
                                         // Zoom-in is shown only on the camera page, not on the
                                         // light page.
@@ -984,7 +985,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // whiteBalanceToggleValue starts at the enum default and is compared with Auto
                 // after the call fills it.
                 _displayHandler.CameraHandler.GetVideoControlFlag(selectedDevice.DevicePath,
-                    CameraEnums.VideoProcAmpProperty.VideoProcAmp_WhiteBalance, ref whiteBalanceToggleValue);
+                    CameraEnums.VideoProcAmpProperty.VideoProcAmp_WhiteBalance, out whiteBalanceToggleValue);
 
                 // This goes through the property setter, so if the mode differs from the stored
                 // one it is also written to the camera, sending TRUE for auto or the current white
@@ -1077,7 +1078,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 FOVVisibility = (selectedDevice.DevicePath.Contains("vid_0408&pid_5455")) ? Visibility.Visible : Visibility.Collapsed;
                 ZoomSlider = Visibility.Visible;
                 // Zoom-in is shown only on the camera page and only while auto framing is off.
-                if (ApplicationSetter.SelectedMenu == MenuTab.camera && !AutoFrameToggle)
+                if (ApplicationSetter.SelectedMenu == MenuTab.Camera && !AutoFrameToggle)
                 {
                     ZoomIn = Visibility.Visible;
                 }
@@ -1112,7 +1113,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             CameraEnums.FOVType fovStatus = default;
             // The call returns whether the preset could be read, and fovStatus receives the preset
             // itself.
-            var fovValue = _displayHandler.CameraHandler.GetFOVValue(selectedDevice?.DevicePath, ref fovStatus);
+            var fovValue = _displayHandler.CameraHandler.GetFOVValue(selectedDevice?.DevicePath, out fovStatus);
             if (fovValue)
             {
                 currZoomValue = SelectedZoomValue;
@@ -1279,7 +1280,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 autoFrameToggle = status;
             }
-            else if (_displayHandler.CameraHandler.GetAICameraAutoFramingWithVCP(_monitorDetail.SerialNum, ref result))
+            else if (_displayHandler.CameraHandler.GetAICameraAutoFramingWithVCP(_monitorDetail.SerialNum, out result))
             {
                 // The VCP reply is compared as an int with the on value, so any other reply,
                 // including the off value, counts as off.
@@ -1299,7 +1300,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 backgroundBlurToggle = status;
             }
-            else if (_displayHandler.CameraHandler.GetAICameraBGBlurWithVCP(_monitorDetail.SerialNum, ref result))
+            else if (_displayHandler.CameraHandler.GetAICameraBGBlurWithVCP(_monitorDetail.SerialNum, out result))
             {
                 // Only the blur-on value counts as on. Any other VCP reply turns the toggle off.
                 backgroundBlurToggle = (int)result == (int)SubVcpFunction.BackgroundBlurOn;
@@ -1318,7 +1319,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 cameraHDRToggle = status;
             }
-            else if (_displayHandler.CameraHandler.GetAICameraHDRWithVCP(_monitorDetail.SerialNum, ref result))
+            else if (_displayHandler.CameraHandler.GetAICameraHDRWithVCP(_monitorDetail.SerialNum, out result))
             {
                 cameraHDRToggle = (int)result == (int)SubVcpFunction.HdrOn;
             }

@@ -378,7 +378,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             displayHandler.GetColorBlindFilterStrength(monitorDetail?.SerialNum, out int shiftStrength);
             // Passed by ref, so it needs a starting value; the handler overwrites it.
             ColorBlindFilterType selectedType = default;
-            displayHandler.GetColorBlindFilterType(monitorDetail.SerialNum, ref selectedType);
+            displayHandler.GetColorBlindFilterType(monitorDetail.SerialNum, out selectedType);
             preferredColorShift = isColorblindFilterEnabled;
             selectedBlindList = CBTypetoResourceString(selectedType);
             selectedFilterStrength = shiftStrength;
@@ -491,10 +491,10 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void CheckVisibility()
         {
             ColorBlindFilterPlatformStatus colorFilterPlatformStatus = default;
-            displayHandler.GetColorBlindFilterPlatformStatus(monitorDetail.SerialNum, ref colorFilterPlatformStatus);
+            displayHandler.GetColorBlindFilterPlatformStatus(monitorDetail.SerialNum, out colorFilterPlatformStatus);
             displayHandler.GetColorBlindFilterStatus(monitorDetail.SerialNum, out bool isColorblindFilterEnabled);
             ColorBlindFilterType selectedType = default;
-            displayHandler.GetColorBlindFilterType(monitorDetail.SerialNum, ref selectedType);
+            displayHandler.GetColorBlindFilterType(monitorDetail.SerialNum, out selectedType);
             displayHandler.GetColorBlindFilterStrength(monitorDetail.SerialNum, out int shiftStrength);
 
             preferredColorShift = isColorblindFilterEnabled;
@@ -553,7 +553,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateUIVisibility()
         {
             ColorBlindFilterPlatformStatus colorFilterPlatformStatus = default;
-            displayHandler.GetColorBlindFilterPlatformStatus(monitorDetail.SerialNum, ref colorFilterPlatformStatus);
+            displayHandler.GetColorBlindFilterPlatformStatus(monitorDetail.SerialNum, out colorFilterPlatformStatus);
 
             // Only Inactive is promoted here; a Closed prompt stays Closed for the life of the
             // view model.
@@ -626,7 +626,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             try
             {
-                ColorBlindFilterType colorBlindFilterType = ColorBlindFilterType.NONE;
+                ColorBlindFilterType colorBlindFilterType = ColorBlindFilterType.None;
                 if (filterType == Resources.Resources.Deuteranopia) { colorBlindFilterType = ColorBlindFilterType.DEUTERANOPIA; }
                 else if (filterType == Resources.Resources.Protanopia) { colorBlindFilterType = ColorBlindFilterType.PROTANOPIA; }
                 else if (filterType == Resources.Resources.Tritanopia) { colorBlindFilterType = ColorBlindFilterType.TRITANOPIA; }

@@ -914,7 +914,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
 
                 var splitScreenSubVcp = default(SubVcpFunction);
-                if (displayHandler.GetCurrentSplitScreenMode(Monitor.SerialNum, ref splitScreenSubVcp))
+                if (displayHandler.GetCurrentSplitScreenMode(Monitor.SerialNum, out splitScreenSubVcp))
                 {
                     if (splitScreenSubVcp == SubVcpFunction.SubMode_PowerBySelfSplitScreen_1_1 ||
                         splitScreenSubVcp == SubVcpFunction.SubMode_PowerBySelfSplitScreen_2_1)
@@ -1023,7 +1023,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             logger.WriteLog(EventLevel.Informational, "Checking calibration report button visibility");
             SubVcpFunction report = default(SubVcpFunction);
-            if(displayHandler.GetVCPFeatureValue(this.Monitor.SerialNum, VcpFunction.CalibrationReportSupportStatus, ref report)){
+            if(displayHandler.GetVCPFeatureValue(this.Monitor.SerialNum, VcpFunction.CalibrationReportSupportStatus, out report)){
                 logger.WriteLog(EventLevel.Informational, $"Calibration Report Support Status VCP value: {report}");
                 CalibrationReportButtonVisibility = (report == SubVcpFunction.CalibrationReportSupported) ? Visibility.Visible : Visibility.Collapsed;
                 return;

@@ -104,13 +104,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         // If the write does not return RESULT_OK, the field keeps its old value,
                         // so the getter still reports the state the monitor had before.
-                        if (displayHandler.SetmacOSColorSync(this.monitorDetail.SerialNum, SubVcpFunction.V_MaxOsRgbOption_on) == VCPErrorCode.RESULT_OK)
+                        if (displayHandler.SetmacOSColorSync(this.monitorDetail.SerialNum, SubVcpFunction.V_MaxOsRgbOption_on) == VCPErrorCode.Success)
                         {
                             this.selectedMacOSColorSync = value;
                             this.OnPropertyRaised("selectedMacOSColorSync");
                         }
                     }
-                    else if (displayHandler.SetmacOSColorSync(this.monitorDetail.SerialNum, SubVcpFunction.V_MaxOsRgbOption_off) == VCPErrorCode.RESULT_OK)
+                    else if (displayHandler.SetmacOSColorSync(this.monitorDetail.SerialNum, SubVcpFunction.V_MaxOsRgbOption_off) == VCPErrorCode.Success)
                     {
                         this.selectedMacOSColorSync = value;
                         this.OnPropertyRaised("selectedMacOSColorSync");
@@ -132,13 +132,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     if (value == True)
                     {
-                        if (displayHandler.SetCurrentBlueChannelSetting(this.monitorDetail.SerialNum, SubVcpFunction.V_ColorMode_WhitePoint_BlueChannel) == VCPErrorCode.RESULT_OK)
+                        if (displayHandler.SetCurrentBlueChannelSetting(this.monitorDetail.SerialNum, SubVcpFunction.V_ColorMode_WhitePoint_BlueChannel) == VCPErrorCode.Success)
                         {
                             this.selectedShowBlueChannel = value;
                             this.OnPropertyRaised("selectedShowBlueChannel");
                         }
                     }
-                    else if (displayHandler.SetCurrentBlueChannelSetting(this.monitorDetail.SerialNum, SubVcpFunction.V_ColorMode_WhitePoint_Normal) == VCPErrorCode.RESULT_OK)
+                    else if (displayHandler.SetCurrentBlueChannelSetting(this.monitorDetail.SerialNum, SubVcpFunction.V_ColorMode_WhitePoint_Normal) == VCPErrorCode.Success)
                     {
                         this.selectedShowBlueChannel = value;
                         this.OnPropertyRaised("selectedShowBlueChannel");
@@ -160,13 +160,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     if (value == True)
                     {
-                        if (displayHandler.SetHotPlugInitiateSetting(this.monitorDetail.SerialNum, SubVcpFunction.HotPlugDetect_ExternalHardwareFlow) == VCPErrorCode.RESULT_OK)
+                        if (displayHandler.SetHotPlugInitiateSetting(this.monitorDetail.SerialNum, SubVcpFunction.HotPlugDetect_ExternalHardwareFlow) == VCPErrorCode.Success)
                         {
                             this.selectedHotPlugInitiate = value;
                             this.OnPropertyRaised("selectedHotPlugInitiate");
                         }
                     }
-                    else if (displayHandler.SetHotPlugInitiateSetting(this.monitorDetail.SerialNum, SubVcpFunction.HotPlugDetect_SoftwareControlFlow) == VCPErrorCode.RESULT_OK)
+                    else if (displayHandler.SetHotPlugInitiateSetting(this.monitorDetail.SerialNum, SubVcpFunction.HotPlugDetect_SoftwareControlFlow) == VCPErrorCode.Success)
                     {
                         this.selectedHotPlugInitiate = value;
                         this.OnPropertyRaised("selectedHotPlugInitiate");

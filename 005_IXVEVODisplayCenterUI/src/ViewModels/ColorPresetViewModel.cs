@@ -181,22 +181,22 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Field which holds the DisplayP3.
         /// </summary>
-        private string displayP3 = Resources.DisplayP3;
+        private string displayP3 = Resources.Resources.DisplayP3;
 
         /// <summary>
         /// Field which holds the SRGBD65.
         /// </summary>
-        private string sRGBD65 = Resources.SRGBD65;
+        private string sRGBD65 = Resources.Resources.SRGBD65;
 
         /// <summary>
         /// Field which holds the BT709.
         /// </summary>
-        private string bT709 = Resources.BT709;
+        private string bT709 = Resources.Resources.BT709;
 
         /// <summary>
         /// Field which holds the AdobeRGB.
         /// </summary>
-        private string adobeRGB = Resources.AdobeRGB;
+        private string adobeRGB = Resources.Resources.AdobeRGB;
 
         /// <summary>
         /// Field which holds the sRGB.
@@ -206,32 +206,32 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Field which holds the DesignForWeb.
         /// </summary>
-        private string designForWeb = Resources.DesignForWeb;
+        private string designForWeb = Resources.Resources.DesignForWeb;
 
         /// <summary>
         /// Field which holds the DesignForPrint.
         /// </summary>
-        private string designForPrint = Resources.DesignForPrint;
+        private string designForPrint = Resources.Resources.DesignForPrint;
 
         /// <summary>
         /// Field which holds the Photography.
         /// </summary>
-        private string photography = Resources.Photography;
+        private string photography = Resources.Resources.Photography;
 
         /// <summary>
         /// Field which holds the HDVideo.
         /// </summary>
-        private string hDVideo = Resources.HDVideo;
+        private string hDVideo = Resources.Resources.HDVideo;
 
         /// <summary>
         /// Field which holds the bT709D65.
         /// </summary>
-        private string bT709D65 = Resources.BT709D65;
+        private string bT709D65 = Resources.Resources.BT709D65;
 
         /// <summary>
         /// Field which holds the adobeRGBD65.
         /// </summary>
-        private string adobeRGBD65 = Resources.AdobeRGBD65;
+        private string adobeRGBD65 = Resources.Resources.AdobeRGBD65;
 
         /// <summary>
         /// Collection that holds the supported color list.

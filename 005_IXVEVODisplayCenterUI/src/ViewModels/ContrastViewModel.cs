@@ -142,7 +142,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     DynamicContrastEnable = Visibility.Visible;
                     _logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, "Dynamic Contrast feature available ");
                     SubVcpFunction vcpFunction = default;
-                    _displayHandler.GetDynamicContrast(_monitorDetail.SerialNum, ref vcpFunction);
+                    _displayHandler.GetDynamicContrast(_monitorDetail.SerialNum, out vcpFunction);
                     // ON maps to 1, and every other reading, including the default, maps to 0.
                     selectedDynamicContrast = vcpFunction == SubVcpFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE_ON ? 1 : 0;
                     if (selectedDynamicContrast == 1)
@@ -157,8 +157,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     }
                     SubVcpFunction status = default;
                     SubVcpFunction mode = default;
-                    _displayHandler.GetAmbientLightSensorStatus(_monitorDetail.SerialNum, ref status);
-                    _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref mode);
+                    _displayHandler.GetAmbientLightSensorStatus(_monitorDetail.SerialNum, out status);
+                    _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out mode);
                     // With the ambient light sensor on, or split screen in image-only or partial
                     // mode, the toggle is shown off and locked. Only the field changes here, so no
                     // off command is sent to the monitor.
@@ -214,7 +214,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     if (splitScreenSupport)
                     {
                         SubVcpFunction mode = default;
-                        _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref mode);
+                        _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out mode);
                         if (mode != SubVcpFunction.SDK_FEATURENOTSUPPORTED && (mode == SubVcpFunction.SDK_SPLIT_SCREEN_IMAGE_ONLY || mode == SubVcpFunction.SDK_SPLIT_SCREEN_PARTIAL))
                         {
                             splitScreenStatus = true;
@@ -224,7 +224,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     if (nonLegacyViewingModeSupport)
                     {
                         SubVcpFunction colorPreset = default;
-                        _displayHandler.GetColorPresetValue(_monitorDetail.SerialNum, ref colorPreset);
+                        _displayHandler.GetColorPresetValue(_monitorDetail.SerialNum, out colorPreset);
                         // Only the legacy picture and video presets count here.
                         // HandleContrastVisibility also treats 5400K and 6500K as blocking.
                         if (colorPreset != SubVcpFunction.SDK_FEATURENOTSUPPORTED && (colorPreset == SubVcpFunction.SDK_VIEWING_MODE_LEGACY_PICTURE || colorPreset == SubVcpFunction.SDK_VIEWING_MODE_LEGACY_VIDEO))
@@ -286,7 +286,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         if (await _displayHandler.IsFeatureSupportedAsync(_monitorDetail.SerialNum, VcpFunction.SDK_SPLIT_SCREEN_CIRCUMSTANCE))
                         {
                             SubVcpFunction mode = default;
-                            _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref mode);
+                            _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out mode);
                             if (mode != SubVcpFunction.SDK_FEATURENOTSUPPORTED && (mode == SubVcpFunction.SDK_SPLIT_SCREEN_IMAGE_ONLY || mode == SubVcpFunction.SDK_SPLIT_SCREEN_PARTIAL))
                             {
                                 splitScreenStatus = true;
@@ -296,7 +296,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         if (await _displayHandler.IsFeatureSupportedAsync(_monitorDetail.SerialNum, VcpFunction.SDK_AMBIENT_LIGHT_SENSOR_STATUS))
                         {
                             SubVcpFunction status = default;
-                            _displayHandler.GetAmbientLightSensorStatus(_monitorDetail.SerialNum, ref status);
+                            _displayHandler.GetAmbientLightSensorStatus(_monitorDetail.SerialNum, out status);
                             if (status != SubVcpFunction.SDK_FEATURENOTSUPPORTED && status == SubVcpFunction.SDK_AMBIENT_LIGHT_SENSOR_ON)
                             {
                                 alsOnOffStatus = true;
@@ -442,7 +442,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateUIDynamicContrast()
         {
             SubVcpFunction vcpFunction = default;
-            _displayHandler.GetDynamicContrast(_monitorDetail.SerialNum, ref vcpFunction);
+            _displayHandler.GetDynamicContrast(_monitorDetail.SerialNum, out vcpFunction);
 
             // Runs UpdateUi on the application's UI dispatcher with ON mapped to 1 and any other
             // reading to 0.

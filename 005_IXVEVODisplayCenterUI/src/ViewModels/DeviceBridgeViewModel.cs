@@ -332,7 +332,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateUIFileTransfer()
         {
             SubVcpFunction vcpSubFunction = 0;
-            displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, ref vcpSubFunction);
+            displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, out vcpSubFunction);
             Dispatcher.CurrentDispatcher.Invoke(() => UpdateUi(VcpFunction.DeviceBridgeFileTransfer, vcpSubFunction == SubVcpFunction.DBFileTransferSet ? TRUE : FALSE));
         }
 
@@ -349,7 +349,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             InstallCompleteCommand = new RelayCommand(InstallDoneClick);
             CheckForUpdate = new RelayCommand(UpdateCheck);
 
-            displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.DeviceBridge, ref itAdminValue);
+            displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.DeviceBridge, out itAdminValue);
             SubscribeMsg();
             SetVisibility();
             ExecuteAutoUpdateTask();
@@ -501,7 +501,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 DbInstallVisibility = Visibility.Collapsed;
                 CurrentVersion = RegistryHandler.ReadLocalMachineReg(deviceBridgeRegPath, hpDeviceBridge);
 
-                if (displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, ref vcpSubFunction))
+                if (displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, out vcpSubFunction))
                 {
                     fileTransferCheck = TRUE;
                     displayHandler.SetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, SubVcpFunction.DBFileTransferSet);

@@ -30,7 +30,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             notificationHelper = oSDNotification;
             displayPortModeSupportedValues = _displayHandler.GetSubFeatureValues(monitorDetail.SerialNum, VcpFunction.DisplayPortEnableMode);
             SubVcpFunction currentDispPortMode = 0;
-            _displayHandler.GetCurrentDisplayPortMode(monitorDetail.SerialNum, ref currentDispPortMode);
+            _displayHandler.GetCurrentDisplayPortMode(monitorDetail.SerialNum, out currentDispPortMode);
             selectedDisplayPortMode = currentDispPortMode;
         }
 
@@ -43,7 +43,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                    VCPErrorCode retVal = _displayHandler.SetDisplayPortMode(monitorDetail.SerialNum, value);
 
-                    if (retVal == VCPErrorCode.NO_ERROR)
+                    if (retVal == VCPErrorCode.Success)
                     {
                         selectedDisplayPortMode = value;
                         OnPropertyRaised(nameof(SelectedDisplayPortMode));
@@ -77,7 +77,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateUIDisplayPortMode()
         {
             SubVcpFunction currentDisplayPortValue = 0;
-            _displayHandler.GetCurrentDisplayPortMode(monitorDetail.SerialNum, ref currentDisplayPortValue);
+            _displayHandler.GetCurrentDisplayPortMode(monitorDetail.SerialNum, out currentDisplayPortValue);
             UpdateUi(currentDisplayPortValue);
         }
 

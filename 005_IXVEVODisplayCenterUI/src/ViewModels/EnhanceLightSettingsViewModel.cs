@@ -463,8 +463,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
                 else
                 {
-                    // With no saved or in-memory settings, Natural is selected.
-                    IsLightingTypeSelected = LightType.Natural;
+                    // With no saved or in-memory settings, the border light is selected.
+                    IsLightingTypeSelected = LightType.Border;
                 }
             }
             catch (Exception exception)

@@ -164,7 +164,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // The field and the change notification are updated only when the monitor answers
                 // VCPSuccess; on any other code the stored value stays as it was and no
                 // notification is raised.
-                if (displayHandler.SetPersistentUSBCInputState(monitorDetail.SerialNum, status) == VCPErrorCode.VCPSuccess)
+                if (displayHandler.SetPersistentUSBCInputState(monitorDetail.SerialNum, status) == VCPErrorCode.Success)
                 {
                     switchFromUSBCStatus = value;
                     OnPropertyRaised(nameof(SwitchFromUSBCStatus));

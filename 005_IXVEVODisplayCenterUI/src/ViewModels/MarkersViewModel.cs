@@ -3,7 +3,7 @@
  * center cross, thirds, aspect ratio and color) into bindable properties, and sends each user
  * change to the monitor through the display handler, keyed by the monitor's serial number. Each
  * setter calls the handler first and stores the new value and raises notification only when the
- * call returns VCPErrorCode.Ok, so a rejected write leaves the field at its previous value.
+ * call returns VCPErrorCode.Success, so a rejected write leaves the field at its previous value.
  * InitializeViewModelAsync reads the current settings once. StartOSDSync registers a callback for
  * each marker function with the OSD notification helper; each callback re-reads the whole settings
  * list through UpdateUI, so a change made in the monitor's own menu refreshes all seven values.
@@ -107,7 +107,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         // Only 1 sends MarkerOn. Every other value, including 0, sends MarkerOff.
                         if (value == TRUE)
                         {
-                            if (_displayHandler.SetMarkers(_monitorDetail.SerialNum, SubVcpFunction.MarkerOn) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetMarkers(_monitorDetail.SerialNum, SubVcpFunction.MarkerOn) == VCPErrorCode.Success)
                             {
                                 markerStatus = value;
                                 // MarkerEnabled changes only after the monitor accepts the write,
@@ -118,7 +118,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            if (_displayHandler.SetMarkers(_monitorDetail.SerialNum, SubVcpFunction.MarkerOff) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetMarkers(_monitorDetail.SerialNum, SubVcpFunction.MarkerOff) == VCPErrorCode.Success)
                             {
                                 markerStatus = value;
                                 MarkerEnabled = false;
@@ -154,7 +154,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         if (value == TRUE)
                         {
-                            if (_displayHandler.SetEBUR95SafeArea(_monitorDetail.SerialNum, SubVcpFunction.SafeAreaOn) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetEBUR95SafeArea(_monitorDetail.SerialNum, SubVcpFunction.SafeAreaOn) == VCPErrorCode.Success)
                             {
                                 safeAreaStatus = value;
                                 OnPropertyRaised(nameof(SafeAreaStatus));
@@ -162,7 +162,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            if (_displayHandler.SetEBUR95SafeArea(_monitorDetail.SerialNum, SubVcpFunction.SafeAreaOff) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetEBUR95SafeArea(_monitorDetail.SerialNum, SubVcpFunction.SafeAreaOff) == VCPErrorCode.Success)
                             {
                                 safeAreaStatus = value;
                                 OnPropertyRaised(nameof(SafeAreaStatus));
@@ -194,7 +194,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         if (value == TRUE)
                         {
-                            if (_displayHandler.SetEBUR95CaptionSafeArea(_monitorDetail.SerialNum, SubVcpFunction.CaptionSafeAreaOn) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetEBUR95CaptionSafeArea(_monitorDetail.SerialNum, SubVcpFunction.CaptionSafeAreaOn) == VCPErrorCode.Success)
                             {
                                 captionSafeAreaStatus = value;
                                 OnPropertyRaised(nameof(CaptionSafeAreaStatus));
@@ -202,7 +202,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            if (_displayHandler.SetEBUR95CaptionSafeArea(_monitorDetail.SerialNum, SubVcpFunction.CaptionSafeAreaOff) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetEBUR95CaptionSafeArea(_monitorDetail.SerialNum, SubVcpFunction.CaptionSafeAreaOff) == VCPErrorCode.Success)
                             {
                                 captionSafeAreaStatus = value;
                                 OnPropertyRaised(nameof(CaptionSafeAreaStatus));
@@ -233,7 +233,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         if (value == TRUE)
                         {
-                            if (_displayHandler.SetCenterCrosshair(_monitorDetail.SerialNum, SubVcpFunction.CenterCrossOn) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetCenterCrosshair(_monitorDetail.SerialNum, SubVcpFunction.CenterCrossOn) == VCPErrorCode.Success)
                             {
                                 centerCrossStatus = value;
                                 OnPropertyRaised(nameof(CenterCrossStatus));
@@ -241,7 +241,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            if (_displayHandler.SetCenterCrosshair(_monitorDetail.SerialNum, SubVcpFunction.CenterCrossOff) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetCenterCrosshair(_monitorDetail.SerialNum, SubVcpFunction.CenterCrossOff) == VCPErrorCode.Success)
                             {
                                 centerCrossStatus = value;
                                 OnPropertyRaised(nameof(CenterCrossStatus));
@@ -272,7 +272,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         if (value == TRUE)
                         {
-                            if (_displayHandler.SetThirds(_monitorDetail.SerialNum, SubVcpFunction.ThirdsOn) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetThirds(_monitorDetail.SerialNum, SubVcpFunction.ThirdsOn) == VCPErrorCode.Success)
                             {
                                 thirdsStatus = value;
                                 OnPropertyRaised(nameof(ThirdsStatus));
@@ -280,7 +280,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            if (_displayHandler.SetThirds(_monitorDetail.SerialNum, SubVcpFunction.ThirdsOff) == VCPErrorCode.Ok)
+                            if (_displayHandler.SetThirds(_monitorDetail.SerialNum, SubVcpFunction.ThirdsOff) == VCPErrorCode.Success)
                             {
                                 thirdsStatus = value;
                                 OnPropertyRaised(nameof(ThirdsStatus));
@@ -322,7 +322,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // no try/catch, so an exception from SetColorStatus reaches the caller.
                 if (value != selectedColor && value != SubVcpFunction.none)
                 {
-                    if (_displayHandler.SetColorStatus(_monitorDetail.SerialNum, value) == VCPErrorCode.Ok)
+                    if (_displayHandler.SetColorStatus(_monitorDetail.SerialNum, value) == VCPErrorCode.Success)
                     {
                         selectedColor = value;
                         OnPropertyRaised(nameof(SelectedColor));
@@ -343,7 +343,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // SetAspectRatio returns Ok.
                 if (value != selectedAspectRatio && value != SubVcpFunction.none)
                 {
-                    if (_displayHandler.SetAspectRatio(_monitorDetail.SerialNum, value) == VCPErrorCode.Ok)
+                    if (_displayHandler.SetAspectRatio(_monitorDetail.SerialNum, value) == VCPErrorCode.Success)
                     {
                         selectedAspectRatio = value;
                         OnPropertyRaised(nameof(SelectedAspectRatio));
@@ -357,7 +357,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void SetInitialValues()
         {
-            if (_displayHandler.GetMarkerSettings(_monitorDetail.SerialNum, out List<SubVcpFunction> functions) == VCPErrorCode.Ok)
+            if (_displayHandler.GetMarkerSettings(_monitorDetail.SerialNum, out List<SubVcpFunction> functions) == VCPErrorCode.Success)
             {
                 // A list with fewer than seven entries loads nothing and logs nothing, so every
                 // field keeps its default (0, false, and the enum default).

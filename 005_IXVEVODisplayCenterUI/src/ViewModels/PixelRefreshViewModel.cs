@@ -279,7 +279,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     logger.WriteLog(EventLevel.Informational, $@"IsPixelRefreshRunning: Pixel Refresh  flag is active in Registry");
                     // The monitor's own status decides what happens next; the registry value only
                     // says that a refresh was started at some point.
-                    displayHandler.GetPixelRefreshRunningStatus(monitorDetail.SerialNum, ref refreshStatus);
+                    displayHandler.GetPixelRefreshRunningStatus(monitorDetail.SerialNum, out refreshStatus);
 
                     //if status is 5015 refresh is still in progress
                     if (refreshStatus == SubVcpFunction.PR_REFRESH_SUCCESS_IN_PROGRESS) //5015
@@ -409,7 +409,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 logger.WriteLog(EventLevel.Informational, $@"PixelRefreshViewModel : Inside StartPixelRefreshOperation");
                 // Nothing changes in the UI or the registry unless the monitor accepts the start
                 // command; on failure only a warning is logged and the start page stays.
-                if (displayHandler.StartPixelRefresh(monitorDetail.SerialNum) == VCPErrorCode.NONE)
+                if (displayHandler.StartPixelRefresh(monitorDetail.SerialNum) == VCPErrorCode.Success)
                 {
                     logger.WriteLog(EventLevel.Informational, $@"PixelRefreshViewModel : StartPixelRefreshOperation : Pixel Refresh Started");
                     // The start time is saved before the timer begins, so a restart can resume
@@ -537,7 +537,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SubVcpFunction refreshStatus = new SubVcpFunction();
                 // If the status query itself fails, this tick does nothing and the next tick, 20
                 // seconds later, tries again.
-                if (displayHandler.GetPixelRefreshRunningStatus(monitorDetail.SerialNum, ref refreshStatus) == VCPErrorCode.NONE)
+                if (displayHandler.GetPixelRefreshRunningStatus(monitorDetail.SerialNum, out refreshStatus) == VCPErrorCode.Success)
                 {
                     //if status is not 5015 that operation has completed
                     if (refreshStatus != SubVcpFunction.PR_REFRESH_SUCCESS_IN_PROGRESS) //5015

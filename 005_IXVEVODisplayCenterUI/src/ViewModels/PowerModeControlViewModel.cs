@@ -97,7 +97,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SupportedPowerModeValues = displayHandler.GetSubFeatureValues(monitorDetail.SerialNum, VcpFunction.POWER_MODE);
                 // Reads straight into the backing field, then raises the change so the UI shows
                 // the value without going through the setter.
-                displayHandler.GetPowerMode(monitorDetail.SerialNum, ref selectedPowerMode);
+                displayHandler.GetPowerMode(monitorDetail.SerialNum, out selectedPowerMode);
                 OnPropertyRaised("SelectedPowerMode");
             }
             catch (Exception ex)
@@ -128,7 +128,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // the monitor.
             SubVcpFunction SelectedPowerMode = new SubVcpFunction();
             // When the read fails, the UI keeps its previous value.
-            if (displayHandler.GetPowerMode(monitorDetail.SerialNum, ref SelectedPowerMode))
+            if (displayHandler.GetPowerMode(monitorDetail.SerialNum, out SelectedPowerMode))
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {

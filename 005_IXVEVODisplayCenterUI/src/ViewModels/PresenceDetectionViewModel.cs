@@ -48,7 +48,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // PRESENCE_DETECTION_OFF, and that same number is what gets stored.
                 if (value == TRUE)
                 {
-                    if (displayHandler.SetPresenceDetection(monitorDetail.SerialNum, SubVcpFunction.PRESENCE_DETECTION_ON) == VCPErrorCode.NONE)
+                    if (displayHandler.SetPresenceDetection(monitorDetail.SerialNum, SubVcpFunction.PRESENCE_DETECTION_ON) == VCPErrorCode.Success)
                     {
                         presenceDetection = value;
                         OnPropertyRaised("PresenceDetection");
@@ -56,7 +56,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
                 else
                 {
-                    if (displayHandler.SetPresenceDetection(monitorDetail.SerialNum, SubVcpFunction.PRESENCE_DETECTION_OFF) == VCPErrorCode.NONE)
+                    if (displayHandler.SetPresenceDetection(monitorDetail.SerialNum, SubVcpFunction.PRESENCE_DETECTION_OFF) == VCPErrorCode.Success)
                     {
                         presenceDetection = value;
                         OnPropertyRaised("PresenceDetection");
@@ -98,7 +98,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 logger.WriteLog(EventLevel.Informational, "Presence Detection sViewModel");
                 // On a read error the field keeps its current value, which is 0 (off) before any
                 // read.
-                if (displayHandler.GetPresenceDetection(monitorDetail.SerialNum, ref presenceDetectionResult) == VCPErrorCode.NONE)
+                if (displayHandler.GetPresenceDetection(monitorDetail.SerialNum, out presenceDetectionResult) == VCPErrorCode.Success)
                 {
 
                     // Only an ON result maps to TRUE here, while UpdateUI maps every state except
@@ -131,7 +131,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             SubVcpFunction result = new SubVcpFunction();
             // A failed read leaves the UI unchanged.
-            if (displayHandler.GetPresenceDetection(monitorDetail.SerialNum, ref result) == VCPErrorCode.NONE)
+            if (displayHandler.GetPresenceDetection(monitorDetail.SerialNum, out result) == VCPErrorCode.Success)
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {

@@ -130,7 +130,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // Runs whether or not the apply succeeded, so the flag reflects the resolution
                 // actually held. The comparison ignores case. Setting false re-enters the
                 // PreferredResolution setter, which recomputes the flag from selectedResolution.
-                if (displayHandler.GetPrefferedResolution(monitorDetail.SerialNum, ref prefRes))
+                if (displayHandler.GetPrefferedResolution(monitorDetail.SerialNum, out prefRes))
                 {
                     if (selectedResolution.Equals(prefRes, StringComparison.InvariantCultureIgnoreCase))
                     {
@@ -318,12 +318,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     SetResponseTimeValues();
                     // Reads into the field through ref, bypassing the setter so the value is not
                     // written back, then raises the change by hand.
-                    displayHandler.GetResponseTime(monitorDetail.SerialNum, ref selectedResponseTimeValue);
+                    displayHandler.GetResponseTime(monitorDetail.SerialNum, out selectedResponseTimeValue);
                     OnPropertyRaised(nameof(SelectedResponseTimeValue));
                     if (await displayHandler.IsFeatureSupportedAsync(monitorDetail.SerialNum, VcpFunction.CurrentSplitScreenMode))
                     {
                         SubVcpFunction value = default;
-                        displayHandler.GetCurrentSplitScreenMode(monitorDetail.SerialNum, ref value);
+                        displayHandler.GetCurrentSplitScreenMode(monitorDetail.SerialNum, out value);
                         // Response time is enabled only when split screen reports on or semi-on.
                         ResponseTimeEnabled = value == SubVcpFunction.SplitScreenModeOn
                             || value == SubVcpFunction.SplitScreenModeSemiOn;
@@ -334,7 +334,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     if (await displayHandler.IsFeatureSupportedAsync(monitorDetail.SerialNum, VcpFunction.SplitMode))
                     {
                         SubVcpFunction value = default;
-                        if (displayHandler.GetVCPFeatureValue(monitorDetail.SerialNum, VcpFunction.SplitMode, ref value))
+                        if (displayHandler.GetVCPFeatureValue(monitorDetail.SerialNum, VcpFunction.SplitMode, out value))
                         {
                             ResponseTimeEnabled = value == SubVcpFunction.On;
                         }
@@ -412,7 +412,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         // Reverses the display spacing, " X " to "x", to match the dictionary's
                         // compact form.
                         Frequency = ResolutionCollection.Keys.Where(x => ResolutionCollection[x].Contains(selectedResolution.Replace(" X ", "x"))).ToList();
-                        displayHandler.GetPrefferedResolution(monitorDetail.SerialNum, ref prefRes);
+                        displayHandler.GetPrefferedResolution(monitorDetail.SerialNum, out prefRes);
                         // Written to the field rather than the setter so loading makes no device
                         // call; becomes 0 when the text is not an integer.
                         selectedFrequency = int.TryParse(getFrequency, out int freq) ? freq : 0;
@@ -481,7 +481,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             try
             {
                 SubVcpFunction responseTime = default;
-                if (displayHandler.GetResponseTime(monitorDetail.SerialNum, ref responseTime) == VCPErrorCode.Success)
+                if (displayHandler.GetResponseTime(monitorDetail.SerialNum, out responseTime) == VCPErrorCode.Success)
                 {
                     // Nothing, including the split-screen state, is refreshed unless the monitor's
                     // value differs from the shown one.

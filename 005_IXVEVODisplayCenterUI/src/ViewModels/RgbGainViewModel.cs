@@ -599,7 +599,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             // their earlier values.
                             SubVcpFunction status = default;
                             SubVcpFunction status1 = default;
-                            if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, ref status) &&
+                            if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, out status) &&
                                 status == SubVcpFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_EN)
                             {
                                 logger.WriteLog(EventLevel.Informational, "RGB card:custom color not available , RGBGainAdjustEnabled");
@@ -607,7 +607,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 RGBCardOpacity = 1;
                                 CardVisibility = Visibility.Visible;
                             }
-                            else if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, ref status1) &&
+                            else if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, out status1) &&
                                   status1 == SubVcpFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_DIS)
                             {
                                 logger.WriteLog(EventLevel.Informational, "RGB card:custom color not available , RGBGainAdjustDisabled");
@@ -759,7 +759,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             bool active = false;
             SubVcpFunction customcolor = default;
-            _displayHandler.GetColorPresetValue(_monitorDetail.SerialNum, ref customcolor);
+            _displayHandler.GetColorPresetValue(_monitorDetail.SerialNum, out customcolor);
             if (isLegacy)
             {
                 if (_monitorDetail.IsLegacy)
@@ -777,7 +777,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // false.
                 if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum,
                                                                   VcpFunction.VCP_FEATURE_COLOR_PRESET_EXTENDED,
-                                                                  ref value) && (int)value == 0x0BDA)
+                                                                  out value) && (int)value == 0x0BDA)
                 {
                     active = true;
                 }
@@ -806,7 +806,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             try
             {
                 if (_displayHandler.RGBDownStreamResetMenuToUnityValues(
-                            _monitorDetail.SerialNum) == VCPErrorCode.VCP_SUCCESS)
+                            _monitorDetail.SerialNum) == VCPErrorCode.Success)
                 {
                     _displayHandler.GetRGBGainValue(_monitorDetail.SerialNum,
                                                              VcpFunction.VCP_FEATURE_RED_GAIN,
@@ -961,7 +961,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             // As in CheckVisibilityAsync, a failed read or any other status leaves
                             // the card as it was. Only the enabled case refreshes the slider
                             // values.
-                            if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, ref status) &&
+                            if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, out status) &&
                                 status == SubVcpFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_EN)
                             {
                                 logger.WriteLog(EventLevel.Informational, "RGB card:custom color not available , RGBGainAdjustEnabled");
@@ -970,7 +970,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 CardVisibility = Visibility.Visible;
                                 UpdateCurrentRGBSliderValue();
                             }
-                            else if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, ref status1) &&
+                            else if (_displayHandler.GetRGBGainControlStatus(_monitorDetail.SerialNum, out status1) &&
                                   status1 == SubVcpFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_DIS)
                             {
                                 RGBCardOpacity = 0.3;

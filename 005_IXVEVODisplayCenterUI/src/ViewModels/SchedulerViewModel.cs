@@ -981,7 +981,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // function used for its support check in ConfigureAutoSleepFeatureAsync.
                     case VcpFunction.SchedulerEnable:
                         {
-                            displayHandler.GetAutoSleepModeStatus(monitorDetail.SerialNum, ref result);
+                            displayHandler.GetAutoSleepModeStatus(monitorDetail.SerialNum, out result);
                             bool enabled = result == SubVcpFunction.Enable;
 
                             // The change is raised and logged only when the value differs, so
@@ -998,7 +998,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
                     case VcpFunction.PowerOnLogo:
                         {
-                            displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum, VcpFunction.PowerOnLogo, ref result);
+                            displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum, VcpFunction.PowerOnLogo, out result);
                             bool enabled = result == SubVcpFunction.PowerOnLogoEnable;
 
                             if (powerOnLogoChecked != enabled)
@@ -1011,7 +1011,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                     case VcpFunction.NoInputSignalWarning:
                         {
-                            displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum, VcpFunction.NoInputSignalWarning, ref result);
+                            displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum, VcpFunction.NoInputSignalWarning, out result);
                             bool enabled = result == SubVcpFunction.NoInputSignalWarningEnable;
 
                             if (noInputSignalWarningChecked != enabled)
@@ -1082,7 +1082,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     AutoSleepVisibility = Visibility.Visible;
                     SubVcpFunction currentStatus = default;
-                    displayHandler.GetAutoSleepModeStatus(monitorDetail.SerialNum, ref currentStatus);
+                    displayHandler.GetAutoSleepModeStatus(monitorDetail.SerialNum, out currentStatus);
                     // The backing field is written so the value just read is not sent back to the
                     // device by the setter.
                     autoSleepChecked = currentStatus == SubVcpFunction.Enable;
@@ -1120,7 +1120,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     SubVcpFunction currentStatus = default;
                     displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum,
                         VcpFunction.PowerOnLogo,
-                        ref currentStatus);
+                        out currentStatus);
                     powerOnLogoChecked = currentStatus == SubVcpFunction.PowerOnLogoEnable;
                     this.OnPropertyRaised("PowerOnLogoChecked");
                     logger?.WriteLog(EventLevel.Informational, "Power On Logo Feature Supported");
@@ -1155,7 +1155,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     SubVcpFunction currentStatus = default;
                     displayHandler.GetOSDMessageStatus(monitorDetail.SerialNum,
                         VcpFunction.NoInputSignalWarning,
-                        ref currentStatus);
+                        out currentStatus);
                     noInputSignalWarningChecked = currentStatus == SubVcpFunction.NoInputSignalWarningEnable;
                     this.OnPropertyRaised("NoInputSignalWarningChecked");
                     logger?.WriteLog(EventLevel.Informational, "No Input Signal Warning Feature Supported");

@@ -611,7 +611,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         {
                             // If the current mode cannot be read, this block is skipped. The
                             // corner is still written through PIPPositionStatus below.
-                            if (_displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref currentFunction) && currentFunction != SubVcpFunction.PIPSingleInput)
+                            if (_displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out currentFunction) && currentFunction != SubVcpFunction.PIPSingleInput)
                             {
                                 if(_displayHandler.SetPIPPosition(_monitorDetail.SerialNum, value) == VCPErrorCode.Success)
                                 {
@@ -889,7 +889,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             HideAllBannerImages();
             switch (currentItem)
             {
-                case ScreenLayout.FullScreenSingle:
+                case ScreenLayout.FullScreen:
                     {
                         FullScreenImageVisibility = Visibility.Visible;
                         break;
@@ -899,22 +899,22 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         FullScreenDualImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.VDD:
+                case ScreenLayout.VirtualDualDisplay:
                     {
                         VDDImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.VMD1_3:
+                case ScreenLayout.VDDOneFour:
                     {
                         VMD1_3ImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.VMD3_1:
+                case ScreenLayout.VDDThreeFour:
                     {
                         VMD3_1ImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.VMD:
+                case ScreenLayout.VirtualMultipleDisplay:
                     {
                         VMDImageVisibility = Visibility.Visible;
                         break;
@@ -924,37 +924,37 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         VMD2ImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PBP:
+                case ScreenLayout.PbP:
                     {
                         PBPImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PBP1_3:
+                case ScreenLayout.PbPOneThree:
                     {
                         PBP1_3ImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PBP3_1:
+                case ScreenLayout.PbPThreeOne:
                     {
                         PBP3_1ImageVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PIP_BL:
+                case ScreenLayout.BottomLeft:
                     {
                         PIPBottomLeftVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PIP_BR:
+                case ScreenLayout.BottomRight:
                     {
                         PIPBottomRightVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PIP_TL:
+                case ScreenLayout.TopLeft:
                     {
                         PIPTopLeftVisibility = Visibility.Visible;
                         break;
                     }
-                case ScreenLayout.PIP_TR:
+                case ScreenLayout.TopRight:
                     {
                         PIPTopRightVisibility = Visibility.Visible;
                         break;
@@ -1002,7 +1002,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             logger.WriteLog(EventLevel.Informational, "ScreenLayoutViewModel : Enlarge_Click");
             SubVcpFunction sizeValue = default(SubVcpFunction);
-            if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, ref sizeValue) && sizeValue != SubVcpFunction.PIPMaximumSize)
+            if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, out sizeValue) && sizeValue != SubVcpFunction.PIPMaximumSize)
             {
                 if (_displayHandler.SetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, SubVcpFunction.PIPEnlargeSize))
                 {
@@ -1023,7 +1023,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             logger.WriteLog(EventLevel.Informational, "ScreenLayoutViewModel : Reduce_Click");
             SubVcpFunction sizeValue = default(SubVcpFunction);
-            if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, ref sizeValue) && sizeValue != SubVcpFunction.PIPMinimumSize)
+            if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, out sizeValue) && sizeValue != SubVcpFunction.PIPMinimumSize)
             {
                 if (_displayHandler.SetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, SubVcpFunction.PIPReduceSize))
                 {
@@ -1217,7 +1217,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SubVcpFunction splitScreenValue = default(SubVcpFunction);
                 // The success flag is ignored; on failure splitScreenValue keeps its default and
                 // is matched against the branches below as is.
-                _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref splitScreenValue);
+                _displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out splitScreenValue);
                 selectedPiPPosition = splitScreenValue;
                 // The mode only says PiP, so the actual corner is read separately and stored,
                 // letting the matching corner radio button appear selected.
@@ -1225,7 +1225,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     logger.WriteLog(EventLevel.Informational, $"ScreenLayoutViewModel : SetInitialValues : Selected PiP");
                     SubVcpFunction initialPosition = default(SubVcpFunction);
-                    _displayHandler.GetPIPPosition(_monitorDetail.SerialNum, ref initialPosition);
+                    _displayHandler.GetPIPPosition(_monitorDetail.SerialNum, out initialPosition);
                     selectedPiPPosition = initialPosition;
                     // Both size button pairs start enabled whatever the real size is.
                     // UpdateLayoutValue at the end of this method corrects them from the size the
@@ -1283,7 +1283,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 else
                 {
                     SubVcpFunction splitScreen = default(SubVcpFunction);
-                    if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPPBPQPIPStatus, ref splitScreen) &&
+                    if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPPBPQPIPStatus, out splitScreen) &&
                         splitScreen == SubVcpFunction.PICTURE_BY_PICTURE || splitScreen == SubVcpFunction.PIPPBPQPIP)
                     {
                         // Translates the status values back to Enable and PBP, the inverse of the
@@ -1336,7 +1336,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 FullScreenImageVisibility = Visibility.Visible;
                 FullScreenDualImageVisibility = Visibility.Collapsed;
-                currentItem = ScreenLayout.FullScreenSingle;
+                currentItem = ScreenLayout.FullScreen;
             }
             else 
             { 
@@ -1380,7 +1380,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         {
                             FullScreenImageVisibility = Visibility.Visible;
                             FullScreenDualImageVisibility = Visibility.Collapsed;
-                            currentItem = ScreenLayout.FullScreenSingle;
+                            currentItem = ScreenLayout.FullScreen;
                         }
                         else
                         {
@@ -1395,7 +1395,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.VDD:
                     {
                         VDDImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.VDD;
+                        currentItem = ScreenLayout.VirtualDualDisplay;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Visible;
                         break;
@@ -1404,7 +1404,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.VMD1_3:
                     {
                         VMD1_3ImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.VMD1_3;
+                        currentItem = ScreenLayout.VDDOneFour;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Visible;
                         break;
@@ -1412,7 +1412,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.VMD3_1:
                     {
                         VMD3_1ImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.VMD3_1;
+                        currentItem = ScreenLayout.VDDThreeFour;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Visible;
                         break;
@@ -1420,7 +1420,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.VMD:
                     {
                         VMDImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.VMD;
+                        currentItem = ScreenLayout.VirtualMultipleDisplay;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Visible;
                         break;
@@ -1437,7 +1437,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PBP:
                     {
                         PBPImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PBP;
+                        currentItem = ScreenLayout.PbP;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1445,7 +1445,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PBPPtoP:
                     {
                         PBP1_3ImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PBP1_3;
+                        currentItem = ScreenLayout.PbPOneThree;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1453,7 +1453,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PBPPtoL:
                     {
                         PBP3_1ImageVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PBP3_1;
+                        currentItem = ScreenLayout.PbPThreeOne;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1461,7 +1461,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PIP_BR:
                     {
                         PIPBottomRightVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PIP_BR;
+                        currentItem = ScreenLayout.BottomRight;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1469,7 +1469,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PIP_BL:
                     {
                         PIPBottomLeftVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PIP_BL;
+                        currentItem = ScreenLayout.BottomLeft;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1477,7 +1477,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PIP_TL:
                     {
                         PIPTopLeftVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PIP_TL;
+                        currentItem = ScreenLayout.TopLeft;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1485,7 +1485,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 case SubVcpFunction.PIP_TR:
                     {
                         PIPTopRightVisibility = Visibility.Visible;
-                        currentItem = ScreenLayout.PIP_TR;
+                        currentItem = ScreenLayout.TopRight;
                         VMDFullScreenVisibility = Visibility.Collapsed;
                         VMDSplitScreenVisibility = Visibility.Collapsed;
                         break;
@@ -1559,19 +1559,19 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateLayoutValue()
         {
             SubVcpFunction splitScreenValue = default(SubVcpFunction), selectedSplitScreenValue = default(SubVcpFunction), sizeValue = default(SubVcpFunction);
-            if (_displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, ref splitScreenValue))
+            if (_displayHandler.GetCurrentSplitScreenMode(_monitorDetail.SerialNum, out splitScreenValue))
             {
                 if (splitScreenValue == SubVcpFunction.PIPSingleInput)
                 {
                     // The corner is replaced only when the read succeeds and differs from the
                     // stored value.
-                    if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPPositionStatus, ref selectedSplitScreenValue) && selectedSplitScreenValue != selectedPiPPosition)
+                    if (_displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPPositionStatus, out selectedSplitScreenValue) && selectedSplitScreenValue != selectedPiPPosition)
                     {
                         UpdateUi(selectedSplitScreenValue);
                     }
                     // The success flag is ignored; on failure sizeValue stays at its default and
                     // may match no case, which changes nothing.
-                    _displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, ref sizeValue);
+                    _displayHandler.GetVCPFeatureValue(_monitorDetail.SerialNum, VcpFunction.PIPSizeStatus, out sizeValue);
                     // Slider steps go through the SelectedPiPSize setter, which writes the step
                     // back to the monitor when it differs from the stored index. For example, the
                     // monitor reports Step3 while the index is 4, so Step3 is sent and the index

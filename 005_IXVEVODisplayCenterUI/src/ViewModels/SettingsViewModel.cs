@@ -288,7 +288,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             // The int is cast straight to ThemeType, so the selection value must line up with the
             // enum's values.
-            ThemeChanger.ChangeTheme((Enums.ThemeType)themeValue);
+            ThemeChanger.ChangeTheme((DisplayCenter.Enums.ThemeType)themeValue);
             // Sent after the switch, so receivers of ThemeChangeMessageModel act on the new theme.
             // WeakReferenceMessenger holds its recipients weakly and does not keep them alive.
             WeakReferenceMessenger.Default.Send(new Model.ThemeChangeMessageModel() { ThemeChange = true });

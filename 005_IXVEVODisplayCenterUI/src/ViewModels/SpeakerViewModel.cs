@@ -330,7 +330,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     MuteVisibility = Visibility.Visible;
                     displayHandler.GetSpeakerMuteStatus(monitorDetail.SerialNum, out bool muteStatus);
                     SubVcpFunction inputSourceValue = default;
-                    displayHandler.GetInputSelect(monitorDetail.SerialNum, ref inputSourceValue);
+                    displayHandler.GetInputSelect(monitorDetail.SerialNum, out inputSourceValue);
                     if (muteStatus)
                     {
                         // Fields are assigned directly, so the state read from the monitor is not
@@ -360,7 +360,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     IsSpeakerAvailable = true;
 
                     SubVcpFunction InputSelect = default;
-                    displayHandler.GetInputSelect(monitorDetail.SerialNum, ref InputSelect);
+                    displayHandler.GetInputSelect(monitorDetail.SerialNum, out InputSelect);
                     // The current input decides whether the slider starts from the system volume
                     // or the monitor's speaker volume.
                     if (InputSelect == SubVcpFunction.USB_C || InputSelect == SubVcpFunction.DP_USB_C || InputSelect == SubVcpFunction.DPALTMODE1 || InputSelect == SubVcpFunction.DPALTMODE2)
@@ -368,11 +368,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         // The value is read by ref straight into the field, bypassing the setter,
                         // so it is not written back. The notification below is therefore raised by
                         // hand.
-                        displayHandler.GetSystemVolume(ref selectedSpeakerVolume);
+                        displayHandler.GetSystemVolume(out selectedSpeakerVolume);
                     }
                     else
                     {
-                        displayHandler.GetDisplaySpeakerVolume(monitorDetail.SerialNum, ref selectedSpeakerVolume);
+                        displayHandler.GetDisplaySpeakerVolume(monitorDetail.SerialNum, out selectedSpeakerVolume);
                     }
 
                     OnPropertyRaised("SelectedSpeakerVolume");
@@ -483,7 +483,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // The input is read on every call, so a switch of source takes effect on the next
             // volume change without reinitialising.
             SubVcpFunction InputSelect = default;
-            displayHandler.GetInputSelect(monitorDetail.SerialNum, ref InputSelect);
+            displayHandler.GetInputSelect(monitorDetail.SerialNum, out InputSelect);
             if (InputSelect == SubVcpFunction.USB_C || InputSelect == SubVcpFunction.DP_USB_C || InputSelect == SubVcpFunction.DPALTMODE1 || InputSelect == SubVcpFunction.DPALTMODE2)
             {
                 // SetSystemVolume gives no result here, so this path always reports success.
@@ -560,14 +560,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             if (feature == VcpFunction.AUDIO_SPEAKER_VOLUME)
             {
                 SubVcpFunction InputSelect = default;
-                displayHandler.GetInputSelect(monitorDetail.SerialNum, ref InputSelect);
+                displayHandler.GetInputSelect(monitorDetail.SerialNum, out InputSelect);
                 if (InputSelect == SubVcpFunction.USB_C || InputSelect == SubVcpFunction.DP_USB_C || InputSelect == SubVcpFunction.DPALTMODE1 || InputSelect == SubVcpFunction.DPALTMODE2)
                 {
-                    displayHandler.GetSystemVolume(ref selectedSpeakerVolume);
+                    displayHandler.GetSystemVolume(out selectedSpeakerVolume);
                 }
                 else
                 {
-                    displayHandler.GetDisplaySpeakerVolume(monitorDetail.SerialNum, ref selectedSpeakerVolume);
+                    displayHandler.GetDisplaySpeakerVolume(monitorDetail.SerialNum, out selectedSpeakerVolume);
                 }
                 
                 // Goes through the SelectedMute setter. When the app shows the card as muted, a
@@ -585,7 +585,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // The mute branch reads the monitor's mute status and mirrors it into the field
                 // and both opacities without any device write.
                 SubVcpFunction InputSelect = default;
-                displayHandler.GetInputSelect(monitorDetail.SerialNum, ref InputSelect);
+                displayHandler.GetInputSelect(monitorDetail.SerialNum, out InputSelect);
                 if (InputSelect == SubVcpFunction.USB_C || InputSelect == SubVcpFunction.DP_USB_C || InputSelect == SubVcpFunction.DPALTMODE1 || InputSelect == SubVcpFunction.DPALTMODE2)
                 {
                     // On USB-C type inputs the mute button is also made visible before the status

@@ -99,14 +99,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             SubVcpFunction volume = default;
             // If the status read does not return Success, the field keeps its previous value and
             // no notification is raised.
-            var result = displayHandler.GetTTSStatus(monitorDetail.SerialNum, ref volume);
+            var result = displayHandler.GetTTSStatus(monitorDetail.SerialNum, out volume);
             if (result == VCPErrorCode.Success)
             {
                 if (volume != SubVcpFunction.TTSVolumeControlEnable)
                 {
                     // A status other than Enable means a level is shown, so the level is read
                     // straight into the field.
-                    displayHandler.GetTTSVolumeLevelStatus(monitorDetail.SerialNum, ref selectedTTSVolume);
+                    displayHandler.GetTTSVolumeLevelStatus(monitorDetail.SerialNum, out selectedTTSVolume);
                     OnPropertyRaised(nameof(SelectedTTSVolume));
                 }
                 else
@@ -151,12 +151,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void TextToSpeechChanged(VcpFunction function)
         {
             SubVcpFunction volume = default;
-            var result = displayHandler.GetTTSStatus(monitorDetail.SerialNum, ref volume);
+            var result = displayHandler.GetTTSStatus(monitorDetail.SerialNum, out volume);
             if (result == VCPErrorCode.Success)
             {
                 if (volume != SubVcpFunction.TTSVolumeControlEnable)
                 {
-                    displayHandler.GetTTSVolumeLevelStatus(monitorDetail.SerialNum, ref selectedTTSVolume);
+                    displayHandler.GetTTSVolumeLevelStatus(monitorDetail.SerialNum, out selectedTTSVolume);
                     OnPropertyRaised(nameof(SelectedTTSVolume));
                 }
                 else

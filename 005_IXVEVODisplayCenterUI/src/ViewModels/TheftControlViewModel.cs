@@ -280,7 +280,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     //To get the theft mode and enable disable it.
 
                     int timeOut = 0;
-                    _displayHandler.GetTheftTimeOut(_monitorDetails.SerialNum, ref timeOut);
+                    _displayHandler.GetTheftTimeOut(_monitorDetails.SerialNum, out timeOut);
                     // Example: a stored 3 becomes 5. The field already starts at 5, so the
                     // TheftTime setter returns early and sends nothing; the explicit
                     // SetTheftTimeOut call is what writes 5 to the monitor. A stored 10 instead
@@ -300,7 +300,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // The lock state picks the first panel: TheftDeterrenceOn shows the disable
                     // panel, any other value shows the enable panel, and the pin change panel
                     // starts hidden either way.
-                    _displayHandler.GetTheftDeterrence(_monitorDetails.SerialNum, ref theftMode);
+                    _displayHandler.GetTheftDeterrence(_monitorDetails.SerialNum, out theftMode);
                     this.theftMode = theftMode;
                     logger.WriteLog(EventLevel.Informational, "Theft Deterrence Mode FA is" + this.theftMode.ToString());
                     if (this.theftMode == SubVcpFunction.TheftDeterrenceOn)
@@ -632,7 +632,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 SubVcpFunction theftMode = default;
                 // Reads a separate theft-mode setting, not the deterrence state. Returns true only
                 // for TheftModeOffToOnInstantTheft; an exception returns false.
-                _displayHandler.GetTheftMode(_monitorDetails.SerialNum, ref theftMode);
+                _displayHandler.GetTheftMode(_monitorDetails.SerialNum, out theftMode);
                 var themeftModeStatus = theftMode;
                 logger.WriteLog(EventLevel.Informational, "Theft Mode FE is" + themeftModeStatus);
                 return themeftModeStatus == SubVcpFunction.TheftModeOffToOnInstantTheft;
@@ -658,7 +658,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             try
             {
                 Thread.Sleep(500);
-                _displayHandler.GetTheftDeterrence(_monitorDetails.SerialNum, ref deterrenceStatus);
+                _displayHandler.GetTheftDeterrence(_monitorDetails.SerialNum, out deterrenceStatus);
                 logger.WriteLog(EventLevel.Informational, "Theft Deterrence status FA is" + deterrenceStatus.ToString());
                 // Any value other than TheftDeterrenceOn, and any exception, returns false, which
                 // callers treat as the lock being off.

@@ -105,13 +105,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 _logger?.WriteLog(EventLevel.Informational, "Inside USBCConfigurationViewModel : ControlVisibility");
                 SubVcpFunction input = default;
-                _displayHandler.GetInputSelect(_monitorDetail.SerialNum, ref input);
+                _displayHandler.GetInputSelect(_monitorDetail.SerialNum, out input);
                 if (usbc.Contains(input))
                 {
                     CardVisibility = Visibility.Visible;
                     // Both reads go straight into the fields without a change notification, so
                     // bindings see the values only when they read the properties.
-                    _displayHandler.GetUSBCConfiguration(_monitorDetail.SerialNum, ref selectedConfiguration);
+                    _displayHandler.GetUSBCConfiguration(_monitorDetail.SerialNum, out selectedConfiguration);
                     supportedValues = _displayHandler.GetSubFeatureValues(_monitorDetail.SerialNum, VcpFunction.USBCConfiguration);
                 }
                 else
@@ -158,7 +158,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // runs the read and the notification synchronously on that same thread.
             Dispatcher.CurrentDispatcher.Invoke(() =>
             {
-                _displayHandler.GetUSBCConfiguration(_monitorDetail.SerialNum, ref selectedConfiguration);
+                _displayHandler.GetUSBCConfiguration(_monitorDetail.SerialNum, out selectedConfiguration);
                 OnPropertyRaised(nameof(SelectedConfiguration));
             });
 

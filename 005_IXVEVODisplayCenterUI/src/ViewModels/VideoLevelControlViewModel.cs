@@ -66,7 +66,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // Starts as Invalid, so a read that leaves it untouched is rejected by the
                     // setter instead of being sent to the monitor.
                     SubVcpFunction validData = SubVcpFunction.Invalid;
-                    displayHandler.GetVideoLevelControl(monitorDetail.SerialNum, ref validData);
+                    displayHandler.GetVideoLevelControl(monitorDetail.SerialNum, out validData);
                     // Assigning goes through the setter. A read value that differs from the field
                     // and is not Invalid is passed to SetVideoLevelControl and stored only on
                     // Success; an Invalid value only produces a log line.
@@ -152,7 +152,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             // Passing the backing field by ref lets the handler overwrite it directly, skipping
             // the setter so the value is not written back to the monitor.
-            this.displayHandler.GetVideoLevelControl(monitorDetail.SerialNum, ref selectedVideoLevel);
+            this.displayHandler.GetVideoLevelControl(monitorDetail.SerialNum, out selectedVideoLevel);
             Dispatcher.CurrentDispatcher.Invoke(()=>UpdateUi(selectedVideoLevel));
         }
         /// <summary>

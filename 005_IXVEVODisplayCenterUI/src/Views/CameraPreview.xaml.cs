@@ -8,6 +8,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.ViewModels;
@@ -65,7 +66,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
             // Nothing changes unless the camera tab is selected. If neither error element is
             // shown, the panel appears, and the icon is hidden once maximum zoom is reached. If
             // either error element is visible, the panel is collapsed instead.
-            if (ApplicationSetter.SelectedMenu == MenuTab.camera)
+            if (ApplicationSetter.SelectedMenu == MenuTab.Camera)
             {
                 if (prevError.Visibility != Visibility.Visible && camStrmError.Visibility != Visibility.Visible)
                 {
@@ -84,7 +85,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
 
         private void PTZOnMouseLeave(object sender, MouseEventArgs e)
         {
-            if (ApplicationSetter.SelectedMenu == MenuTab.camera)
+            if (ApplicationSetter.SelectedMenu == MenuTab.Camera)
             {
                 if (prevError.Visibility != Visibility.Visible && camStrmError.Visibility != Visibility.Visible)
                 {

@@ -178,7 +178,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         // size 100x50 becomes CustomPartition(2, Rect(0,0,100,50)).
                         createPartition.partitionControl_.LegacyPartitions.ForEach(p =>
                         {
-                            partitions.Add(new CustomPartition(p.Index, new Rect(p.Rect.X, p.Rect.Y, p.Rect.Width, p.Rect.Height)));
+                            partitions.Add(new DeskTopPartition.CustomPartition(p.Index, new Rect(p.Rect.X, p.Rect.Y, p.Rect.Width, p.Rect.Height)));
                         });
                         // Stored under the monitor's serial number, then the custom grid is
                         // rebuilt so the new tile appears.
@@ -291,7 +291,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
             {
                 // Fills currentPartitionId through ref; if the call throws, the ID stays 0 and the
                 // loop falls back to selecting tile 1.
-                currentPartition = _displayHandler.GetCurrentDesktopPartition(this._monitorDetail.SerialNum, ref monitorWakeUp, ref currentPartitionId);
+                currentPartition = _displayHandler.GetCurrentDesktopPartition(this._monitorDetail.SerialNum, out monitorWakeUp, out currentPartitionId);
             }
             catch (Exception ex)
             {
@@ -368,7 +368,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
             {
                 // Same current-ID lookup as for the standard grid; here an ID of 0 has no
                 // fallback, so no custom tile is selected for it.
-                currentPartition = _displayHandler.GetCurrentDesktopPartition(this._monitorDetail.SerialNum, ref monitorWakeUp, ref currentPartitionId);
+                currentPartition = _displayHandler.GetCurrentDesktopPartition(this._monitorDetail.SerialNum, out monitorWakeUp, out currentPartitionId);
             }
             catch (Exception ex)
             {

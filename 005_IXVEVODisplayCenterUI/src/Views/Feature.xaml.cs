@@ -782,7 +782,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         /// </summary>
         internal MenuTab SetSelectedMenuItem()
         {
-            var menu = MenuTab.display;
+            var menu = MenuTab.Display;
             try
             {
                 // Example: camera, audio and multi-screen take the count from 5 to 9, so the combo
@@ -813,23 +813,23 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 // are always present. Any value outside the listed cases keeps display.
                 switch (ApplicationSetter.SelectedMenu)
                 {
-                    case MenuTab.display:
-                        menu = MenuTab.display;
+                    case MenuTab.Display:
+                        menu = MenuTab.Display;
 
                         break;
-                    case MenuTab.color:
-                        menu = MenuTab.color;
+                    case MenuTab.Color:
+                        menu = MenuTab.Color;
                         break;
-                    case MenuTab.input:
-                        menu = MenuTab.input;
+                    case MenuTab.Input:
+                        menu = MenuTab.Input;
                         break;
-                    case MenuTab.view:
-                        menu = MenuTab.view;
+                    case MenuTab.View:
+                        menu = MenuTab.View;
                         break;
-                    case MenuTab.camera:
+                    case MenuTab.Camera:
                         if (cameraCardVisibillity)
                         {
-                            menu = MenuTab.camera;
+                            menu = MenuTab.Camera;
                             // Choosing camera also brings the enhanced light button back out of
                             // the overflow, because both depend on cameraCardVisibillity.
                             if (this.MenuTabComboBox.Visibility == Visibility.Visible)
@@ -841,28 +841,28 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         }
                         else
                         {
-                            menu = MenuTab.display;
+                            menu = MenuTab.Display;
                         }
 
                         break;
-                    case MenuTab.audio:
+                    case MenuTab.Audio:
                         if (audioCardVisibillity)
                         {
-                            menu = MenuTab.audio;
+                            menu = MenuTab.Audio;
                         }
                         else
                         {
-                            menu = MenuTab.display;
+                            menu = MenuTab.Display;
                         }
 
                         break;
-                    case MenuTab.advanced:
-                        menu = MenuTab.advanced;
+                    case MenuTab.Advanced:
+                        menu = MenuTab.Advanced;
                         break;
-                    case MenuTab.deviceBridge:
+                    case MenuTab.DeviceBridge:
                         if (deviceBridgeCardVisibility || kvmVisibility || this.screenLayoutVisibility)
                         {
-                            menu = MenuTab.deviceBridge;
+                            menu = MenuTab.DeviceBridge;
                             if (this.MenuTabComboBox.Visibility == Visibility.Visible)
                             {
                                 this.MultiScreenTab.Visibility = Visibility.Visible;
@@ -871,14 +871,14 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         }
                         else
                         {
-                            menu = MenuTab.display;
+                            menu = MenuTab.Display;
                         }
 
                         break;
-                    case MenuTab.enhanceLight:
+                    case MenuTab.EnhancedLight:
                         if (cameraCardVisibillity)
                         {
-                            menu = MenuTab.enhanceLight;
+                            menu = MenuTab.EnhancedLight;
                             if (this.MenuTabComboBox.Visibility == Visibility.Visible)
                             {
                                 this.EnhancedLightControl.Visibility = Visibility.Visible;
@@ -887,13 +887,13 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         }
                         else
                         {
-                            menu = MenuTab.display;
+                            menu = MenuTab.Display;
                         }
                         break;
-                    case MenuTab.colorShift:
+                    case MenuTab.ColorShift:
                         if (this.colorShiftVisibility)
                         {
-                            menu = MenuTab.colorShift;
+                            menu = MenuTab.ColorShift;
                             if (this.MenuTabComboBox.Visibility == Visibility.Visible)
                             {
                                 this.ColorShiftControl.Visibility = Visibility.Visible;
@@ -902,7 +902,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         }
                         else
                         {
-                            menu = MenuTab.display;
+                            menu = MenuTab.Display;
                         }
 
                         break;
@@ -933,16 +933,16 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 Dictionary<MenuTab, (UIElement Panel, UIElement Rect)> panelMap =
                     new Dictionary<MenuTab, (UIElement, UIElement)>
                     {
-                        { MenuTab.display, (DisplyPanel, displayRect) },
-                        { MenuTab.color, (ColorPanel, colorRect) },
-                        { MenuTab.input, (InputPanel, inputRect) },
-                        { MenuTab.view, (ViewPanel, viewRect) },
-                        { MenuTab.camera, (CameraPanel, cameraRect) },
-                        { MenuTab.audio, (AudioPanel, audioRect) },
-                        { MenuTab.advanced, (AdvacedPanel, advanceRect) },
-                        { MenuTab.enhanceLight, (EnhancedLightPanel, enhancedLightRect) },
-                        { MenuTab.colorShift, (AccessibilityPanel, accessibilityRect) },
-                        { MenuTab.deviceBridge, (DeviceBridgePanel, deviceBridgeRect) }
+                        { MenuTab.Display, (DisplyPanel, displayRect) },
+                        { MenuTab.Color, (ColorPanel, colorRect) },
+                        { MenuTab.Input, (InputPanel, inputRect) },
+                        { MenuTab.View, (ViewPanel, viewRect) },
+                        { MenuTab.Camera, (CameraPanel, cameraRect) },
+                        { MenuTab.Audio, (AudioPanel, audioRect) },
+                        { MenuTab.Advanced, (AdvacedPanel, advanceRect) },
+                        { MenuTab.EnhancedLight, (EnhancedLightPanel, enhancedLightRect) },
+                        { MenuTab.ColorShift, (AccessibilityPanel, accessibilityRect) },
+                        { MenuTab.DeviceBridge, (DeviceBridgePanel, deviceBridgeRect) }
                     };
                 // Hide all panels
                 foreach (var entry in panelMap)
@@ -965,7 +965,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
 
                         // The zoom codes are asked of the display handler again here, rather than
                         // read from cameraCardVisibillity.
-                        if (currentPanel == MenuTab.camera || currentPanel == MenuTab.enhanceLight)
+                        if (currentPanel == MenuTab.Camera || currentPanel == MenuTab.EnhancedLight)
                         {
                             if (await displayHandler.IsFeatureSupportedAsync(this.selectedMonitor.SerialNum, VcpFunction.DP_V1_4_HP_CODE_CAMERA_DIGITALZOOM_SETTING) || await displayHandler.IsFeatureSupportedAsync(this.selectedMonitor.SerialNum, VcpFunction.DP_V1_4_HP_CODE_CAMERA_DIGITALZOOM_CONTROL))
                             {
@@ -978,7 +978,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                                         // devices are known yet, it first initializes the view
                                         // model; for example, an empty device list is filled and
                                         // then Devices[0] is selected if nothing is selected.
-                                        if (currentPanel == MenuTab.enhanceLight)
+                                        if (currentPanel == MenuTab.EnhancedLight)
                                         {
                                             if (camviewmodel.Devices.Count == 0)
                                                 await camviewmodel.InitializeViewModelAsync();
@@ -1016,7 +1016,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         // Font marking happens only inside this branch, so a map entry with a null
                         // rectangle would leave the fonts, messages and stored tab unchanged.
                         SetSelectedMenuBold(currentPanel);
-                        if (currentPanel == MenuTab.camera || currentPanel == MenuTab.enhanceLight)
+                        if (currentPanel == MenuTab.Camera || currentPanel == MenuTab.EnhancedLight)
                         {
                             // Only ever set to true here; nothing in this class clears it.
                             ApplicationSetter.IsCameraTabSelected = true;
@@ -1027,12 +1027,12 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         // them. For example, display to camera sends false, camera to enhanced
                         // light sends nothing, and camera to color sends true. Any non-camera tab
                         // sends true, even when coming from another non-camera tab.
-                        if (currentPanel != MenuTab.camera && currentPanel != MenuTab.enhanceLight)
+                        if (currentPanel != MenuTab.Camera && currentPanel != MenuTab.EnhancedLight)
                         {
                             WeakReferenceMessenger.Default.Send(new CameraMessageModel() { IsCameraTabChanged = true });
                         }
-                        else if (ApplicationSetter.SelectedMenu != MenuTab.camera &&
-                                 ApplicationSetter.SelectedMenu != MenuTab.enhanceLight)
+                        else if (ApplicationSetter.SelectedMenu != MenuTab.Camera &&
+                                 ApplicationSetter.SelectedMenu != MenuTab.EnhancedLight)
                         {
                             WeakReferenceMessenger.Default.Send(new CameraMessageModel() { IsCameraTabChanged = false });
                         }
@@ -1079,43 +1079,43 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 "/Fonts/HPSimplified_Lt.ttf#IXVEVO Simplified");
             switch (menuTab)
             {
-                case MenuTab.display:
+                case MenuTab.Display:
                     DISPLAY.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.color:
+                case MenuTab.Color:
                     COLOR.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.input:
+                case MenuTab.Input:
                     INPUT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.view:
+                case MenuTab.View:
                     VIEW.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.camera:
+                case MenuTab.Camera:
                     CAMERA.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.audio:
+                case MenuTab.Audio:
                     AUDIO.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.advanced:
+                case MenuTab.Advanced:
                     ADVANCED.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.deviceBridge:
+                case MenuTab.DeviceBridge:
                     DEVICEBRIDGE.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.enhanceLight:
+                case MenuTab.EnhancedLight:
                     ENHANCEDLIGHT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
-                case MenuTab.colorShift:
+                case MenuTab.ColorShift:
                     COLORSHIFT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                         "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                     break;
@@ -1158,7 +1158,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                     if (selectedItem.Equals(UI.Resources.Resources.EnhancedLight))
                     {
                         ExtraMenuItems.Remove(UI.Resources.Resources.EnhancedLight);
-                        await ShowPropertyGridAsync(MenuTab.enhanceLight);
+                        await ShowPropertyGridAsync(MenuTab.EnhancedLight);
                         this.EnhancedLightControl.Visibility = Visibility.Visible;
 
                         // Checked in this order, so when the multi-screen and accessibility
@@ -1177,7 +1177,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                     else if (selectedItem.Equals(UI.Resources.Resources.MultiScreen))
                     {
                         ExtraMenuItems.Remove(UI.Resources.Resources.MultiScreen);
-                        await ShowPropertyGridAsync(MenuTab.deviceBridge);
+                        await ShowPropertyGridAsync(MenuTab.DeviceBridge);
                         this.MultiScreenTab.Visibility = Visibility.Visible;
 
                         if (this.EnhancedLightControl.Visibility == Visibility.Visible)
@@ -1194,7 +1194,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                     else if (selectedItem.Equals(UI.Resources.Resources.ColorBlindPreset))
                     {
                         ExtraMenuItems.Remove(UI.Resources.Resources.ColorBlindPreset);
-                        await ShowPropertyGridAsync(MenuTab.colorShift);
+                        await ShowPropertyGridAsync(MenuTab.ColorShift);
                         this.ColorShiftControl.Visibility = Visibility.Visible;
 
                         if (this.EnhancedLightControl.Visibility == Visibility.Visible)
@@ -1267,27 +1267,27 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         "/Fonts/HPSimplified_Lt.ttf#IXVEVO Simplified");
                     switch (property)
                     {
-                        case MenuTab.display:
+                        case MenuTab.Display:
                             this.DisplyPanel.Visibility = Visibility.Visible;
                             DISPLAY.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.color:
+                        case MenuTab.Color:
                             this.ColorPanel.Visibility = Visibility.Visible;
                             COLOR.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.input:
+                        case MenuTab.Input:
                             this.InputPanel.Visibility = Visibility.Visible;
                             INPUT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.view:
+                        case MenuTab.View:
                             this.ViewPanel.Visibility = Visibility.Visible;
                             VIEW.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.camera:
+                        case MenuTab.Camera:
                             this.CameraPanel.Visibility = Visibility.Visible;
                             // cameraPreviewCard must be set for this case. If it is null, the
                             // exception is logged by the catch below and ShowFeaturePanelAsync is
@@ -1296,28 +1296,28 @@ namespace IXVEVO.DisplayCenter.UI.Views
                             CAMERA.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.audio:
+                        case MenuTab.Audio:
                             this.AudioPanel.Visibility = Visibility.Visible;
                             AUDIO.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.advanced:
+                        case MenuTab.Advanced:
                             this.AdvacedPanel.Visibility = Visibility.Visible;
                             ADVANCED.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.deviceBridge:
+                        case MenuTab.DeviceBridge:
                             this.DeviceBridgePanel.Visibility = Visibility.Visible;
                             DEVICEBRIDGE.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.enhanceLight:
+                        case MenuTab.EnhancedLight:
                             this.EnhancedLightPanel.Visibility = Visibility.Visible;
                             cameraPreviewCard.cameracontrlIcn.Visibility = Visibility.Hidden;
                             ENHANCEDLIGHT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
                             break;
-                        case MenuTab.colorShift:
+                        case MenuTab.ColorShift:
                             this.AccessibilityPanel.Visibility = Visibility.Visible;
                             COLORSHIFT.FontFamily = new FontFamily(new Uri("pack://application:,,,/"),
                                 "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
@@ -1359,34 +1359,34 @@ namespace IXVEVO.DisplayCenter.UI.Views
             accessibilityRect.Visibility = Visibility.Hidden;
             switch (selectRect)
             {
-                case MenuTab.display:
+                case MenuTab.Display:
                     displayRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.color:
+                case MenuTab.Color:
                     colorRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.input:
+                case MenuTab.Input:
                     inputRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.view:
+                case MenuTab.View:
                     viewRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.audio:
+                case MenuTab.Audio:
                     audioRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.camera:
+                case MenuTab.Camera:
                     cameraRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.advanced:
+                case MenuTab.Advanced:
                     advanceRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.deviceBridge:
+                case MenuTab.DeviceBridge:
                     deviceBridgeRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.enhanceLight:
+                case MenuTab.EnhancedLight:
                     enhancedLightRect.Visibility = Visibility.Visible;
                     break;
-                case MenuTab.colorShift:
+                case MenuTab.ColorShift:
                     accessibilityRect.Visibility = Visibility.Visible;
                     break;
                 default:
@@ -1398,7 +1398,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
 
         /// <summary>
         /// Click handler for every tab button. Each button's Tag is a MenuTab member name, so
-        /// Enum.TryParse maps it; for example, "deviceBridge" becomes MenuTab.deviceBridge. A Tag
+        /// Enum.TryParse maps it; for example, "DeviceBridge" becomes MenuTab.DeviceBridge. A Tag
         /// that does not parse does nothing, so renaming a MenuTab member means changing the
         /// matching Tag in the markup.
         /// </summary>
@@ -1479,7 +1479,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 logger.WriteLog(EventLevel.Informational,
                     "EnhanceLight Turned off from widget, Showing camera tab on application");
                 ApplicationSetter.IsELWidgetClosed = true;
-                await this.ShowFeaturePanelAsync(MenuTab.enhanceLight);
+                await this.ShowFeaturePanelAsync(MenuTab.EnhancedLight);
             }
         }
 

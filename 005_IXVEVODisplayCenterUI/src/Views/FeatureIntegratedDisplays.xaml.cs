@@ -54,7 +54,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 if (ApplicationSetter.IsToolTipClicked)
                 {
                     var selectedMenu = ApplicationSetter.SelectedMenu;
-                    if(selectedMenu == MenuTab.view)
+                    if(selectedMenu == MenuTab.View)
                     {
                         desktop?.ClosePartitionToolTip();
                     }
@@ -64,7 +64,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         }
         internal MenuTab SetSelectedMenuItem()
         {            
-            return MenuTab.view;
+            return MenuTab.View;
         }
 
         private void Navigate()
@@ -93,7 +93,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
 
         private void ShowSelectionRect(MenuTab selectRect)
         {
-            if (selectRect == MenuTab.view)
+            if (selectRect == MenuTab.View)
             {
                 viewRect.Visibility = Visibility.Visible;
             }
@@ -105,7 +105,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
             // enum.
             if (Enum.IsDefined(typeof(MenuTab), property))
             {
-                if (property == MenuTab.view)
+                if (property == MenuTab.View)
                 {
                     ViewPanel.Visibility = Visibility.Visible;
                     if (ApplicationSetter.IsLightTheme) VIEW.Foreground = (SolidColorBrush)new BrushConverter().ConvertFrom("#333333");
@@ -115,7 +115,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                     else VIEW.FontFamily = new FontFamily(new Uri("pack://application:,,,/"), "/Fonts/HPSimplified_Rg.ttf#IXVEVO Simplified");
 
                     // Recorded so that CloseAllOpenToolTip can tell that the view tab is active.
-                    ApplicationSetter.SelectedMenu = MenuTab.view;
+                    ApplicationSetter.SelectedMenu = MenuTab.View;
                 }
                 ShowSelectionRect(property);
             }

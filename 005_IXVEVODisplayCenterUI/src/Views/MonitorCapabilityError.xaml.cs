@@ -5,6 +5,7 @@
  * and shows the on-screen-menu texts. Both keep the logger and the main view model, which the
  * retry handler uses to log and to request navigation back to the device page.
  */
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.ViewModels;

@@ -15,6 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 //@@using IXVEVO.DisplayCenter.UI.Common;
+using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.ShortCut;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using IXVEVO.Displays.Log;
@@ -664,7 +665,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         private void FeedbackClick(object sender, RoutedEventArgs e)
         {
             this._logger.WriteLog(EventLevel.Informational, "HPDC feedback link click");
-            this.mainWindowViewModel.InvokePageChangeEvent(Enums.PageType.Feedback);
+            this.mainWindowViewModel.InvokePageChangeEvent(DisplayCenter.Enums.PageType.feedback);
         }
 
         /// <summary>
@@ -673,7 +674,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         private void AboutClick(object sender, RoutedEventArgs e)
         {
             this._logger.WriteLog(EventLevel.Informational, "HPDC about page click");
-            this.mainWindowViewModel.InvokePageChangeEvent(Enums.PageType.About);
+            this.mainWindowViewModel.InvokePageChangeEvent(DisplayCenter.Enums.PageType.about);
         }
 
         /// <summary>

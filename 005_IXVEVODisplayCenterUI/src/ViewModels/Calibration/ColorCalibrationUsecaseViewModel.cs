@@ -54,17 +54,17 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
 
             // Steps 0 and 1 use the modify header unless the calibration mode is New; the summary
             // step keeps its own title.
-            var modifyMode = UI.Resources.ModifyUsecaseProfileHeader;
+            var modifyMode = UI.Resources.Resources.ModifyUsecaseProfileHeader;
             if(CalibrationOptions.CalibrationMode == (uint) CalibrationMode.New)
             {
-                modifyMode = UI.Resources.NewUsecaseProfileHeader;
+                modifyMode = UI.Resources.Resources.NewUsecaseProfileHeader;
             }
             // Initialize the screens collection.
             this.screens = new List<CalibrationScreen>()
             {
-                new CalibrationScreen(0, modifyMode, UI.Resources.UserCaseWorkTypeTitle, new TypeOfWorkView(), 3),
-                new CalibrationScreen(1, modifyMode, UI.Resources.UserCaseLightTitle, new LightBrightView(), 3),
-                new CalibrationScreen(2, UI.Resources.SummaryTitle, UI.Resources.SummaryHeader, new UseCaseSummaryView(), 3)
+                new CalibrationScreen(0, modifyMode, UI.Resources.Resources.UserCaseWorkTypeTitle, new TypeOfWorkView(), 3),
+                new CalibrationScreen(1, modifyMode, UI.Resources.Resources.UserCaseLightTitle, new LightBrightView(), 3),
+                new CalibrationScreen(2, UI.Resources.Resources.SummaryTitle, UI.Resources.Resources.SummaryHeader, new UseCaseSummaryView(), 3)
             };
             // Handlers for messages from the child steps, registered with this object as
             // recipient; the closing command removes them again.

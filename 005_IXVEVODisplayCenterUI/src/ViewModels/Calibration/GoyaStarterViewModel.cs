@@ -9,7 +9,7 @@
  */
 using CommunityToolkit.Mvvm.Input;
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.SDKBridge.Enums;
+using CalibrationMode = IXVEVO.DisplayCenter.Common.Enums.CalibrationEnums.CalibrationMode;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration;

@@ -95,35 +95,35 @@ namespace IXVEVO.DisplayCenter.UI.Views.EnhanceLight
                     EnhancedLightWidgetLightModel enhancedLightWidgetLightModel = null;
                     switch (lightType)
                     {
-                        case LightType.TV:
+                        case LightType.LeftRight:
                             enhancedLightWidgetLightModel = new()
                             {
                                 Index = 0,
-                                LightMode = LightType.TV,
+                                LightMode = LightType.LeftRight,
                                 StyleKey = "LightingType1"
                             };
                             break;
-                        case LightType.Office:
+                        case LightType.TopBottam:
                             enhancedLightWidgetLightModel = new()
                             {
                                 Index = 1,
-                                LightMode = LightType.Office,
+                                LightMode = LightType.TopBottam,
                                 StyleKey = "LightingType2"
                             };
                             break;
-                        case LightType.Nature:
+                        case LightType.Border:
                             enhancedLightWidgetLightModel = new()
                             {
                                 Index = 2,
-                                LightMode = LightType.Nature,
+                                LightMode = LightType.Border,
                                 StyleKey = "LightingType3"
                             };
                             break;
-                        case LightType.EyeComfort:
+                        case LightType.Ring:
                             enhancedLightWidgetLightModel = new()
                             {
                                 Index = 3,
-                                LightMode = LightType.EyeComfort,
+                                LightMode = LightType.Ring,
                                 StyleKey = "LightingType4"
                             };
                             break;
@@ -165,7 +165,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.EnhanceLight
             // Screen.FromHandle picks the monitor holding the largest part of the window, so the
             // widget is placed on the display where it first appears.
             var monitor = System.Windows.Forms.Screen.FromHandle(WindowHandle);
-            WinApi.GetWindowRect(WindowHandle, out Rect windowRect);
+            WinApi.GetWindowRect(WindowHandle, out Displays.Common.Interop.Structures.Rect windowRect);
             var initialWindowWidth = windowRect.right - windowRect.left;
             var initialWindowHeight = windowRect.bottom - windowRect.top;
             // Example: a working area at X 0 that is 1920 wide, with a 400-pixel-wide window,

@@ -285,7 +285,7 @@ public partial class OverlayLighting : Window, INotifyPropertyChanged
             // every layer as it was.
             switch (lightType)
             {
-                case LightType.SideLight:
+                case LightType.LeftRight:
                     {
                         gLeftRight.Visibility = Visibility.Visible;
                         gTopButtom.Visibility = Visibility.Hidden;
@@ -293,7 +293,7 @@ public partial class OverlayLighting : Window, INotifyPropertyChanged
                         vbRing.Visibility = Visibility.Hidden;
                         break;
                     }
-                case LightType.TopLight:
+                case LightType.TopBottam:
                     {
                         gLeftRight.Visibility = Visibility.Hidden;
                         gTopButtom.Visibility = Visibility.Visible;
@@ -301,7 +301,7 @@ public partial class OverlayLighting : Window, INotifyPropertyChanged
                         vbRing.Visibility = Visibility.Hidden;
                         break;
                     }
-                case LightType.BorderLight:
+                case LightType.Border:
                     {
                         gLeftRight.Visibility = Visibility.Hidden;
                         gTopButtom.Visibility = Visibility.Hidden;
@@ -309,7 +309,7 @@ public partial class OverlayLighting : Window, INotifyPropertyChanged
                         vbRing.Visibility = Visibility.Hidden;
                         break;
                     }
-                case LightType.RingLight:
+                case LightType.Ring:
                     {
                         gLeftRight.Visibility = Visibility.Hidden;
                         gTopButtom.Visibility = Visibility.Hidden;

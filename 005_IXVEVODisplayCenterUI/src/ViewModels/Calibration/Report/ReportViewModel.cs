@@ -94,11 +94,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration.Report
             // right. For example, with both text flags, two charts and one table set, the cards go
             // left, right, left, right.
             int indexParity = 0;
-            int isColorTempAdaptiveFlag = ((int)ReportTexts.ColorTemperatureAdaptive);
-            int isColorTempAdaptiveFlag1 = ((int)ReportTexts.ColorTempAdaptiveRatio);
+            int isColorTempAdaptiveFlag = ((int)ReportTexts.Why_We_Calibrate);
+            int isColorTempAdaptiveFlag1 = ((int)ReportTexts.What_is_ΔE2000);
             // Chart cards show their description only when this flag is set in ReportTexts. Table
             // cards never show it, and text cards always ask for it.
-            bool isDescriptionEnable = (reportConfiguration.ReportTexts & ((int)ReportTexts.ColorTemperatureDescription)) == ((int)ReportTexts.ColorTemperatureDescription);
+            bool isDescriptionEnable = (reportConfiguration.ReportTexts & ((int)ReportTexts.Chart_Text)) == ((int)ReportTexts.Chart_Text);
             // The two colour-temperature text flags make at most one card: a combined card when
             // both are set, otherwise a card for whichever one is set.
             if ((reportConfiguration.ReportTexts & isColorTempAdaptiveFlag) == isColorTempAdaptiveFlag && (reportConfiguration.ReportTexts & isColorTempAdaptiveFlag1) == isColorTempAdaptiveFlag1)

@@ -1,0 +1,48 @@
+namespace IXVEVO.DisplayCenter.UI.Helpers.Calibration
+{
+    /// <summary>
+    /// The calibration walkthrough's modes as CalibrationOptions.CalibrationMode holds them (the
+    /// numbers of CalibrationConstants): a new preset, a modified one, a recalibration, a
+    /// validation. Restarting the initial calibration starts over as a new one.
+    /// </summary>
+    public static class CalibrationMode
+    {
+        public const uint New = 1;
+        public const uint CreateNew = New;
+        public const uint RestartInitialCalibration = New;
+        public const uint Modify = 2;
+        public const uint Recalibrate = 3;
+        public const uint Recalibration = Recalibrate;
+        public const uint Validation = 4;
+    }
+
+    /// <summary>
+    /// Where the walkthrough goes once the instrument is found, by mode: choose the calibration
+    /// type, choose the preset to change, recalibrate a preset, or validate.
+    /// </summary>
+    public enum CalibrationModeOptions : uint
+    {
+        Calibration = CalibrationMode.New,
+        CalibrationAndDefaultPreset = CalibrationMode.Modify,
+        DefaultPresetOnly = CalibrationMode.Recalibrate,
+        Validation = CalibrationMode.Validation
+    }
+
+    /// <summary>
+    /// The buttons a calibration screen shows, as flags (3: both).
+    /// </summary>
+    public enum CalibarationDialogButtons : uint
+    {
+        Back = 1,
+        Next = 2
+    }
+
+    /// <summary>
+    /// The status alert screens that the dialog treats apart, by their ID in its table.
+    /// </summary>
+    public enum StatusScreens : uint
+    {
+        i1ProCalibratedFailed = 6,
+        CalibratedDataValidationFailed = 7
+    }
+}
