@@ -64,7 +64,7 @@ namespace IXVEVO.DisplayCenter.UI
             services.AddTransient<KVMSwitch>();
             services.AddTransient<Markers>();
             services.AddTransient<VideoLevelControl>();
-            services.AddTransient<DesktopPartition>();
+            services.AddTransient<Views.DesktopPartition>();
             services.AddTransient<AudioControl>();
             // Transient, so each resolution builds a new popup window; a WPF Window that has been
             // closed cannot be shown again.

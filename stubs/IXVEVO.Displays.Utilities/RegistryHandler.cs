@@ -74,9 +74,10 @@ namespace IXVEVO.Displays.Utilities
             shortcut = ReadBaseKey(name, path);
         }
 
-        public static void WriteHotKey(string shortcut, string name, string path)
+        public static bool WriteHotKey(string shortcut, string name, string path)
         {
             WriteBaseKey(name, shortcut, path);
+            return true;
         }
 
         public static string ReadLocalMachineReg(string path, string name)

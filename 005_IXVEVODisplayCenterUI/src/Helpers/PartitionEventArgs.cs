@@ -20,11 +20,11 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
     /// </summary>
     public class SelectionEventArgs : EventArgs
     {
-        public SelectionEventArgs(bool isSelected)
+        public SelectionEventArgs(bool selected)
         {
-            IsSelected = isSelected;
+            Selected = selected;
         }
 
-        public bool IsSelected { get; }
+        public bool Selected { get; }
     }
 }

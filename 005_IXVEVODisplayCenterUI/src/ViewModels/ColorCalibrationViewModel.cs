@@ -960,7 +960,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 logger.WriteLog(EventLevel.Informational, "Reading Goya preset values after successful installation of service.");
                 PresetInitializeView preset = new PresetInitializeView(logger, Monitor.SerialNum, calibrationHandler,
-                    CalibrationEnums.MonitorScalarTypes.ALL, initAllPresetsInGoya: true);
+                    CalibrationEnums.MonitorScalarTypes.ALL, fromDriverInstall: true);
                 preset.ShowDialog();
                 logger.WriteLog(EventLevel.Informational, "showing calibration UI");
 
@@ -1037,7 +1037,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void HandleValidateButtonVisibility()
         {
-            ValidateButtonVisibility = displayHandler.CalibrationHandler.CanExecuteValidation(MonitorSerialNum: this.Monitor.SerialNum);
+            ValidateButtonVisibility = displayHandler.CalibrationHandler.CanExecuteValidation(serialNumber: this.Monitor.SerialNum);
         }
 
         /// <summary>

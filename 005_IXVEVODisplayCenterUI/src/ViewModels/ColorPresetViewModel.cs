@@ -201,7 +201,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Field which holds the sRGB.
         /// </summary>
-        private string sRGB = Resources.sRGB;
+        private string sRGB = Resources.Resources.sRGB;
 
         /// <summary>
         /// Field which holds the DesignForWeb.

@@ -1618,10 +1618,10 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     PowerScheduleReminder.ScheduleReminder(
                         monitorDetail.SerialNum,
                         occurrence,
-                        selectedTime: scehdulerEndTime,
-                        specificEndDateTiem: endTime,
-                        specificDays: selectedDays,
-                        sleepMode: action.ToString()
+                        scheduleTime: scehdulerEndTime,
+                        endDate: endTime,
+                        days: selectedDays,
+                        action: action.ToString()
                         );
                 }
 

@@ -8,6 +8,7 @@
  * success the code also opens a completion view chosen by CalibrationData.CalibrationType and
  * broadcasts the monitor's preset names with WeakReferenceMessenger.
  */
+using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.Common.Enums;
 //@@using IXVEVO.DisplayCenter.Common.Enums.ColorSpace;
 using IXVEVO.DisplayCenter.Common.Struct;

@@ -6,6 +6,7 @@
  * duplicate checks. Each call also reports the outcome to other parts of the UI through
  * WeakReferenceMessenger.
  */
+using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.UI.CalibrationEventArgs;
 using IXVEVO.DisplayCenter.UI.Resources;
 using System;

@@ -7,6 +7,7 @@
  * the view loads. The custom option only sends a message; the custom preview appears when a
  * BrightnessCustomImageEventArgs message arrives through WeakReferenceMessenger.
  */
+using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Input;
 using IXVEVO.DisplayCenter.UI.CalibrationEventArgs;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration;

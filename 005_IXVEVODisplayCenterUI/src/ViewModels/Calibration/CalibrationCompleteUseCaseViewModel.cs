@@ -8,6 +8,7 @@
 namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
 {
     using System.Diagnostics.Tracing;
+    using CommunityToolkit.Mvvm.Messaging;
     using System.Windows;
     using CommunityToolkit.Mvvm.ComponentModel;
     using CommunityToolkit.Mvvm.Input;

@@ -59,7 +59,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers.Calibration.Report
         /// Returns the report data in the form of CalibrationReportData class with specific Type pattern data.
         /// GetCalibrationReport API fetches all the past measurement data and will be modified as per the reports requirement.  
         /// </summary>
-        public static ICalibrationReportData GetReportData(ReportEnum.ReportCharts dataType)
+        public static ICalibrationReportData GetReportData(ReportEnum.ReportCharts dataType = default)
         {
             //loading preview data as base if preset data is empty
             if (CalibReportData == null)

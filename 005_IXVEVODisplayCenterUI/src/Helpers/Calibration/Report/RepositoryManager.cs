@@ -89,7 +89,7 @@ public class RepositoryManager
 
         // A blank path, or one rejected by Utilities.ValidateFilePath, yields null rather than a
         // string.
-        if (string.IsNullOrWhiteSpace(path) || !Utilities.ValidateFilePath(path))
+        if (string.IsNullOrWhiteSpace(path) || !Helpers.Utilities.ValidateFilePath(path))
         {
             return null;
         }

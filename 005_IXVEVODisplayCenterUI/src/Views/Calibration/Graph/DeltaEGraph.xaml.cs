@@ -367,7 +367,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             // left edge of 161, and the 7 px bar extends into the next slot.
             double xPoint = x + singleBarWidth - spacing;
 
-            Color outlineColor = Color.FromRgb(data?.Color.R ?? 0, data?.Color.G ?? 0, data?.Color.B ?? 0);
+            Color outlineColor = Color.FromRgb((byte)(data?.Color.R ?? 0), (byte)(data?.Color.G ?? 0), (byte)(data?.Color.B ?? 0));
             // Bar height is proportional to the value, so its bottom meets the plot floor: Y = 2
             // gives 78 px, drawn as 77 px from top 117, ending at 194, one pixel above the frame
             // edge.
