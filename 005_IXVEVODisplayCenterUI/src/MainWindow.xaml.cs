@@ -49,6 +49,7 @@ using IXVEVO.Displays.Common.Interop;
 using IXVEVO.Displays.Common.Structures;
 using IXVEVO.Displays.Crypto;
 using IXVEVO.Displays.Log;
+using IXVEVO.ExternalDisplayControl.Helpers;
 using IXVEVO.Displays.Utilities;
 using Application = System.Windows.Application;
 using AppResources = IXVEVO.DisplayCenter.UI.Resources.Resources;

@@ -379,9 +379,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 return;
             }
            
-                // Either condition is enough. For example, a message with Color == UserCalibrated
+                // Either condition is enough. For example, a message with Color == HP_UNIQUE_FEATURE_EMPTY
                 // disables the card whatever its ColorValue is.
-                if (colorPresetMessageModel.Color == ColorTemperature.UserCalibrated ||
+                if (colorPresetMessageModel.Color == VcpFunction.HP_UNIQUE_FEATURE_EMPTY ||
                     availableUserCalibColors.Contains((SubVcpFunction)colorPresetMessageModel.ColorValue))
                 {
                     EnableBlackStretchCard = false;

@@ -230,7 +230,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     }
                     else
                     {
-                        CommonDialogHandler.ShowStartCalibrationScreen(calibrationHandler, logger, CommonDialogHandler.GetWindow(nameof(ColorCalibrationStandardWin)));
+                        CommonDialogHandler.ShowStartCalibrationScreen(calibrationHandler, logger, CommonDialogHandler.GetWindow("ColorCalibrationStandardWin"));
                     }
 
                     return;
@@ -255,7 +255,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     // Back on screen 0 leaves the wizard: the previous window is shown again and
                     // this wizard window is closed.
                     PreviousWindow?.Show();
-                    CommonDialogHandler.CloseWindow(nameof(ColorCalibrationStandardWin));
+                    CommonDialogHandler.CloseWindow("ColorCalibrationStandardWin");
                     return;
                 }
             }

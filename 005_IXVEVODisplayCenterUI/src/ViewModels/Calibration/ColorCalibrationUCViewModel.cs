@@ -230,7 +230,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         /// </summary>
         private static void ExecuteCloseButtonCommand()
         {
-            if (IXVEVO.DisplayCenter.UI.Helpers.Calibration.CommonDialogHandler.ConfirmCancellation(CommonDialogHandler.GetWindow(nameof(ColorCalibrationUseCaseWin)), false))
+            if (IXVEVO.DisplayCenter.UI.Helpers.Calibration.CommonDialogHandler.ConfirmCancellation(CommonDialogHandler.GetWindow("ColorCalibrationUseCaseWin"), false))
             {
                 // The reset and the walkthrough stop run only when ConfirmCancellation returns
                 // true; otherwise the close click does nothing.

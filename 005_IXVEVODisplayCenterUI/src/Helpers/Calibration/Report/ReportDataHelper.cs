@@ -11,6 +11,7 @@ using IXVEVO.DisplayCenter.Common.Models;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using Newtonsoft.Json;
 using IXVEVO.Displays.Log;
+using IXVEVO.ExternalDisplayControl.Helpers;
 using System.Linq;
 using System.Threading;
 using Microsoft.Extensions.DependencyInjection;

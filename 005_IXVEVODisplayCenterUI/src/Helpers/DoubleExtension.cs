@@ -5,7 +5,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
     /// <summary>
     /// Compares the doubles of opacities, ratios and levels without exact equality.
     /// </summary>
-    public static class DoubleExtensions
+    public static class DoubleExtension
     {
         private const double Tolerance = 1e-9;
 
