@@ -4,7 +4,6 @@
  * two panes. The matching remove call clears the grid's children and definitions so the grid can
  * be split again. CreatePartitionID derives a numeric id from the local clock.
  */
-//@@using IXVEVO.DisplayCenter.UI.Models;
 using System;
 using System.Linq;
 using System.Windows;

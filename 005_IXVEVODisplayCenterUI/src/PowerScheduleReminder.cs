@@ -10,7 +10,6 @@ using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
-//@@using IXVEVO.DisplayCenter.UI.Models;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32.TaskScheduler;
 using System;

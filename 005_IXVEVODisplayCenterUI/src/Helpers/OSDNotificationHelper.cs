@@ -17,8 +17,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using IDisplayHandler = IXVEVO.DisplayCenter.SDKBridge.Interfaces.IDisplayHandler;
-//@@using OSDSyncSettings = IXVEVO.DisplayCenter.SDKBridge.Models.OSDSyncSettings;
-//@@using OSDSyncState = IXVEVO.DisplayCenter.SDKBridge.Models.OSDSyncState;
 
 namespace IXVEVO.DisplayCenter.UI.Helpers
 {

@@ -12,7 +12,6 @@ using System;
 using System.Diagnostics.Tracing;
 using System.Drawing.Printing;
 using System.IO.Packaging;
-//@@using System.Runtime.Remoting.Contexts;
 using System.Security.Authentication.ExtendedProtection;
 using System.Security.Permissions;
 using System.Windows;

@@ -11,7 +11,6 @@
  * back.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Interop.Common;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

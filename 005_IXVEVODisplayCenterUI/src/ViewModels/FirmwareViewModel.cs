@@ -9,8 +9,6 @@
  * next card. Accepting an update runs DownloadAndFlash on another worker, and each cancel or OK
  * command hides its card and brings back the idle card.
  */
-//@@using IXVEVO.DisplayCenter.Common.Helpers;
-//@@using IXVEVO.DisplayCenter.Module.ViewModels;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers;
@@ -25,8 +23,7 @@ using System.Threading;
 using System.Timers;
 using System.Windows;
 using System.Windows.Threading;
-//@@using static IXVEVO.DisplayCenter.UI.Helpers.ButtonCommandBinding;
-//@@using static IXVEVO.DisplayCenter.UI.Helpers.MessageBoxItem;
+using static IXVEVO.DisplayCenter.UI.Helpers.ButtonCommandBinding;
 
 namespace IXVEVO.DisplayCenter.UI.ViewModels
 {

@@ -19,8 +19,6 @@ using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;
-//@@using IXVEVO.DisplayCenter.UI.Utilities;
-//@@using IXVEVO.DisplayCenter.UI.Utilities.SNMP;
 using IXVEVO.DisplayCenter.UI.Views.EnhanceLight;
 using IXVEVO.Displays.Log;
 using Microsoft.Toolkit.Uwp.Notifications;

@@ -13,7 +13,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
-//@@using IXVEVO.DisplayCenter.SDKBridge.Utilities.EventHandlers;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;
 using IXVEVO.DisplayCenter.UI.Views;

@@ -10,18 +10,13 @@
  * on the monitor's menu refresh the shown value and its enabled state.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Common.VersionHelper;
-//@@using IXVEVO.DisplayCenter.Crypto;
-//@@using IXVEVO.DisplayCenter.Log.EventProvider;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;
 using IXVEVO.DisplayCenter.UI.Resources;
 using IXVEVO.DisplayCenter.UI.Views;
-//@@using IXVEVO.DisplayHub.Common.Utility;
 using IXVEVO.Displays.Log;
-//@@using IXVEVO.Displays.Utilities.UriParser;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Interop;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers;
@@ -31,7 +30,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-//@@using TabulationControl;
 using Forms = System.Windows.Forms;
 
 namespace IXVEVO.DisplayCenter.UI.ViewModels

@@ -14,7 +14,6 @@ using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
-//@@using IXVEVO.DisplayCenter.UI.Services;
 using IXVEVO.DisplayCenter.UI.Views;
 using IXVEVO.Displays.Log;
 using System;

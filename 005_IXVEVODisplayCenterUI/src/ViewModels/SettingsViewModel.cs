@@ -13,7 +13,6 @@ using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers;
-//@@using IXVEVO.DisplayCenter.UI.Views.MenuSettings;
 using IXVEVO.Displays.Log;
 using IXVEVO.Displays.Utilities;
 using System;

@@ -16,7 +16,6 @@ using IXVEVO.DisplayCenter.UI.Enums;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model;
 using IXVEVO.DisplayCenter.UI.Resources;
-//@@using IXVEVO.DisplayCenter.UI.Utilities;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using IXVEVO.Displays.Log;
 using Microsoft.Extensions.DependencyInjection;

@@ -6,7 +6,6 @@
  */
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
-//@@using IXVEVO.DisplayCenter.UI.Utils;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using System.Windows;
 using System.Windows.Controls.Primitives;

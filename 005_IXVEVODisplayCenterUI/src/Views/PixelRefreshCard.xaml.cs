@@ -3,7 +3,6 @@
  * and makes it the data context, so everything the card shows comes from XAML bindings to that
  * model.
  */
-//@@using IXVEVO.DisplayCenter.MachineApp.Interfaces;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using IXVEVO.Displays.Log;
 using System.Windows.Controls;

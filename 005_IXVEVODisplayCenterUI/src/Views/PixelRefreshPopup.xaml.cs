@@ -2,8 +2,6 @@
  * A popup window with no logic of its own: the constructor builds the XAML tree and makes the
  * passed pixel refresh view model its data context, so all content comes from bindings.
  */
-//@@using IXVEVO.DisplayCenter.DisplayManager;
-//@@using IXVEVO.DisplayCenter.MachineApp.Interfaces;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
 using IXVEVO.DisplayCenter.UI.ViewModels;

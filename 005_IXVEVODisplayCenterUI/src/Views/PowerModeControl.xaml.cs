@@ -6,7 +6,6 @@
  * the shared ApplicationSetter.IsToolTipClicked flag. Scrolling the mouse wheel anywhere over the
  * card's grid closes whichever tooltip is open.
  */
-//@@using IXVEVO.DisplayCenter.MachineApp.Interfaces;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
 using IXVEVO.DisplayCenter.UI.ViewModels;

@@ -5,7 +5,6 @@
  * ApplicationSetter.IsToolTipClicked flag. Losing focus only closes the tooltip. The public close
  * method and a mouse wheel over the button both close it and clear the flag.
  */
-//@@using IXVEVO.DisplayCenter.MachineApp.Interfaces;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
 using IXVEVO.DisplayCenter.UI.ViewModels;

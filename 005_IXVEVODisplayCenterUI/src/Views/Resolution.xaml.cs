@@ -5,7 +5,6 @@
  * without awaiting either. The click handler picks a tooltip by the sender's XAML name. Hiding and
  * closing shut both tooltips at once and clear the shared ApplicationSetter.IsToolTipClicked flag.
  */
-//@@using IXVEVO.DisplayCenter.MachineApp.Interfaces;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Resources;
 using IXVEVO.DisplayCenter.UI.ViewModels;

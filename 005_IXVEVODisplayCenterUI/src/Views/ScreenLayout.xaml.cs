@@ -11,19 +11,10 @@ namespace IXVEVO.DisplayCenter.UI.Views
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
     using IXVEVO.DisplayCenter.Common;
-//@@    using IXVEVO.DisplayCenter.Interop.Configuration.ImmediateConfig;
-//@@    using IXVEVO.DisplayCenter.Interop.Enums;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.Display.VMDConfig;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.OSDControl;
-//@@    using IXVEVO.DisplayCenter.Interop.GenericTypes;
-//@@    using IXVEVO.DisplayCenter.UI.Extensions.Commands;
     using IXVEVO.DisplayCenter.UI.Helpers;
     using IXVEVO.DisplayCenter.UI.ViewModels;
     using Microsoft.Extensions.DependencyInjection;
 
-//@@    using IXVEVO.DisplayCenter.Interop.Configuration.Setting;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.DisplayStatus;
-//@@    using IXVEVO.DisplayCenter.UI.Resources.Localization;
 
 
     /// <summary>

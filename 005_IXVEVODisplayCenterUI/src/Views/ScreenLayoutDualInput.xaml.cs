@@ -11,21 +11,9 @@ namespace IXVEVO.DisplayCenter.UI.Views
     using System.Windows.Controls.Primitives;
 
     using IXVEVO.DisplayCenter.Common;
-//@@    using IXVEVO.DisplayCenter.Interop.Configuration.OSDControl;
-//@@    using IXVEVO.DisplayCenter.Interop.Enums;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.Display.VMDConfig;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.DisplayStatus;
-//@@    using IXVEVO.DisplayCenter.Interop.FeatureConfigs.OSDControl;
-//@@    using IXVEVO.DisplayCenter.Interop.GenericTypes;
-//@@    using IXVEVO.DisplayCenter.Interop.Log;
-//@@    using IXVEVO.DisplayCenter.SDKBridge.OSD.KVM;
-//@@    using IXVEVO.DisplayCenter.SDKBridge.OSD.PiP;
-//@@    using IXVEVO.DisplayCenter.UI.Extensions.Commands;
     using IXVEVO.DisplayCenter.UI.Helpers;
     using IXVEVO.DisplayCenter.UI.ViewModels;
     using Microsoft.Extensions.DependencyInjection;
-//@@    using IXVEVO.DisplayCenter.Interop.Configuration.Setting;
-//@@    using IXVEVO.DisplayCenter.UI.Resources.Localization;
 
     /// <summary>
     /// Interaction logic for ScreenLayoutDualInput.xaml

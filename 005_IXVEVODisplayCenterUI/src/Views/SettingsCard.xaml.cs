@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-//@@using IXVEVO.DisplayCenter.UI.Common;
 using IXVEVO.DisplayCenter.Enums;
 using IXVEVO.DisplayCenter.UI.ShortCut;
 using IXVEVO.DisplayCenter.UI.ViewModels;

@@ -10,7 +10,6 @@
  */
 using CommunityToolkit.Mvvm.Messaging;
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Common.Enums.ColorSpace;
 using IXVEVO.DisplayCenter.Common.Struct;
 using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;

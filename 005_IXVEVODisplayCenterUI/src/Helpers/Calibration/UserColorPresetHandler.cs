@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using IXVEVO.Displays.Log;
-//@@using IXVEVO.DisplayCenter.Common.Enums.ColorSpace;
 using IXVEVO.DisplayCenter.Common.Enums;
 using Microsoft.Extensions.DependencyInjection;
 

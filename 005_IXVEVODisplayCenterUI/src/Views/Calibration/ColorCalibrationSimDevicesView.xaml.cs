@@ -5,13 +5,11 @@
  * binds that view model and gives it the embedded calibration panel's view model. Closing the
  * window tells the view model to close the simulated-device calibration.
  */
-//@@using IXVEVO.DisplayCenter.Interop.Proxies;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using IXVEVO.DisplayCenter.UI.ViewModels.Calibration;
 using IXVEVO.DisplayCenter.UI.Views;
 using System.Windows;
-//@@using T4 = IXVEVO.DisplayCenter.UI.Properties;
 using IXVEVO.Displays.Log;
 using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;

@@ -5,14 +5,11 @@
  * drives that panel.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Interop.Registry;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.UI.ViewModels;
 using IXVEVO.DisplayCenter.UI.ViewModels.Calibration;
-//@@using IXVEVO.DisplayCenter.UI.Views.Calibration.BaseViews;
 using IXVEVO.Displays.Log;
 using System.Windows;
-//@@using T4 = IXVEVO.DisplayCenter.UI.Properties;
 
 namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 {

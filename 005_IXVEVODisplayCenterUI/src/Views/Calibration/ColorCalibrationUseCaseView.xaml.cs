@@ -4,7 +4,6 @@
  * that view model and passes it the embedded calibration panel's view model.
  */
 using IXVEVO.DisplayCenter.UI.ViewModels.Calibration;
-//@@using IXVEVO.DisplayCenter.UI.Views.Calibration.BaseViews;
 using System.Windows;
 using IXVEVO.Displays.Log;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;

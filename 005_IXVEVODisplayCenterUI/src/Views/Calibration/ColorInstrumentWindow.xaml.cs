@@ -8,13 +8,11 @@
  * over a blurred, disabled grid.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
-//@@using IXVEVO.DisplayCenter.Interop.Proxies;
 using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration;
 using IXVEVO.Displays.Log;
-//@@using IXVEVO.DisplayCenter.UI.Views.Calibration.BaseViews;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Tracing;
@@ -22,7 +20,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
-//@@using T4 = IXVEVO.DisplayCenter.UI.Properties;
 using ColoriMeterTypes = IXVEVO.DisplayCenter.Common.Enums.CalibrationEnums.ColoriMeterTypes;
 using MonitorScalarTypes = IXVEVO.DisplayCenter.Common.Enums.CalibrationEnums.MonitorScalarTypes;
 

@@ -19,8 +19,6 @@ using IXVEVO.DisplayCenter.UI.Helpers.Calibration.Report;
 using IXVEVO.DisplayCenter.UI.Helpers;
 using IXVEVO.DisplayCenter.UI.Model.Calibration.Report;
 using IXVEVO.DisplayCenter.Common.Struct;
-//@@using IXVEVO.DisplayCenter.DI;
-//@@using IXVEVO.DisplayCenter.UI.ViewModels.Views.Calibration.Report;
 
 namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
 {

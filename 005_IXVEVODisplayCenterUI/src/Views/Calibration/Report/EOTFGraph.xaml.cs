@@ -7,13 +7,11 @@
  * strings in canvas pixels, with y flipped so that 0 is at the bottom.
  */
 using IXVEVO.DisplayCenter.Common.Models;
-//@@using IXVEVO.DisplayCenter.UI.Collections;
 using IXVEVO.DisplayCenter.UI.Converters.Calibration.Report;
 using IXVEVO.DisplayCenter.UI.Enums.Calibration.Report;
 using IXVEVO.DisplayCenter.UI.Extensions;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration.Report;
 using IXVEVO.DisplayCenter.UI.Model.Calibration.Report;
-//@@using IXVEVO.DisplayCenter.UI.Resources.Calibration.Report;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
