@@ -1,7 +1,9 @@
 /*
  * The program's start: builds the services through ServicesRegistration, keeps the provider for
- * the views and view models that resolve from it, and shows the main window.
+ * the views and view models that resolve from it, applies the saved theme (ThemeChanger.GetTheme,
+ * which nothing else calls) and shows the main window.
  */
+using IXVEVO.DisplayCenter.UI.Helpers;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Windows;
@@ -18,6 +20,7 @@ namespace IXVEVO.DisplayCenter.UI
             ServicesRegistration.RegisterServices(services);
             ServiceProvider = services.BuildServiceProvider();
             ServicesRegistration.Scope = ServiceProvider.CreateScope();
+            ThemeChanger.GetTheme();
             ServiceProvider.GetRequiredService<MainWindow>().Show();
         }
     }
