@@ -376,7 +376,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
             displayHandler.GetColorBlindFilterStatus(monitorDetail?.SerialNum, out bool isColorblindFilterEnabled);
             displayHandler.GetColorBlindFilterStrength(monitorDetail?.SerialNum, out int shiftStrength);
-            // Passed by ref, so it needs a starting value; the handler overwrites it.
+            // Passed as an out argument, which the handler fills.
             ColorBlindFilterType selectedType = default;
             displayHandler.GetColorBlindFilterType(monitorDetail.SerialNum, out selectedType);
             preferredColorShift = isColorblindFilterEnabled;

@@ -101,7 +101,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     if (value == True)
                     {
-                        // If the write does not return RESULT_OK, the field keeps its old value,
+                        // If the write does not return Success, the field keeps its old value,
                         // so the getter still reports the state the monitor had before.
                         if (displayHandler.SetmacOSColorSync(this.monitorDetail.SerialNum, SubVcpFunction.V_MaxOsRgbOption_on) == VCPErrorCode.Success)
                         {

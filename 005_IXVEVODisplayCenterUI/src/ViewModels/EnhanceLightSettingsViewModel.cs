@@ -295,7 +295,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     // Produces fields in the order FillLightModelCollection reads them:
                     // type|size|transparency|R|G|B|widget|colour-mode|slider|, for example
-                    // "Natural|50|20|255|200|150|True|True|0.5|", whose trailing separator yields
+                    // "Border|50|20|255|200|150|True|True|0.5|", whose trailing separator yields
                     // a tenth, empty field on split.
                     softLightData.Append($"{isLightingTypeSelected}|{enhanceLightModel.LightSize}|{enhanceLightModel.Transparency}|{enhanceLightModel.Red}|{enhanceLightModel.Green}|{enhanceLightModel.Blue}|{widgetEnable}|");
                     if (enhanceLightModel.ColorIsChecked)
@@ -396,7 +396,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <param name="lightType"></param>
         private void OnLightingTypeCommand(object lightType)
         {
-            // The parameter is matched by its text, for example "Natural"; text that does not
+            // The parameter is matched by its text, for example "Border"; text that does not
             // parse leaves the selection unchanged.
             if (Enum.TryParse(lightType.ToString(), out LightType newType))
             {

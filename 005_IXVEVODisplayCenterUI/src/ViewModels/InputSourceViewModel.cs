@@ -162,7 +162,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // sends OFF.
                 OnOffStatus status = value ? OnOffStatus.ON : OnOffStatus.OFF;
                 // The field and the change notification are updated only when the monitor answers
-                // VCPSuccess; on any other code the stored value stays as it was and no
+                // Success; on any other code the stored value stays as it was and no
                 // notification is raised.
                 if (displayHandler.SetPersistentUSBCInputState(monitorDetail.SerialNum, status) == VCPErrorCode.Success)
                 {

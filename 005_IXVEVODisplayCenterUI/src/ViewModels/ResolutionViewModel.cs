@@ -311,7 +311,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // The list is built before the current value is read, so the selection has
                     // entries to match.
                     SetResponseTimeValues();
-                    // Reads into the field through ref, bypassing the setter so the value is not
+                    // Reads into the field through out, bypassing the setter so the value is not
                     // written back, then raises the change by hand.
                     displayHandler.GetResponseTime(monitorDetail.SerialNum, out selectedResponseTimeValue);
                     OnPropertyRaised(nameof(SelectedResponseTimeValue));

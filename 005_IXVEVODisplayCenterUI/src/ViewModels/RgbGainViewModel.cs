@@ -799,7 +799,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Asks the monitor to reset gain and bias to unity values, then reads all six back so the
         /// sliders show what the monitor now holds. Nothing is refreshed when the reset returns any
-        /// code other than VCP_SUCCESS. Exceptions are logged and not passed to the command.
+        /// code other than Success. Exceptions are logged and not passed to the command.
         /// </summary>
         private void PerformRGBReset()
         {

@@ -365,7 +365,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // or the monitor's speaker volume.
                     if (InputSelect == SubVcpFunction.USB_C || InputSelect == SubVcpFunction.DP_USB_C || InputSelect == SubVcpFunction.DPALTMODE1 || InputSelect == SubVcpFunction.DPALTMODE2)
                     {
-                        // The value is read by ref straight into the field, bypassing the setter,
+                        // The value is read through out into the field, bypassing the setter,
                         // so it is not written back. The notification below is therefore raised by
                         // hand.
                         displayHandler.GetSystemVolume(out selectedSpeakerVolume);

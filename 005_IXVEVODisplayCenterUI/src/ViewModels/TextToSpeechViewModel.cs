@@ -24,7 +24,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private OSDNotificationHelper notificationHelper;
         /// <summary>
         /// Holds TTSVolumeControlEnable while the status reads Enable, otherwise the level last
-        /// read or set; the display handler fills it directly through ref in CheckVisibility and
+        /// read or set; the display handler fills it directly through out in CheckVisibility and
         /// TextToSpeechChanged.
         /// </summary>
         private SubVcpFunction selectedTTSVolume;

@@ -150,7 +150,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void UpdateUIVideoLevel()
         {
-            // Passing the backing field by ref lets the handler overwrite it directly, skipping
+            // Passing the backing field through out lets the handler overwrite it, skipping
             // the setter so the value is not written back to the monitor.
             this.displayHandler.GetVideoLevelControl(monitorDetail.SerialNum, out selectedVideoLevel);
             Dispatcher.CurrentDispatcher.Invoke(()=>UpdateUi(selectedVideoLevel));
@@ -164,7 +164,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // An Invalid reading leaves the UI unchanged and raises nothing.
             if (videoLevelValue != SubVcpFunction.Invalid)
             {
-                // After UpdateUIVideoLevel this reassigns the value already placed by ref; the
+                // After UpdateUIVideoLevel this reassigns the value already placed through out; the
                 // notification that follows is what refreshes the binding.
                 selectedVideoLevel = videoLevelValue;
                 OnPropertyRaised("SelectedVideoLevel");

@@ -199,7 +199,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.EnhanceLight
             try
             {
                 // Index 3 wraps back to 0; for indexes 0 to 2, the next index is looked up.
-                // Example: Nature (2) goes to EyeComfort (3), and EyeComfort goes to TV (0).
+                // Example: Border (2) goes to Ring (3), and Ring goes to LeftRight (0).
                 if (currentLightType.Index == 3)
                 {
                     currentLightType = LightTypeList.Find(x => x.Index == 0);
@@ -229,7 +229,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.EnhanceLight
             try
             {
                 // Mirrors the forward handler: index 0 wraps to 3, and any other index steps back
-                // by one. Example: Office (1) goes to TV (0), and TV goes to EyeComfort (3).
+                // by one. Example: TopBottam (1) goes to LeftRight (0), and LeftRight to Ring (3).
                 if (currentLightType.Index == 0)
                 {
                     currentLightType = LightTypeList.Find(x => x.Index == 3);
