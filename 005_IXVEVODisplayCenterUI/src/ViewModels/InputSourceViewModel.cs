@@ -591,7 +591,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             set
             {
                 autoSwitchInput = value;
-                OnPropertyRaised("AutoSwitchEnable");
+                OnPropertyRaised(nameof(AutoSwitchInput));
             }
         }
 

@@ -93,7 +93,7 @@ namespace IXVEVO.DisplayCenter.UI.Views {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/HPDisplayCenter;V2.5.5.9;component/views/devicebridgecard.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/IXVEVO.DisplayCenter.UI;component/views/devicebridgecard.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 

@@ -32,7 +32,7 @@ namespace IXVEVO.DisplayCenter.UI.Views {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/HPDisplayCenter;V2.5.5.9;component/views/disablemessagecontrol.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/IXVEVO.DisplayCenter.UI;component/views/disablemessagecontrol.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 

@@ -47,7 +47,7 @@ namespace IXVEVO.DisplayCenter.UI.Views {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/HPDisplayCenter;V2.5.5.9;component/views/displayportmode.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/IXVEVO.DisplayCenter.UI;component/views/displayportmode.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 

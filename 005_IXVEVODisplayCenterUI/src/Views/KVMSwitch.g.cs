@@ -78,7 +78,7 @@ namespace IXVEVO.DisplayCenter.UI.Views {
             }
 
             _contentLoaded = true;
-            global::System.Uri resourceLocater = new global::System.Uri("/HPDisplayCenter;V2.5.5.9;component/views/kvmswitch.xaml", global::System.UriKind.Relative);
+            global::System.Uri resourceLocater = new global::System.Uri("/IXVEVO.DisplayCenter.UI;component/views/kvmswitch.xaml", global::System.UriKind.Relative);
             global::System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 

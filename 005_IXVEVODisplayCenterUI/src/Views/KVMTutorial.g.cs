@@ -120,7 +120,7 @@ namespace IXVEVO.DisplayCenter.UI.Views {
             }
 
             _contentLoaded = true;
-            global::System.Uri resourceLocater = new global::System.Uri("/HPDisplayCenter;V2.5.5.9;component/views/kvmtutorial.xaml", global::System.UriKind.Relative);
+            global::System.Uri resourceLocater = new global::System.Uri("/IXVEVO.DisplayCenter.UI;component/views/kvmtutorial.xaml", global::System.UriKind.Relative);
             global::System.Windows.Application.LoadComponent(this, resourceLocater);
         }
 
