@@ -471,14 +471,15 @@ namespace IXVEVO.ExternalDisplayControl
         }
 
         /// <summary>
-        /// The current value of each marker setting the monitor has: safe areas, crosshair,
-        /// thirds, aspect ratio and colour.
+        /// The current value of each marker setting the monitor has, in the order the markers card
+        /// reads them: marker, caption safe area, safe area, crosshair, thirds, aspect ratio and
+        /// colour.
         /// </summary>
         public VCPErrorCode GetMarkerSettings(string serialNumber, out List<VCPSubFunction> markerSettings)
         {
             markerSettings = new List<VCPSubFunction>();
             VCPErrorCode result = VCPErrorCode.FeatureNotExist;
-            foreach (VCPMasterFunction function in new[] { VCPMasterFunction.EBUR95SafeArea, VCPMasterFunction.EBUR95CaptionSafeArea, VCPMasterFunction.CenterCrosshair, VCPMasterFunction.Thirds, VCPMasterFunction.MarkerAspectRatio, VCPMasterFunction.MarkerColorStatus })
+            foreach (VCPMasterFunction function in new[] { VCPMasterFunction.Markers, VCPMasterFunction.EBUR95CaptionSafeArea, VCPMasterFunction.EBUR95SafeArea, VCPMasterFunction.CenterCrosshair, VCPMasterFunction.Thirds, VCPMasterFunction.MarkerAspectRatio, VCPMasterFunction.MarkerColorStatus })
             {
                 if (GetChoiceWithErrorCode(serialNumber, function, out VCPSubFunction value) == VCPErrorCode.Success)
                 {
