@@ -135,6 +135,8 @@ namespace IXVEVO.DisplayCenter.UI
             // popup receives, including the one whose serial number AudioDisablePopup uses.
             services.AddSingleton<MonitorDetail>();
             services.AddSingleton<IDisplayHandler, IXVEVO.DisplayCenter.SDKBridge.Handlers.DisplayHandler>();
+            // The calibration views take the display handler's own calibration handler.
+            services.AddSingleton(provider => provider.GetRequiredService<IDisplayHandler>().CalibrationHandler);
             // The factory ignores its provider argument, which is named logger here, and calls
             // GetLogger. As a singleton, it runs when ILogger is first resolved, and that is also
             // when the dispatcher exception handler gets attached.

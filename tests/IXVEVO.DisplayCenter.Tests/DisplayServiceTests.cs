@@ -140,9 +140,29 @@ namespace IXVEVO.DisplayCenter.Tests
             var report = Newtonsoft.Json.JsonConvert.DeserializeObject<Common.Models.CalibrationReportData>(json);
             Assert.Equal("Studio P3", report.PresetName);
             Assert.Equal(patches.Select(patch => patch.Name), report.PatternData.Select(pattern => pattern.PatternName));
+            Assert.Equal(new[] { "ColorChecker", "ColorChecker", "ColorChecker", "Grayscale", "Grayscale", "Grayscale", "Grayscale" }, report.PatternData.Select(pattern => pattern.CategoryName));
+            Assert.Equal((int)Common.Enums.GammaGamutIndex.Power22, report.GamutIndex);
+            Assert.Equal(Math.Pow(128 / 255.0, 2.2), report.PatternData.Single(pattern => pattern.PatternName == "Gray 50").EOTFPatternData.NormalizedLuminanceValue, 3);
             Assert.True(calibration.CreateIccProfile());
             MonitorHelper.Instance.GetContinuousVCPFeatureValue(Serial, ExternalDisplayControl.Enumerations.VCPMasterFunction.DisplayUsageTime, out int hours);
             Assert.Equal(hours, calibration.CalibrationReminder.CalibrationReminderHandler.ReadSavedData().Single(item => item.SerialNumber == Serial).BackLightHours);
+        }
+
+        [Fact]
+        public async Task Calibration_ToAnotherToneCurve_ReportsThatCurve_AndTheGraysDeparture()
+        {
+            calibration.ResetCalibrationValues();
+            calibration.SetGammaType("Gamma26");
+            var done = new TaskCompletionSource<List<ValidationData>>();
+            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
+
+            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
+            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.True(patches.Single(patch => patch.Name == "Gray 25").DeltaE > 3);
+            Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
+            Assert.True(service.GetCalibrationReport(Serial, Presets.sRGB, out string json));
+            Assert.Equal((int)Common.Enums.GammaGamutIndex.Power26, Newtonsoft.Json.JsonConvert.DeserializeObject<Common.Models.CalibrationReportData>(json).GamutIndex);
         }
 
         [Fact]
@@ -156,7 +176,8 @@ namespace IXVEVO.DisplayCenter.Tests
             calibration.ValidateCalibration(Serial);
             List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
 
-            Assert.True(patches.Single(patch => patch.Name == "Green 100").DeltaE > 5);
+            // The CIEDE2000 difference of the panel's P3 green to the sRGB green.
+            Assert.Equal(5.48, patches.Single(patch => patch.Name == "Green 100").DeltaE, 2);
             Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
         }
     }

@@ -8,6 +8,7 @@
  * raised as events; the simulated devices of an instrument-less calibration come from the download
  * server's simulation folder.
  */
+using GammaGamutIndex = IXVEVO.DisplayCenter.Common.Enums.GammaGamutIndex;
 using IXVEVO.DisplayCenter.Common.Models;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.CalibrationSupport;
@@ -42,11 +43,12 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         private const MonitorScalarTypes Scalar = MonitorScalarTypes.MediaTek;
 
         /// <summary>
-        /// The measured patches: name, 8-bit colour and category.
+        /// The measured patches: name, 8-bit colour and category (the report's colour checker and
+        /// grayscale charts read the categories by these names).
         /// </summary>
         private static readonly (string Name, int R, int G, int B, string Category)[] Patches =
         {
-            ("Red 100", 255, 0, 0, "Primaries"), ("Green 100", 0, 255, 0, "Primaries"), ("Blue 100", 0, 0, 255, "Primaries"),
+            ("Red 100", 255, 0, 0, "ColorChecker"), ("Green 100", 0, 255, 0, "ColorChecker"), ("Blue 100", 0, 0, 255, "ColorChecker"),
             ("Gray 25", 64, 64, 64, "Grayscale"), ("Gray 50", 128, 128, 128, "Grayscale"), ("Gray 75", 191, 191, 191, "Grayscale"),
             ("White 100", 255, 255, 255, "Grayscale")
         };
@@ -522,8 +524,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         /// <summary>
         /// Sets the backlight, shows and measures each patch, and compares it with its target: a
         /// primary with the target primary, a gray with the target white. The colour difference is
-        /// CIE76 in L*a*b* of the measured white; a gray's luminance is also compared with the
-        /// target gamma. Null when a step fails or the reading is stopped.
+        /// CIEDE2000 in L*a*b* of the measured white; a gray's luminance is also compared with the
+        /// target tone curve. Null when a step fails or the reading is stopped.
         /// </summary>
         private List<ValidationData> Measure(string serialNumber, IColoriMeter meter, CalibrationStatus status, out CalibrationReportData report)
         {
@@ -534,7 +536,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             }
             CalibrationStatusChanged?.Invoke(status);
             double[,] targets = Targets();
-            double gamma = ParseNumber(summary.GammaValue, 2.2);
+            GammaGamutIndex toneCurve = ToneCurve();
             double[][] measured = new double[Patches.Length][];
             for (int i = 0; i < Patches.Length; i++)
             {
@@ -550,7 +552,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             GLCommandHelperInstance.ResetHandler();
             double[] white = measured[Patches.Length - 1];
             List<ValidationData> results = new List<ValidationData>();
-            report = new CalibrationReportData { PresetName = summary.PresetName, PatternData = new List<PatternData>(), GamutIndex = (int)ReportPreset() };
+            report = new CalibrationReportData { PresetName = summary.PresetName, PatternData = new List<PatternData>(), GamutIndex = (int)toneCurve };
             for (int i = 0; i < Patches.Length; i++)
             {
                 var patch = Patches[i];
@@ -559,7 +561,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 Primary actual = new Primary { x = sum > 0 ? xyz[0] / sum : 0, y = sum > 0 ? xyz[1] / sum : 0 };
                 int target = i < 3 ? i : 3;
                 Primary aim = new Primary { x = targets[target, 0], y = targets[target, 1] };
-                double targetY = i < 3 ? xyz[1] : white[1] * Math.Pow(patch.R / 255.0, gamma);
+                double targetY = i < 3 ? xyz[1] : white[1] * Tone(toneCurve, patch.R / 255.0);
                 double[] aimXyz = { aim.x / aim.y * targetY, targetY, (1 - aim.x - aim.y) / aim.y * targetY };
                 double deltaE = DeltaE(Lab(xyz, white), Lab(aimXyz, white));
                 results.Add(new ValidationData { Name = patch.Name, Color = new RGB { R = patch.R, G = patch.G, B = patch.B }, HDRColor = new RGBHDR(), Actual = actual, Target = aim, DeltaE = deltaE });
@@ -586,9 +588,61 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             return new[] { 116 * fy - 16, 500 * (fx - fy), 200 * (fy - fz) };
         }
 
+        /// <summary>
+        /// The CIEDE2000 colour difference of two L*a*b* colours, the ΔE₂₀₀₀ the report shows.
+        /// </summary>
         private static double DeltaE(double[] lab1, double[] lab2)
         {
-            return Math.Sqrt(Math.Pow(lab1[0] - lab2[0], 2) + Math.Pow(lab1[1] - lab2[1], 2) + Math.Pow(lab1[2] - lab2[2], 2));
+            double c7 = Math.Pow((Math.Sqrt(lab1[1] * lab1[1] + lab1[2] * lab1[2]) + Math.Sqrt(lab2[1] * lab2[1] + lab2[2] * lab2[2])) / 2, 7);
+            double g = 1.5 - 0.5 * Math.Sqrt(c7 / (c7 + Math.Pow(25, 7)));
+            double a1 = lab1[1] * g, a2 = lab2[1] * g;
+            double c1 = Math.Sqrt(a1 * a1 + lab1[2] * lab1[2]), c2 = Math.Sqrt(a2 * a2 + lab2[2] * lab2[2]);
+            double h1 = Hue(a1, lab1[2]), h2 = Hue(a2, lab2[2]);
+            double dh = c1 * c2 == 0 ? 0 : h2 - h1 > 180 ? h2 - h1 - 360 : h2 - h1 < -180 ? h2 - h1 + 360 : h2 - h1;
+            double dH = 2 * Math.Sqrt(c1 * c2) * Math.Sin(dh / 2 * Math.PI / 180);
+            double l = (lab1[0] + lab2[0]) / 2 - 50, c = (c1 + c2) / 2;
+            double h = c1 * c2 == 0 ? h1 + h2 : Math.Abs(h1 - h2) <= 180 ? (h1 + h2) / 2 : (h1 + h2 + (h1 + h2 < 360 ? 360 : -360)) / 2;
+            Func<double, double> cos = degrees => Math.Cos(degrees * Math.PI / 180);
+            double t = 1 - 0.17 * cos(h - 30) + 0.24 * cos(2 * h) + 0.32 * cos(3 * h + 6) - 0.20 * cos(4 * h - 63);
+            double sl = 1 + 0.015 * l * l / Math.Sqrt(20 + l * l), sc = 1 + 0.045 * c, sh = 1 + 0.015 * c * t;
+            double rt = -2 * Math.Sqrt(Math.Pow(c, 7) / (Math.Pow(c, 7) + Math.Pow(25, 7))) * Math.Sin(60 * Math.Exp(-Math.Pow((h - 275) / 25, 2)) * Math.PI / 180);
+            double dl = (lab2[0] - lab1[0]) / sl, dc = (c2 - c1) / sc, dhs = dH / sh;
+            return Math.Sqrt(dl * dl + dc * dc + dhs * dhs + rt * dc * dhs);
+        }
+
+        private static double Hue(double a, double b)
+        {
+            double degrees = Math.Atan2(b, a) * 180 / Math.PI;
+            return degrees < 0 ? degrees + 360 : degrees;
+        }
+
+        /// <summary>
+        /// The target's tone curve, from the gamma type and value the client set: the sRGB or
+        /// BT.1886 EOTF, else a power of 2.4, 2.6 or 2.2 (written "2.4 gamma" or "Gamma24").
+        /// </summary>
+        private GammaGamutIndex ToneCurve()
+        {
+            string text = $"{gammaType} {summary.GammaValue}";
+            return text.Contains("sRGB") ? GammaGamutIndex.Srgb
+                : text.Contains("BT") ? GammaGamutIndex.ITUBT1886
+                : text.Contains("2.4") || text.Contains("24") ? GammaGamutIndex.Power24
+                : text.Contains("2.6") || text.Contains("26") ? GammaGamutIndex.Power26 : GammaGamutIndex.Power22;
+        }
+
+        /// <summary>
+        /// The relative luminance the tone curve gives a signal from 0 to 1 (BT.1886 with a black
+        /// of 0 is a power of 2.4).
+        /// </summary>
+        private static double Tone(GammaGamutIndex toneCurve, double signal)
+        {
+            switch (toneCurve)
+            {
+                case GammaGamutIndex.Srgb: return signal < 0.04045 ? signal / 12.92 : Math.Pow((signal + 0.055) / 1.055, 2.4);
+                case GammaGamutIndex.Power26: return Math.Pow(signal, 2.6);
+                case GammaGamutIndex.Power24:
+                case GammaGamutIndex.ITUBT1886: return Math.Pow(signal, 2.4);
+                default: return Math.Pow(signal, 2.2);
+            }
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using IXVEVO.DisplayCenter.Common.Enums;
 using CalibrationMode = IXVEVO.DisplayCenter.Common.Enums.CalibrationEnums.CalibrationMode;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
+using IXVEVO.DisplayCenter.UI.Constants;
 using IXVEVO.DisplayCenter.UI.Helpers.Calibration;
 using IXVEVO.DisplayCenter.UI.Model.Calibration;
 using IXVEVO.DisplayCenter.UI.Resources;
@@ -123,15 +124,28 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     await Task.Delay(1000);
                     logger.WriteLog(EventLevel.Error, String.Format("Preparing for calibration {0}", i));
                 }
-                // The stored uint mode is cast through int into the common enum; the handler
-                // answers through the three events subscribed above.
-                calibrationHandler.ReadMonitorData(monitor.SerialNum, (IXVEVO.DisplayCenter.Common.Enums.CalibrationEnums.CalibrationMode)(int)CalibrationOptions.CalibrationMode);
+                // The stored mode number is turned into the handler's mode; the handler answers
+                // through the three events subscribed above.
+                calibrationHandler.ReadMonitorData(monitor.SerialNum, HandlerMode(CalibrationOptions.CalibrationMode));
             }
             catch (Exception ex)
             {
                 logger.LogException(ex);
             }
         }
+
+        /// <summary>
+        /// The walkthrough's mode numbers (CalibrationConstants: 1 new, 2 modify, 3 recalibrate,
+        /// 4 validate, 5 HDR recalibrate) as the calibration handler's modes.
+        /// </summary>
+        private static CalibrationMode HandlerMode(uint mode) => mode switch
+        {
+            CalibrationConstants.CalibrationModeNew => CalibrationMode.CALIBRATION_MODE,
+            CalibrationConstants.CalibrationModeModify => CalibrationMode.CALIBRATION_EDITMODE,
+            CalibrationConstants.CalibrationModeRecalibrate => CalibrationMode.CALIBRATION_2NDCHANNELMODE,
+            CalibrationConstants.CalibrationModeHDRRecalibrate => CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR,
+            _ => CalibrationMode.CALIBRATION_3RDCHANNELMODE
+        };
 
         /// <summary>
         /// Compares the reported scalar maker against two known names, ignoring case; null, empty
@@ -171,12 +185,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
             CalibrationOptions.FactoryPresetCount = presetCount1 == 7 ? 4 : 3;
 
             // Edit mode goes straight to the preset welcome view and makes no free-slot check.
-            if (CalibrationOptions.CalibrationMode == (uint)CalibrationMode.CALIBRATION_EDITMODE)
+            CalibrationMode mode = HandlerMode(CalibrationOptions.CalibrationMode);
+            if (mode == CalibrationMode.CALIBRATION_EDITMODE)
             {
                 PresetWelcomeView wnd = new PresetWelcomeView(logger, calibrationHandler, monitor);
                 wnd.Show();
             }
-            else if (CalibrationOptions.CalibrationMode == (uint)CalibrationMode.CALIBRATION_MODE)
+            else if (mode == CalibrationMode.CALIBRATION_MODE)
             {
                 // A new preset needs a free slot. With presetCount 3, PresetNum becomes 4 and the
                 // welcome view opens. At 7 or more, the error is shown modally and the starter
@@ -194,9 +209,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     CommonDialogHandler.CloseWindow(@"GoyaStarterWin");
                 }
             }
-            else if ((CalibrationOptions.CalibrationMode == (uint)CalibrationMode.CALIBRATION_2NDCHANNELMODE)
-                || (CalibrationOptions.CalibrationMode == (uint)CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR)
-                || (CalibrationOptions.CalibrationMode == (uint)CalibrationMode.CALIBRATION_3RDCHANNELMODE))
+            else if ((mode == CalibrationMode.CALIBRATION_2NDCHANNELMODE)
+                || (mode == CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR)
+                || (mode == CalibrationMode.CALIBRATION_3RDCHANNELMODE))
             {
                 Utilities.MeterDetection(logger, calibrationHandler, monitor);
             }

@@ -60,6 +60,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters.Calibration.Report
 
 						case 16:
 							EOTFCharts.Value.PresetName = convertedItem.ReportData.PresetName;
+							EOTFCharts.Value.GamutIndex = convertedItem.ReportData.GamutIndex;
 							EOTFCharts.Value.ChartData = convertedItem.ReportData.PatternData;
 							chartComp = EOTFCharts.Value;
 							break;
