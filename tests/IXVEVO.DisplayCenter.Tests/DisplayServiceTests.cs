@@ -14,6 +14,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -166,19 +167,55 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
-        public async Task Validation_AgainstAnotherGamut_ShowsTheDifference()
+        public async Task HDRCalibration_ReportsTheDifferencesInITP()
+        {
+            calibration.ResetCalibrationValues();
+            var read = new TaskCompletionSource<int>();
+            calibration.CalibrationInitializationCompleted += (names, count) => read.TrySetResult(count);
+            calibration.ReadMonitorData(Serial, Common.Enums.CalibrationEnums.CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR);
+            await read.Task.WaitAsync(TimeSpan.FromSeconds(30));
+            var done = new TaskCompletionSource<List<ValidationData>>();
+            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
+
+            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
+            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.All(patches, patch => Assert.True(patch.IsHDR));
+            Assert.True(patches.Single(patch => patch.Name == "Green 100").DeltaEItp > 8);
+            Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaEItp < 1);
+        }
+
+        [Fact]
+        public async Task Validation_AgainstAnotherGamut_ShowsTheDifference_OnTheCallersContext()
         {
             calibration.ResetCalibrationValues();
             calibration.SetGamutType("sRGB/BT.709");
             var done = new TaskCompletionSource<List<ValidationData>>();
-            calibration.ValidationSucceeded += results => done.TrySetResult(results);
+            var caller = new CallerContext();
+            calibration.ValidationSucceeded += results => done.TrySetResult(SynchronizationContext.Current == caller ? results : null);
 
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(caller);
             calibration.ValidateCalibration(Serial);
+            SynchronizationContext.SetSynchronizationContext(previous);
             List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.NotNull(patches);
 
             // The CIEDE2000 difference of the panel's P3 green to the sRGB green.
             Assert.Equal(5.48, patches.Single(patch => patch.Name == "Green 100").DeltaE, 2);
             Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
+        }
+
+        /// <summary>
+        /// A caller's context, as the UI thread has one: what is posted to it runs with it current.
+        /// </summary>
+        private sealed class CallerContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ => { SetSynchronizationContext(this); callback(state); });
+            }
         }
     }
 }

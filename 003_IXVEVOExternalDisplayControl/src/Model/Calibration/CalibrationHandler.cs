@@ -31,6 +31,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using DownloadStatus = IXVEVO.ExternalDisplayControl.Enumerations.DownloadStatus;
@@ -75,6 +76,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         private double[] customGamut, customWhitePoint;
         private int brightness, presetNumber;
         private volatile bool stopReading;
+        private bool hdr;
         private double[,] lastMeasurement;
 
         public event Action<ExecutionStatus> GLHubDriverDownloadStatusChanged;
@@ -215,7 +217,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         public void ReadMonitorData(string serialNumber, CalibrationMode calibrationMode)
         {
             CalibrationInitializationStarted?.Invoke(this, EventArgs.Empty);
-            Status status = OpenMonitor(serialNumber, calibrationMode == CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR);
+            hdr = calibrationMode == CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR;
+            Status status = OpenMonitor(serialNumber, hdr);
             if (status != Status.Success || !UserColorPresetHandler.GetUserCalibPresetNames(serialNumber, Scalar, out _))
             {
                 CalibrationInitializationErrorOccurred?.Invoke((int)(status == Status.Success ? Status.Failure : status));
@@ -290,11 +293,12 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         }
 
         /// <summary>
-        /// Reports 1 when an X-Rite i1Pro is connected, 0 otherwise.
+        /// Reports the check of the X-Rite i1Pro as a status: 0 (Success) when one is connected, the
+        /// value the instrument step waits for, 1 (Failure) otherwise.
         /// </summary>
         public void ExecuteXritei1Pro()
         {
-            Xritei1ProMeterCheckStatusChanged?.Invoke(FindColoriMeter()?.MeterType == ColoriMeterTypes.X_Rite_i1Pro ? 1 : 0);
+            Xritei1ProMeterCheckStatusChanged?.Invoke((int)(FindColoriMeter()?.MeterType == ColoriMeterTypes.X_Rite_i1Pro ? Status.Success : Status.Failure));
         }
 
         public Dictionary<string, string> GetProfiles(ColoriMeterTypes meterType) => Meter(meterType)?.Profiles ?? new Dictionary<string, string>();
@@ -325,29 +329,31 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
 
         /// <summary>
         /// Starts the measurement in the background; Success means it started, and its outcome
-        /// comes in CalibrationSucceeded or CalibrationFailed.
+        /// comes in CalibrationSucceeded or CalibrationFailed, raised on the caller's
+        /// synchronization context (the UI thread, whose handlers open windows).
         /// </summary>
         public ErrorCode StartCalibration(string serialNumber, bool isNewCalibration)
         {
             IColoriMeter meter = FindColoriMeter();
             CalibrationStatusChanged?.Invoke(CalibrationStatus.Initializing);
-            if (meter == null || OpenMonitor(serialNumber) != Status.Success)
+            if (meter == null || OpenMonitor(serialNumber, hdr) != Status.Success)
             {
                 return ErrorCode.UnknownError;
             }
             _logger?.WriteLog(EventLevel.Informational, $"CalibrationHandler : {(isNewCalibration ? "new" : "re")}calibration of {serialNumber}, {calibrationType} {workType} preset {presetNumber} {summary.GamutType} {summary.WhitePointType} {gammaType ?? summary.GammaValue} {lightBrightType} {lightBrightValue}");
             stopReading = false;
+            SynchronizationContext caller = SynchronizationContext.Current;
             Task.Run(() =>
             {
                 List<ValidationData> results = Measure(serialNumber, meter, CalibrationStatus.ReadMeasurements, out CalibrationReportData report);
                 if (results == null)
                 {
-                    CalibrationFailed?.Invoke(this, EventArgs.Empty);
+                    Raise(caller, () => CalibrationFailed?.Invoke(this, EventArgs.Empty));
                     return;
                 }
                 CalibrationStatusChanged?.Invoke(CalibrationStatus.SavingData);
                 SaveCalibration(serialNumber, report);
-                CalibrationSucceeded?.Invoke(results);
+                Raise(caller, () => CalibrationSucceeded?.Invoke(results));
             });
             return ErrorCode.Success;
         }
@@ -382,22 +388,23 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         public void ValidateCalibration(string serialNumber)
         {
             IColoriMeter meter = FindColoriMeter();
-            if (meter == null || OpenMonitor(serialNumber) != Status.Success)
+            if (meter == null || OpenMonitor(serialNumber, hdr) != Status.Success)
             {
                 ValidationFailed?.Invoke(Status.Failure);
                 return;
             }
             stopReading = false;
+            SynchronizationContext caller = SynchronizationContext.Current;
             Task.Run(() =>
             {
                 CalibrationStatusChanged?.Invoke(CalibrationStatus.ValidationStarted);
                 List<ValidationData> results = Measure(serialNumber, meter, CalibrationStatus.Validating, out _);
                 if (results == null)
                 {
-                    ValidationFailed?.Invoke(Status.Failure);
+                    Raise(caller, () => ValidationFailed?.Invoke(Status.Failure));
                     return;
                 }
-                ValidationSucceeded?.Invoke(results);
+                Raise(caller, () => ValidationSucceeded?.Invoke(results));
             });
         }
 
@@ -524,8 +531,9 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         /// <summary>
         /// Sets the backlight, shows and measures each patch, and compares it with its target: a
         /// primary with the target primary, a gray with the target white. The colour difference is
-        /// CIEDE2000 in L*a*b* of the measured white; a gray's luminance is also compared with the
-        /// target tone curve. Null when a step fails or the reading is stopped.
+        /// CIEDE2000 in L*a*b* of the measured white, and ΔE ITP in cd/m² for an HDR run (one read
+        /// in HDR mode); a gray's luminance is also compared with the target tone curve. Null when
+        /// a step fails or the reading is stopped.
         /// </summary>
         private List<ValidationData> Measure(string serialNumber, IColoriMeter meter, CalibrationStatus status, out CalibrationReportData report)
         {
@@ -564,7 +572,12 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 double targetY = i < 3 ? xyz[1] : white[1] * Tone(toneCurve, patch.R / 255.0);
                 double[] aimXyz = { aim.x / aim.y * targetY, targetY, (1 - aim.x - aim.y) / aim.y * targetY };
                 double deltaE = DeltaE(Lab(xyz, white), Lab(aimXyz, white));
-                results.Add(new ValidationData { Name = patch.Name, Color = new RGB { R = patch.R, G = patch.G, B = patch.B }, HDRColor = new RGBHDR(), Actual = actual, Target = aim, DeltaE = deltaE });
+                Func<int, double> nits = level => white[1] * Tone(toneCurve, level / 255.0);
+                results.Add(new ValidationData
+                {
+                    Name = patch.Name, IsHDR = hdr, Color = new RGB { R = patch.R, G = patch.G, B = patch.B }, HDRColor = new RGBHDR { R = nits(patch.R), G = nits(patch.G), B = nits(patch.B) },
+                    Actual = actual, Target = aim, DeltaE = deltaE, DeltaEItp = DeltaEItp(xyz, aimXyz)
+                });
                 report.PatternData.Add(new PatternData
                 {
                     CategoryName = patch.Category,
@@ -577,6 +590,21 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             }
             lastMeasurement = new[,] { { results[0].Actual.x, results[0].Actual.y }, { results[1].Actual.x, results[1].Actual.y }, { results[2].Actual.x, results[2].Actual.y }, { results[6].Actual.x, results[6].Actual.y } };
             return results;
+        }
+
+        /// <summary>
+        /// Raises an outcome on the synchronization context it was started from, if it had one.
+        /// </summary>
+        private static void Raise(SynchronizationContext caller, Action raise)
+        {
+            if (caller == null)
+            {
+                raise();
+            }
+            else
+            {
+                caller.Post(state => raise(), null);
+            }
         }
 
         private static double[] Lab(double[] xyz, double[] white)
@@ -608,6 +636,32 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             double rt = -2 * Math.Sqrt(Math.Pow(c, 7) / (Math.Pow(c, 7) + Math.Pow(25, 7))) * Math.Sin(60 * Math.Exp(-Math.Pow((h - 275) / 25, 2)) * Math.PI / 180);
             double dl = (lab2[0] - lab1[0]) / sl, dc = (c2 - c1) / sc, dhs = dH / sh;
             return Math.Sqrt(dl * dl + dc * dc + dhs * dhs + rt * dc * dhs);
+        }
+
+        /// <summary>
+        /// The ΔE ITP (ITU-R BT.2124) of two colours in cd/m², the difference an HDR report shows.
+        /// </summary>
+        private static double DeltaEItp(double[] xyz1, double[] xyz2)
+        {
+            double[] itp1 = Ictcp(xyz1), itp2 = Ictcp(xyz2);
+            return 720 * Math.Sqrt(Math.Pow(itp1[0] - itp2[0], 2) + Math.Pow(0.5 * (itp1[1] - itp2[1]), 2) + Math.Pow(itp1[2] - itp2[2], 2));
+        }
+
+        /// <summary>
+        /// ICtCp (ITU-R BT.2100) of a colour in cd/m²: its BT.2020 LMS through the PQ curve.
+        /// </summary>
+        private static double[] Ictcp(double[] xyz)
+        {
+            double r = 1.7166512 * xyz[0] - 0.3556708 * xyz[1] - 0.2533663 * xyz[2];
+            double g = -0.6666844 * xyz[0] + 1.6164812 * xyz[1] + 0.0157685 * xyz[2];
+            double b = 0.0176399 * xyz[0] - 0.0427706 * xyz[1] + 0.9421031 * xyz[2];
+            Func<double, double> pq = value =>
+            {
+                double y = Math.Pow(Math.Max(value, 0) / 10000, 0.1593017578125);
+                return Math.Pow((0.8359375 + 18.8515625 * y) / (1 + 18.6875 * y), 78.84375);
+            };
+            double l = pq((1688 * r + 2146 * g + 262 * b) / 4096), m = pq((683 * r + 2951 * g + 462 * b) / 4096), s = pq((99 * r + 309 * g + 3688 * b) / 4096);
+            return new[] { (l + m) / 2, (6610 * l - 13613 * m + 7003 * s) / 4096, (17933 * l - 17390 * m - 543 * s) / 4096 };
         }
 
         private static double Hue(double a, double b)
