@@ -795,13 +795,14 @@ namespace IXVEVO.ExternalDisplayControl
         }
 
         /// <summary>
-        /// The colour presets the monitor offers, keyed by their VCPSubFunction value.
+        /// The calibration presets of the monitor that hold a calibration report, keyed by their
+        /// Presets value and named as GetCalibrationReportJson and the report screens take them.
         /// </summary>
         public bool GetColorPresets(string serialNumber, out Dictionary<int, string> presetResult)
         {
-            bool result = ColorPreset.GetSupportedColorPresetValues(serialNumber, out List<VCPSubFunction> presets);
-            presetResult = result ? presets.ToDictionary(preset => (int)preset, preset => preset.ToString()) : new Dictionary<int, string>();
-            return result;
+            presetResult = Enum.GetValues(typeof(Presets)).Cast<Presets>().Where(preset => preset != Presets.None && GetCalibrationReportJson(serialNumber, preset, out _))
+                .ToDictionary(preset => (int)preset, preset => preset.ToString());
+            return presetResult.Count > 0;
         }
 
         /// <summary>

@@ -137,6 +137,8 @@ namespace IXVEVO.DisplayCenter.Tests
 
             Assert.Equal(7, patches.Count);
             Assert.All(patches, patch => Assert.True(patch.DeltaE < 1, $"{patch.Name}: {patch.DeltaE}"));
+            Assert.True(service.GetColorPresets(Serial, out Dictionary<int, string> reportPresets));
+            Assert.Equal(nameof(Presets.DisplayP3), reportPresets[(int)Presets.DisplayP3]);
             Assert.True(service.GetCalibrationReport(Serial, Presets.DisplayP3, out string json));
             var report = Newtonsoft.Json.JsonConvert.DeserializeObject<Common.Models.CalibrationReportData>(json);
             Assert.Equal("Studio P3", report.PresetName);
