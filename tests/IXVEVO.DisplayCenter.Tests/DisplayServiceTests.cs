@@ -169,6 +169,22 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
+        public void InstrumentAndPresetChecks_GiveTheStatusesTheWalkthroughGoesOnWith()
+        {
+            var statuses = new List<int>();
+            calibration.MeterDetectionSucceeded += meter => statuses.Add(meter);
+            calibration.Xritei1ProMeterCheckStatusChanged += status => statuses.Add(status);
+            calibration.CalibrationPresetReadCompleted += status => statuses.Add(status);
+
+            calibration.DetectColoriMeter();
+            calibration.ExecuteXritei1Pro();
+            calibration.ReadMonitorData(Serial, Common.Enums.CalibrationEnums.CalibrationMode.CALIBRATION_2NDCHANNELMODE);
+            calibration.ExecutePresetReadOnReCalibrate();
+
+            Assert.Equal(new[] { (int)Common.Enums.CalibrationEnums.ColoriMeterTypes.X_Rite_i1Pro, 0, 1 }, statuses);
+        }
+
+        [Fact]
         public async Task HDRCalibration_ReportsTheDifferencesInITP()
         {
             calibration.ResetCalibrationValues();

@@ -204,10 +204,13 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             UserCalibrationDataFetchingCompleted?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// Reads the presets again before a recalibration and reports 1 when the read succeeded,
+        /// the status the preset step goes on with, 0 otherwise.
+        /// </summary>
         public void ExecutePresetReadOnReCalibrate()
         {
-            UserColorPresetHandler.GetPresetNamesAfterCalib();
-            CalibrationPresetReadCompleted?.Invoke(GetPresetCount());
+            CalibrationPresetReadCompleted?.Invoke(UserColorPresetHandler.GetPresetNamesAfterCalib() ? 1 : 0);
         }
 
         /// <summary>

@@ -3,14 +3,14 @@ namespace IXVEVO.DisplayCenter.UI.Helpers.Calibration
     /// <summary>
     /// The calibration walkthrough's modes as CalibrationOptions.CalibrationMode holds them (the
     /// numbers of CalibrationConstants): a new preset, a modified one, a recalibration, a
-    /// validation. Restarting the initial calibration starts over as a new one.
+    /// validation. Modifying a preset restarts its initial calibration from the calibration type.
     /// </summary>
     public static class CalibrationMode
     {
         public const uint New = 1;
         public const uint CreateNew = New;
-        public const uint RestartInitialCalibration = New;
         public const uint Modify = 2;
+        public const uint RestartInitialCalibration = Modify;
         public const uint Recalibrate = 3;
         public const uint Recalibration = Recalibrate;
         public const uint Validation = 4;
