@@ -31,6 +31,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
@@ -418,7 +419,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         public bool CreateIccProfile()
         {
             CalibrationStatusChanged?.Invoke(CalibrationStatus.GeneratingIcc);
-            bool created = lastMeasurement != null && IccProfileWriter.Write(IccProfilePath, summary.PresetName ?? "Calibrated", lastMeasurement, ParseNumber(summary.GammaValue, 2.2));
+            ToneCurve(out double gamma);
+            bool created = lastMeasurement != null && IccProfileWriter.Write(IccProfilePath, summary.PresetName ?? "Calibrated", lastMeasurement, gamma);
             if (created)
             {
                 CalibrationStatusChanged?.Invoke(CalibrationStatus.IccProfileComplete);
@@ -547,7 +549,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             }
             CalibrationStatusChanged?.Invoke(status);
             double[,] targets = Targets();
-            GammaGamutIndex toneCurve = ToneCurve();
+            GammaGamutIndex toneCurve = ToneCurve(out double gamma);
             double[][] measured = new double[Patches.Length][];
             for (int i = 0; i < Patches.Length; i++)
             {
@@ -563,6 +565,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             GLCommandHelperInstance.ResetHandler();
             double[] white = measured[Patches.Length - 1];
             List<ValidationData> results = new List<ValidationData>();
+            Func<int, double> nits = level => white[1] * Tone(toneCurve, gamma, level / 255.0);
             report = new CalibrationReportData { PresetName = summary.PresetName, PatternData = new List<PatternData>(), GamutIndex = (int)toneCurve };
             for (int i = 0; i < Patches.Length; i++)
             {
@@ -572,10 +575,9 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 Primary actual = new Primary { x = sum > 0 ? xyz[0] / sum : 0, y = sum > 0 ? xyz[1] / sum : 0 };
                 int target = i < 3 ? i : 3;
                 Primary aim = new Primary { x = targets[target, 0], y = targets[target, 1] };
-                double targetY = i < 3 ? xyz[1] : white[1] * Tone(toneCurve, patch.R / 255.0);
+                double targetY = i < 3 ? xyz[1] : nits(patch.R);
                 double[] aimXyz = { aim.x / aim.y * targetY, targetY, (1 - aim.x - aim.y) / aim.y * targetY };
                 double deltaE = DeltaE(Lab(xyz, white), Lab(aimXyz, white));
-                Func<int, double> nits = level => white[1] * Tone(toneCurve, level / 255.0);
                 results.Add(new ValidationData
                 {
                     Name = patch.Name, IsHDR = hdr, Color = new RGB { R = patch.R, G = patch.G, B = patch.B }, HDRColor = new RGBHDR { R = nits(patch.R), G = nits(patch.G), B = nits(patch.B) },
@@ -675,31 +677,24 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
 
         /// <summary>
         /// The target's tone curve, from the gamma type and value the client set: the sRGB or
-        /// BT.1886 EOTF, else a power of 2.4, 2.6 or 2.2 (written "2.4 gamma" or "Gamma24").
+        /// BT.1886 EOTF by name, else a power curve with the gamma they are written with ("2.3",
+        /// "2.4 gamma" or "Gamma24"), 2.2 when none is. BT.1886 with a black of 0 is a power of 2.4.
         /// </summary>
-        private GammaGamutIndex ToneCurve()
+        private GammaGamutIndex ToneCurve(out double gamma)
         {
             string text = $"{gammaType} {summary.GammaValue}";
-            return text.Contains("sRGB") ? GammaGamutIndex.Srgb
-                : text.Contains("BT") ? GammaGamutIndex.ITUBT1886
-                : text.Contains("2.4") || text.Contains("24") ? GammaGamutIndex.Power24
-                : text.Contains("2.6") || text.Contains("26") ? GammaGamutIndex.Power26 : GammaGamutIndex.Power22;
+            Match number = Regex.Match(text, @"(\d)\.?(\d)");
+            gamma = text.Contains("BT") ? 2.4 : number.Success ? double.Parse($"{number.Groups[1]}.{number.Groups[2]}", CultureInfo.InvariantCulture) : 2.2;
+            return text.Contains("sRGB") ? GammaGamutIndex.Srgb : text.Contains("BT") ? GammaGamutIndex.ITUBT1886
+                : gamma == 2.4 ? GammaGamutIndex.Power24 : gamma == 2.6 ? GammaGamutIndex.Power26 : GammaGamutIndex.Power22;
         }
 
         /// <summary>
-        /// The relative luminance the tone curve gives a signal from 0 to 1 (BT.1886 with a black
-        /// of 0 is a power of 2.4).
+        /// The relative luminance the tone curve gives a signal from 0 to 1.
         /// </summary>
-        private static double Tone(GammaGamutIndex toneCurve, double signal)
+        private static double Tone(GammaGamutIndex toneCurve, double gamma, double signal)
         {
-            switch (toneCurve)
-            {
-                case GammaGamutIndex.Srgb: return signal < 0.04045 ? signal / 12.92 : Math.Pow((signal + 0.055) / 1.055, 2.4);
-                case GammaGamutIndex.Power26: return Math.Pow(signal, 2.6);
-                case GammaGamutIndex.Power24:
-                case GammaGamutIndex.ITUBT1886: return Math.Pow(signal, 2.4);
-                default: return Math.Pow(signal, 2.2);
-            }
+            return toneCurve == GammaGamutIndex.Srgb ? (signal < 0.04045 ? signal / 12.92 : Math.Pow((signal + 0.055) / 1.055, 2.4)) : Math.Pow(signal, gamma);
         }
 
         /// <summary>
