@@ -1,3 +1,5 @@
+using IXVEVO.DisplayCenter.UI.Constants;
+
 namespace IXVEVO.DisplayCenter.UI.Helpers.Calibration
 {
     /// <summary>
@@ -7,13 +9,13 @@ namespace IXVEVO.DisplayCenter.UI.Helpers.Calibration
     /// </summary>
     public static class CalibrationMode
     {
-        public const uint New = 1;
+        public const uint New = CalibrationConstants.CalibrationModeNew;
         public const uint CreateNew = New;
-        public const uint Modify = 2;
+        public const uint Modify = CalibrationConstants.CalibrationModeModify;
         public const uint RestartInitialCalibration = Modify;
-        public const uint Recalibrate = 3;
+        public const uint Recalibrate = CalibrationConstants.CalibrationModeRecalibrate;
         public const uint Recalibration = Recalibrate;
-        public const uint Validation = 4;
+        public const uint Validation = CalibrationConstants.ValidateCalibration;
     }
 
     /// <summary>
