@@ -112,7 +112,7 @@ public class ErgonomicsCard : UserControl, IComponentConnector
 		if (!_contentLoaded)
 		{
 			_contentLoaded = true;
-			Uri resourceLocator = new Uri("/HPDisplayCenter;V2.5.5.9;component/views/ergonomicscard.xaml", UriKind.Relative);
+			Uri resourceLocator = new Uri("/IXVEVO.DisplayCenter.UI;component/views/ergonomicscard.xaml", UriKind.Relative);
 			Application.LoadComponent(this, resourceLocator);
 		}
 	}

@@ -34,7 +34,7 @@ public class ErrorView : UserControl, IComponentConnector
 		if (!_contentLoaded)
 		{
 			_contentLoaded = true;
-			Uri resourceLocator = new Uri("/HPDisplayCenter;V2.5.5.9;component/views/errorview.xaml", UriKind.Relative);
+			Uri resourceLocator = new Uri("/IXVEVO.DisplayCenter.UI;component/views/errorview.xaml", UriKind.Relative);
 			Application.LoadComponent(this, resourceLocator);
 		}
 	}

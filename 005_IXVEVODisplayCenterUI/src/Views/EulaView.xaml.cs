@@ -85,7 +85,7 @@ public class EulaView : UserControl, IComponentConnector, IStyleConnector
 		if (!_contentLoaded)
 		{
 			_contentLoaded = true;
-			Uri resourceLocator = new Uri("/HPDisplayCenter;V2.5.5.9;component/views/eulaview.xaml", UriKind.Relative);
+			Uri resourceLocator = new Uri("/IXVEVO.DisplayCenter.UI;component/views/eulaview.xaml", UriKind.Relative);
 			Application.LoadComponent(this, resourceLocator);
 		}
 	}
