@@ -1,4 +1,5 @@
 using SubVcpFunction = IXVEVO.DisplayCenter.Common.Enums.SubVcpFunction;
+using VcpFunction = IXVEVO.DisplayCenter.Common.Enums.VcpFunction;
 using IXVEVO.DisplayCenter.Common.Struct;
 using IXVEVO.DisplayCenter.SDKBridge.Handlers;
 using IXVEVO.DisplayCenter.SDKBridge.Interfaces;
@@ -63,6 +64,35 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(service.SetDisplaySpeakerVolume(Serial, 30));
             Assert.True(service.GetDisplaySpeakerVolume(Serial, out int volume));
             Assert.Equal(30, volume);
+        }
+
+        [Fact]
+        public void Cards_FindTheirFeaturesUnderTheAppsNames_AndSetAndResetThem()
+        {
+            // The names the cards ask 004 with, mapped as DisplayHandler maps them.
+            VCPMasterFunction Map(VcpFunction function) => VCPFunctionMapper.MapEnumByName<VcpFunction, VCPMasterFunction>(function);
+            foreach (var card in new[] { VcpFunction.Luminance, VcpFunction.SHARPNESS, VcpFunction.VCP_FEATURE_RED_GAIN, VcpFunction.INPUT_SOURCE_SELECT,
+                VcpFunction.AUDIO_SPEAKER_VOLUME, VcpFunction.SpeakerVolume, VcpFunction.AUDIO_MUTE, VcpFunction.RestoreColorFactoryrGBDefaults })
+            {
+                Assert.True(service.IsFeatureSupported(Serial, Map(card)), card.ToString());
+            }
+            Assert.True(service.GetSupportedVCPSubFunction(Serial, Map(VcpFunction.INPUT_SOURCE_SELECT), out var inputs));
+            Assert.Equal(new[] { VCPSubFunction.DP1, VCPSubFunction.HDMI1, VCPSubFunction.HDMI2 }, inputs);
+
+            Assert.True(service.SetSharpness(Serial, 7));
+            Assert.True(service.GetSharpness(Serial, out int sharpness));
+            Assert.Equal(7, sharpness);
+
+            Assert.True(service.SetSpeakerMute(Serial, VCPSubFunction.SPEAKER_MUTE));
+            Assert.True(service.GetSpeakerMuteStatus(Serial, out bool muted));
+            Assert.True(muted);
+
+            Assert.True(service.SetRGBGainValue(Serial, Map(VcpFunction.VCP_FEATURE_RED_GAIN), 80));
+            Assert.True(service.GetRGBGainValue(Serial, Map(VcpFunction.VCP_FEATURE_RED_GAIN), out int red, out int maxRed));
+            Assert.Equal((80, 100), (red, maxRed));
+            Assert.True(service.ExecuteColorReset(Serial));
+            Assert.True(service.GetRGBGainValue(Serial, Map(VcpFunction.VCP_FEATURE_RED_GAIN), out red, out _));
+            Assert.Equal(100, red);
         }
 
         [Fact]

@@ -108,10 +108,12 @@ namespace IXVEVO.DisplayCenter.Tests
 
             new CapabilityParser(new NullLogger()).FillCapabilityBasedFeatures(monitor);
 
-            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.InputSelect, VCPMasterFunction.DisplayUsageTime },
+            // Each feature also stands under the app's other names for it, with the same values.
+            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset,
+                VCPMasterFunction.InputSelect, VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DisplayUsageTime },
                 monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
             Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
-                monitor.VCPMasterFeatures[2].SubFeatures);
+                monitor.VCPMasterFeatures[4].SubFeatures);
         }
 
         [Fact]

@@ -600,6 +600,10 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
             {
                 _vcpFeatures.VCPCode = vcpCode;
                 monitor.VCPMasterFeatures.Add(_vcpFeatures);
+                foreach (VCPMasterFunction alias in VCPCodeHandler.Instance.GetAliasesOfVCPMasterFunction(_vcpFeatures.MasterFeature))
+                {
+                    monitor.VCPMasterFeatures.Add(new VCPMasterFeature { MasterFeature = alias, FeatureName = alias.ToString(), FeatureDescription = alias.ToString(), FeatureType = _vcpFeatures.FeatureType, VCPCode = vcpCode, SubFeatures = _vcpFeatures.SubFeatures });
+                }
             }
         }
 
