@@ -16,7 +16,7 @@ namespace IXVEVO.Stubs.SimulatedMonitor
     public class SimulatedMonitorDevice : IDdcCiDevice
     {
         public const string SerialNumber = "SIM0000001";
-        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(04 05 08 10 12 14(04 05 06 08) 16 18 1A 60(0F 11 12) 62 87 8D(01 02) C0 C9 D6(01 04 05))mccs_ver(2.2))";
+        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(04 05 08 10 12 14(04 05 06 08) 16 18 1A 60(0F 11 12) 62 6B 87 8D(01 02) C0 C9 D6(01 04 05) DF)mccs_ver(2.2))";
 
         private static readonly IntPtr handle = new IntPtr(1);
 
@@ -34,11 +34,13 @@ namespace IXVEVO.Stubs.SimulatedMonitor
             { 0x1A, new[] { 100, 100 } },
             { 0x60, new[] { 0x0F, 0x12 } },
             { 0x62, new[] { 30, 100 } },
+            { 0x6B, new[] { 50, 100 } },
             { 0x87, new[] { 5, 10 } },
             { 0x8D, new[] { 0x02, 0x02 } },
             { 0xC0, new[] { 1200, 0xFFFF } },
             { 0xC9, new[] { 0x0102, 0xFFFF } },
-            { 0xD6, new[] { 0x01, 0x05 } }
+            { 0xD6, new[] { 0x01, 0x05 } },
+            { 0xDF, new[] { 0x0202, 0xFFFF } }
         };
 
         // The MCCS restore commands (0x04 all, 0x05 luminance and contrast, 0x08 colour) and the

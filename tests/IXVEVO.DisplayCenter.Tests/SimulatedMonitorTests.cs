@@ -109,11 +109,12 @@ namespace IXVEVO.DisplayCenter.Tests
             new CapabilityParser(new NullLogger()).FillCapabilityBasedFeatures(monitor);
 
             // Each feature also stands under the app's other names for it, with the same values.
-            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE, VCPMasterFunction.Contrast, VCPMasterFunction.SelectColorPreset,
-                VCPMasterFunction.InputSelect, VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DisplayUsageTime },
+            Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE, VCPMasterFunction.Contrast,
+                VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET,
+                VCPMasterFunction.InputSelect, VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT, VCPMasterFunction.DisplayUsageTime },
                 monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
             Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
-                monitor.VCPMasterFeatures[4].SubFeatures);
+                monitor.VCPMasterFeatures[5].SubFeatures);
         }
 
         [Fact]

@@ -30,10 +30,10 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
         private readonly List<VCPCode> codes = new List<VCPCode>
         {
             new VCPCode { Function = VCPMasterFunction.Brightness, Aliases = new[] { VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE }, Code = 0x10, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.Contrast, Code = 0x12, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.Contrast, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST }, Code = 0x12, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
-                Function = VCPMasterFunction.SelectColorPreset, Code = 0x14, FeatureType = FeatureType.NonContinuous,
+                Function = VCPMasterFunction.SelectColorPreset, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET }, Code = 0x14, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int>
                 {
                     { VCPSubFunction.srgb, 0x01 }, { VCPSubFunction.Native, 0x02 }, { VCPSubFunction.Talor5000k, 0x04 },
@@ -45,26 +45,28 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             new VCPCode { Function = VCPMasterFunction.RestoreFactoryDefault, Aliases = new[] { VCPMasterFunction.RestoreFactoryResetValues }, Code = 0x04, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.RestoreLuminanceContrastDefaults, Aliases = new[] { VCPMasterFunction.RestoreBrightnessContrastDefaults }, Code = 0x05, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.RestoreFactoryColorDefaults, Aliases = new[] { VCPMasterFunction.RestoreColorFactoryrGBDefaults }, Code = 0x08, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.VideoGainRed, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_RED_GAIN }, Code = 0x16, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VideoGainRed, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_RED_GAIN, VCPMasterFunction.DP_V1_4_VESA_CODE_RED_VIDEO_GAIN_DRIVE }, Code = 0x16, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.VideoGainGreen, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_GREEN_GAIN }, Code = 0x18, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.VideoGainBlue, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_BLUE_GAIN }, Code = 0x1A, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
-                Function = VCPMasterFunction.InputSelect, Aliases = new[] { VCPMasterFunction.INPUT_SOURCE_SELECT }, Code = 0x60, FeatureType = FeatureType.NonContinuous,
+                Function = VCPMasterFunction.InputSelect, Aliases = new[] { VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT }, Code = 0x60, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int>
                 {
                     { VCPSubFunction.VGA1, 0x01 }, { VCPSubFunction.VGA2, 0x02 }, { VCPSubFunction.DVI1, 0x03 }, { VCPSubFunction.DVI2, 0x04 },
                     { VCPSubFunction.DP1, 0x0F }, { VCPSubFunction.DP2, 0x10 }, { VCPSubFunction.HDMI1, 0x11 }, { VCPSubFunction.HDMI2, 0x12 }
                 }
             },
-            new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Aliases = new[] { VCPMasterFunction.AUDIO_SPEAKER_VOLUME, VCPMasterFunction.SpeakerVolume }, Code = 0x62, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.Sharpness, Aliases = new[] { VCPMasterFunction.SHARPNESS }, Code = 0x87, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Aliases = new[] { VCPMasterFunction.AUDIO_SPEAKER_VOLUME, VCPMasterFunction.SpeakerVolume, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_SPEAKER_VOLUME }, Code = 0x62, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.Sharpness, Aliases = new[] { VCPMasterFunction.SHARPNESS, VCPMasterFunction.DP_V1_4_VESA_CODE_SHARPNESS }, Code = 0x87, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
-                Function = VCPMasterFunction.AudioMuteOrScreenBlank, Aliases = new[] { VCPMasterFunction.AUDIO_MUTE }, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
+                Function = VCPMasterFunction.AudioMuteOrScreenBlank, Aliases = new[] { VCPMasterFunction.AUDIO_MUTE, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE }, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.SPEAKER_MUTE, 0x01 }, { VCPSubFunction.SPEAKER_UNMUTE, 0x02 } }
             },
             new VCPCode { Function = VCPMasterFunction.DisplayFirmwareLevel, Code = 0xC9, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.DP_V1_4_VESA_CODE_BACKLIGHT_LEVEL_WHITE, Code = 0x6B, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.DP_V1_4_VESA_CODE_VCP_VERSION, Code = 0xDF, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
                 Function = VCPMasterFunction.PowerMode, Code = 0xD6, FeatureType = FeatureType.NonContinuous,
