@@ -73,7 +73,7 @@ namespace IXVEVO.DisplayCenter.Tests
             VCPMasterFunction Map(VcpFunction function) => VCPFunctionMapper.MapEnumByName<VcpFunction, VCPMasterFunction>(function);
             // The feature panel opens the cards by the VESA code names, the cards ask by their own.
             foreach (var card in new[] { VcpFunction.DP_V1_4_VESA_CODE_BACKLIGHT_LEVEL_WHITE, VcpFunction.DP_V1_4_VESA_CODE_SHARPNESS, VcpFunction.DP_V1_4_VESA_CODE_RED_VIDEO_GAIN_DRIVE,
-                VcpFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE, VcpFunction.DP_V1_4_VESA_CODE_VCP_VERSION, VcpFunction.Luminance, VcpFunction.SHARPNESS, VcpFunction.VCP_FEATURE_RED_GAIN,
+                VcpFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE, VcpFunction.DP_V1_4_VESA_CODE_VCP_VERSION, VcpFunction.Luminance, VcpFunction.SDK_VESA_PICTURE_CONTRAST, VcpFunction.SHARPNESS, VcpFunction.VCP_FEATURE_RED_GAIN,
                 VcpFunction.INPUT_SOURCE_SELECT, VcpFunction.AUDIO_SPEAKER_VOLUME, VcpFunction.SpeakerVolume, VcpFunction.AUDIO_MUTE, VcpFunction.RestoreColorFactoryrGBDefaults })
             {
                 Assert.True(service.IsFeatureSupported(Serial, Map(card)), card.ToString());

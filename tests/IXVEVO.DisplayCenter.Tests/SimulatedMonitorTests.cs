@@ -110,11 +110,11 @@ namespace IXVEVO.DisplayCenter.Tests
 
             // Each feature also stands under the app's other names for it, with the same values.
             Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE, VCPMasterFunction.Contrast,
-                VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET,
+                VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SDK_VESA_PICTURE_CONTRAST, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET,
                 VCPMasterFunction.InputSelect, VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT, VCPMasterFunction.DisplayUsageTime },
                 monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
             Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
-                monitor.VCPMasterFeatures[5].SubFeatures);
+                monitor.VCPMasterFeatures[6].SubFeatures);
         }
 
         [Fact]

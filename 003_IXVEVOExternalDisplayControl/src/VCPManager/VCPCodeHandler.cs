@@ -30,7 +30,7 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
         private readonly List<VCPCode> codes = new List<VCPCode>
         {
             new VCPCode { Function = VCPMasterFunction.Brightness, Aliases = new[] { VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE }, Code = 0x10, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.Contrast, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST }, Code = 0x12, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.Contrast, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SDK_VESA_PICTURE_CONTRAST }, Code = 0x12, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
                 Function = VCPMasterFunction.SelectColorPreset, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET }, Code = 0x14, FeatureType = FeatureType.NonContinuous,
