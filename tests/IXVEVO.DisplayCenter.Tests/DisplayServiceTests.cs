@@ -81,6 +81,14 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(service.GetSupportedVCPSubFunction(Serial, Map(VcpFunction.INPUT_SOURCE_SELECT), out var inputs));
             Assert.Equal(new[] { VCPSubFunction.DP1, VCPSubFunction.HDMI1, VCPSubFunction.HDMI2 }, inputs);
 
+            // The save card exports and imports its settings by the same names.
+            Assert.True(service.SetContinuousVCPFeatureValue(Serial, Map(VcpFunction.Luminance), 42));
+            Assert.True(service.GetBrightness(Serial, out int brightness));
+            Assert.Equal(42, brightness);
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetNonContinuousVCPFeatureValue(Serial, Map(VcpFunction.InputSelect), VCPSubFunction.HDMI2));
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetNonContinuousVCPFeatureValue(Serial, Map(VcpFunction.InputSelect), out VCPSubFunction input));
+            Assert.Equal(VCPSubFunction.HDMI2, input);
+
             Assert.True(service.SetSharpness(Serial, 7));
             Assert.True(service.GetSharpness(Serial, out int sharpness));
             Assert.Equal(7, sharpness);
