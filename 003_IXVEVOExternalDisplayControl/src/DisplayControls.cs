@@ -106,13 +106,7 @@ namespace IXVEVO.ExternalDisplayControl
 
         public List<MonitorInfo> GetDisplaysWithDetails()
         {
-            List<MonitorInfo> monitors = GetAllDisplays();
-            for (int index = 0; index < monitors.Count; index++)
-            {
-                MonitorInfo monitor = monitors[index];
-                displayEnumerator.FillVCPBasedDetails(ref monitor);
-            }
-            return monitors;
+            return GetAllDisplays();
         }
 
         public List<MonitorInfo> FillVCPBasedDetails(string serialNumber)

@@ -43,6 +43,18 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
+        public void Discovery_ListsTheMonitorWithItsParsedFeatures_AndARepeatKeepsThem()
+        {
+            // DisplayHandler.GetDisplays lists monitors only when one carries the manufacturer flag.
+            var monitor = service.GetDisplays().Single();
+            Assert.True(monitor.IsHPManufactured);
+            Assert.Contains(monitor.VCPMasterFeatures, feature => feature.MasterFeature == VCPMasterFunction.Brightness);
+
+            service.GetDisplays();
+            Assert.True(service.IsFeatureSupported(Serial, VCPMasterFunction.Brightness));
+        }
+
+        [Fact]
         public void Settings_AreSetAndReadBack_WithTheAppsValues()
         {
             Assert.True(service.SetBrightness(Serial, 65));

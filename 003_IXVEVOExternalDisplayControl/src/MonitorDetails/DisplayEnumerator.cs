@@ -1,6 +1,6 @@
 /*
  * Finds the monitors on the device CreatorFactory chose, reads each one's capability string, and
- * fills a monitor's VCP features by parsing that string.
+ * fills each monitor's VCP features by parsing that string.
  */
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.CapabilityString;
@@ -22,10 +22,12 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
         public List<MonitorInfo> GetMonitors()
         {
             List<MonitorInfo> monitors = CreatorFactory.DeviceInstance.GetMonitors();
-            foreach (MonitorInfo monitor in monitors)
+            for (int index = 0; index < monitors.Count; index++)
             {
+                MonitorInfo monitor = monitors[index];
                 monitor.CapabilityString = capabilityParser.GetMonitorCapabilities(monitor.MonitorHandle);
                 monitor.DetailedTimeList = CreatorFactory.EdidReaderInstance.ReadDetailedTimeList(monitor.UID);
+                FillVCPBasedDetails(ref monitor);
             }
             return monitors;
         }
