@@ -4,8 +4,9 @@
  * (see Interop/GLHubDevice of part 006) and is the same simulated monitor as stubs/SimulatedMonitor.
  * It has one hub, checks each command frame as GLCommandHelper builds it (type, length, checksum),
  * keeps what the HDR commands set (HDR, demo mode, backlight, pattern, test colour, luminance, the
- * panel gamma tables and the HDR panel information), saves and recalls the HDR adjustment, and
- * answers the serial number and colour preset queries. A bad or unknown frame gets ReplyError.
+ * panel gamma tables and the HDR panel information), saves and recalls the HDR adjustment (the
+ * recall ends the colour bypass), and answers the serial number and colour preset queries. A bad
+ * or unknown frame gets ReplyError. The simulated colorimeter shows a colour through what it keeps.
  */
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
@@ -39,6 +40,20 @@ namespace IXVEVO.Stubs.SimulatedCalibration
         public ushort PanelLuminance { get; private set; }
         public Dictionary<byte, ushort[]> PanelGamma { get; private set; } = new Dictionary<byte, ushort[]>();
         public byte[] HDRInformation { get; private set; } = new byte[40];
+
+        /// <summary>
+        /// The red, green, blue and white chromaticities of the panel information (four-byte
+        /// values after the minimum and maximum luminance, in units of 0.00002): the colour space
+        /// the scaler takes a shown colour from. Null while it holds no white.
+        /// </summary>
+        public double[,] PanelInformation
+        {
+            get
+            {
+                double[] xy = Enumerable.Range(2, 8).Select(index => BitConverter.ToUInt32(HDRInformation, 4 * index) * 0.00002).ToArray();
+                return xy[7] > 0 ? new[,] { { xy[0], xy[1] }, { xy[2], xy[3] }, { xy[4], xy[5] }, { xy[6], xy[7] } } : null;
+            }
+        }
 
         private Dictionary<byte, ushort[]> savedPanelGamma = new Dictionary<byte, ushort[]>();
         private byte[] savedHDRInformation = new byte[40];
@@ -146,6 +161,7 @@ namespace IXVEVO.Stubs.SimulatedCalibration
                     savedHDRInformation = (byte[])HDRInformation.Clone();
                     return true;
                 case HDRCommands.RecallColorSettings:
+                    ColorBypass = false;
                     PanelGamma = savedPanelGamma.ToDictionary(entry => entry.Key, entry => (ushort[])entry.Value.Clone());
                     HDRInformation = (byte[])savedHDRInformation.Clone();
                     return true;

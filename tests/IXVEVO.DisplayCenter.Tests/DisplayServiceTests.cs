@@ -9,6 +9,8 @@ using IXVEVO.DisplayCenter.SDKBridge.Services;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Model.Scheduler;
 using IXVEVO.ExternalDisplayControl.Utilities;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
+using IXVEVO.Stubs.SimulatedCalibration;
 using IXVEVO.Stubs.SimulatedMonitor;
 using System;
 using System.Collections;
@@ -181,11 +183,7 @@ namespace IXVEVO.DisplayCenter.Tests
             calibration.SetWhitePoint("D65");
             calibration.SetGammaValue("2.2");
             calibration.SetCalibrationPresetName("Studio P3");
-            var done = new TaskCompletionSource<List<ValidationData>>();
-            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
-
-            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
-            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+            List<ValidationData> patches = await Calibrate();
 
             Assert.Equal(7, patches.Count);
             Assert.All(patches, patch => Assert.True(patch.DeltaE < 1, $"{patch.Name}: {patch.DeltaE}"));
@@ -204,19 +202,18 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
-        public async Task Calibration_ToAnotherToneCurve_ReportsThatCurve_AndTheGraysDeparture()
+        public async Task Calibration_ToBT2020AndAnotherToneCurve_TakesTheGraysToThatCurve_AndIsListed()
         {
             calibration.ResetCalibrationValues();
+            calibration.SetGamutType("BT.2020");
             calibration.SetGammaType("Gamma26");
-            var done = new TaskCompletionSource<List<ValidationData>>();
-            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
+            List<ValidationData> patches = await Calibrate();
 
-            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
-            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
-
-            Assert.True(patches.Single(patch => patch.Name == "Gray 25").DeltaE > 3);
-            Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
-            Assert.True(service.GetCalibrationReport(Serial, Presets.sRGB, out string json));
+            // The panel's own 2.2 gamma is more than 3 from a 2.6 curve at Gray 25.
+            Assert.True(patches.Single(patch => patch.Name == "Gray 25").DeltaE < 1);
+            Assert.True(service.GetColorPresets(Serial, out Dictionary<int, string> reportPresets));
+            Assert.Equal(nameof(Presets.BT2020), reportPresets[(int)Presets.BT2020]);
+            Assert.True(service.GetCalibrationReport(Serial, Presets.BT2020, out string json));
             Assert.Equal((int)Common.Enums.GammaGamutIndex.Power26, Newtonsoft.Json.JsonConvert.DeserializeObject<Common.Models.CalibrationReportData>(json).GamutIndex);
         }
 
@@ -244,37 +241,46 @@ namespace IXVEVO.DisplayCenter.Tests
             calibration.CalibrationInitializationCompleted += (names, count) => read.TrySetResult(count);
             calibration.ReadMonitorData(Serial, Common.Enums.CalibrationEnums.CalibrationMode.CALIBRATION_2NDCHANNELMODE_FORHDR);
             await read.Task.WaitAsync(TimeSpan.FromSeconds(30));
-            var done = new TaskCompletionSource<List<ValidationData>>();
-            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
-
-            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
-            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
+            calibration.SetGamutType("BT.2020");
+            List<ValidationData> patches = await Calibrate();
 
             Assert.All(patches, patch => Assert.True(patch.IsHDR));
+            // The BT.2020 green lies outside the panel's gamut.
             Assert.True(patches.Single(patch => patch.Name == "Green 100").DeltaEItp > 8);
             Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaEItp < 1);
         }
 
         [Fact]
-        public async Task Validation_AgainstAnotherGamut_ShowsTheDifference_OnTheCallersContext()
+        public async Task Validation_BeforeAndAfterACalibrationToSRGB_ShowsTheDifferenceGone_OnTheCallersContext()
         {
+            // A monitor that holds no calibration yet.
+            ((SimulatedCalibrationChannel)GLHubDevice.Instance).PanelGamma.Clear();
             calibration.ResetCalibrationValues();
             calibration.SetGamutType("sRGB/BT.709");
-            var done = new TaskCompletionSource<List<ValidationData>>();
             var caller = new CallerContext();
-            calibration.ValidationSucceeded += results => done.TrySetResult(SynchronizationContext.Current == caller ? results : null);
-
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(caller);
-            calibration.ValidateCalibration(Serial);
-            SynchronizationContext.SetSynchronizationContext(previous);
-            List<ValidationData> patches = await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
-
-            Assert.NotNull(patches);
+            async Task<List<ValidationData>> Validate()
+            {
+                var done = new TaskCompletionSource<List<ValidationData>>();
+                calibration.ValidationSucceeded += results => done.TrySetResult(SynchronizationContext.Current == caller ? results : null);
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(caller);
+                calibration.ValidateCalibration(Serial);
+                SynchronizationContext.SetSynchronizationContext(previous);
+                return Assert.IsType<List<ValidationData>>(await done.Task.WaitAsync(TimeSpan.FromSeconds(30)));
+            }
 
             // The CIEDE2000 difference of the panel's P3 green to the sRGB green.
-            Assert.Equal(5.48, patches.Single(patch => patch.Name == "Green 100").DeltaE, 2);
-            Assert.True(patches.Single(patch => patch.Name == "White 100").DeltaE < 1);
+            Assert.Equal(5.48, (await Validate()).Single(patch => patch.Name == "Green 100").DeltaE, 2);
+            await Calibrate();
+            Assert.All(await Validate(), patch => Assert.True(patch.DeltaE < 1, $"{patch.Name}: {patch.DeltaE}"));
+        }
+
+        private async Task<List<ValidationData>> Calibrate()
+        {
+            var done = new TaskCompletionSource<List<ValidationData>>();
+            calibration.CalibrationSucceeded += results => done.TrySetResult(results);
+            Assert.Equal(Common.Enums.ErrorCode.Success, calibration.StartCalibration(Serial));
+            return await done.Task.WaitAsync(TimeSpan.FromSeconds(30));
         }
 
         /// <summary>

@@ -172,12 +172,12 @@ namespace IXVEVO.ExternalDisplayControl.CalibrationSupport
             return new[] { matrix[0, column], matrix[1, column], matrix[2, column] };
         }
 
-        private static double[] Multiply(double[,] matrix, double[] vector)
+        internal static double[] Multiply(double[,] matrix, double[] vector)
         {
             return Enumerable.Range(0, 3).Select(row => matrix[row, 0] * vector[0] + matrix[row, 1] * vector[1] + matrix[row, 2] * vector[2]).ToArray();
         }
 
-        private static double[,] Multiply(double[,] left, double[,] right)
+        internal static double[,] Multiply(double[,] left, double[,] right)
         {
             double[,] result = new double[3, 3];
             for (int row = 0; row < 3; row++)
@@ -190,7 +190,7 @@ namespace IXVEVO.ExternalDisplayControl.CalibrationSupport
             return result;
         }
 
-        private static double[,] Inverse(double[,] m)
+        internal static double[,] Inverse(double[,] m)
         {
             double determinant = m[0, 0] * (m[1, 1] * m[2, 2] - m[1, 2] * m[2, 1]) - m[0, 1] * (m[1, 0] * m[2, 2] - m[1, 2] * m[2, 0]) + m[0, 2] * (m[1, 0] * m[2, 1] - m[1, 1] * m[2, 0]);
             double[,] result = new double[3, 3];

@@ -1123,7 +1123,8 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         AdobeRGB,
         BT709,
         DisplayP3,
-        sRGB
+        sRGB,
+        BT2020
     }
 
     /// <summary>

@@ -94,7 +94,8 @@ namespace IXVEVO.DisplayCenter.Common.Enums
             AdobeRGB,
             BT709,
             DisplayP3,
-            sRGB
+            sRGB,
+            BT2020
         }
 
         public enum ReminderType

@@ -1,9 +1,11 @@
 /*
  * Colour calibration of a monitor. The client first sets the targets (gamut, white point, gamma,
  * brightness, preset name), then starts a calibration: the monitor's calibration channel (part
- * 006) takes the brightness and shows each patch, a colorimeter measures it, and the patches'
- * colour differences to the targets come back in CalibrationSucceeded. The result is saved as the
- * monitor's calibration report (GetCalibrationReportJson of DisplayControls) and restarts its
+ * 006) takes the brightness and shows each patch with the scaler's colour processing bypassed, a
+ * colorimeter measures it, and the gamma tables and panel information that take the target to the
+ * panel are uploaded and saved on the monitor. The patches are measured again through them, and
+ * their colour differences to the targets come back in CalibrationSucceeded. The result is saved
+ * as the monitor's calibration report (GetCalibrationReportJson of DisplayControls) and restarts its
  * calibration reminder. A validation measures the same patches again. Progress and errors are
  * raised as events; the simulated devices of an instrument-less calibration come from the download
  * server's simulation folder.
@@ -349,8 +351,9 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             SynchronizationContext caller = SynchronizationContext.Current;
             Task.Run(() =>
             {
-                List<ValidationData> results = Measure(serialNumber, meter, CalibrationStatus.ReadMeasurements, out CalibrationReportData report);
-                if (results == null)
+                List<ValidationData> results = Measure(serialNumber, meter, CalibrationStatus.ReadMeasurements, out CalibrationReportData report, bypass: true);
+                if (results == null || !Calibrate(serialNumber, report)
+                    || (results = Measure(serialNumber, meter, CalibrationStatus.ValidatingCalibData, out report)) == null)
                 {
                     Raise(caller, () => CalibrationFailed?.Invoke(this, EventArgs.Empty));
                     return;
@@ -517,6 +520,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 case "sRGB/BT.709": return Presets.sRGB;
                 case "P3": return Presets.DisplayP3;
                 case "AdobeRGB": return Presets.AdobeRGB;
+                case "BT.2020":
+                case "BT2020": return Presets.BT2020;
                 default: return Presets.None;
             }
         }
@@ -534,16 +539,18 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         }
 
         /// <summary>
-        /// Sets the backlight, shows and measures each patch, and compares it with its target: a
-        /// primary with the target primary, a gray with the target white. The colour difference is
+        /// Sets the backlight, shows and measures each patch (with bypass, the panel itself, past
+        /// the scaler's colour processing), and compares it with its target: a primary with the
+        /// target primary, a gray with the target white. The colour difference is
         /// CIEDE2000 in L*a*b* of the measured white, and ΔE ITP in cd/m² for an HDR run (one read
         /// in HDR mode); a gray's luminance is also compared with the target tone curve. Null when
         /// a step fails or the reading is stopped.
         /// </summary>
-        private List<ValidationData> Measure(string serialNumber, IColoriMeter meter, CalibrationStatus status, out CalibrationReportData report)
+        private List<ValidationData> Measure(string serialNumber, IColoriMeter meter, CalibrationStatus status, out CalibrationReportData report, bool bypass = false)
         {
             report = null;
-            if (!SetBackLight() || !GLCommandHelperInstance.SetHdrCommandHelper(serialNumber, out _) || !(GLCommandHelperInstance.GLCommandHelper is GLHDRCommandHelper helper))
+            if (!SetBackLight() || !GLCommandHelperInstance.SetHdrCommandHelper(serialNumber, out _) || !(GLCommandHelperInstance.GLCommandHelper is GLHDRCommandHelper helper)
+                || (bypass && helper.SetColorBypass() != Status.Success))
             {
                 return null;
             }
@@ -595,6 +602,49 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             }
             lastMeasurement = new[,] { { results[0].Actual.x, results[0].Actual.y }, { results[1].Actual.x, results[1].Actual.y }, { results[2].Actual.x, results[2].Actual.y }, { results[6].Actual.x, results[6].Actual.y } };
             return results;
+        }
+
+        /// <summary>
+        /// Takes the panel to the target from its measurement: each channel's gamma table holds the
+        /// target tone curve (the linear light of 1024 signal levels, full scale 65535), and the
+        /// panel information the target primaries and white (in units of 0.00002, as HDR mastering
+        /// metadata has them) with the measured white's luminance as the maximum. Both are uploaded
+        /// and saved as the monitor's adjustment, whose recall ends the measurement's bypass.
+        /// </summary>
+        private bool Calibrate(string serialNumber, CalibrationReportData measurement)
+        {
+            CalibrationStatusChanged?.Invoke(CalibrationStatus.LuminanceCalibration);
+            double luminance = measurement.PatternData.Last().XYZPatternData.YValue;
+            if (!GLCommandHelperInstance.SetHdrCommandHelper(serialNumber, out _) || !(GLCommandHelperInstance.GLCommandHelper is GLHDRCommandHelper helper))
+            {
+                return false;
+            }
+            try
+            {
+                CalibrationStatusChanged?.Invoke(CalibrationStatus.CalculatingLUTs);
+                CalibrationStatusChanged?.Invoke(hdr ? CalibrationStatus.CreateHDRGammaTable : CalibrationStatus.CreateGammaTable);
+                GammaGamutIndex toneCurve = ToneCurve(out double gamma);
+                ushort[] gammaTable = Enumerable.Range(0, 1024).Select(level => (ushort)Math.Round(65535 * Tone(toneCurve, gamma, level / 1023.0))).ToArray();
+                CalibrationStatusChanged?.Invoke(hdr ? CalibrationStatus.CreateHDRPanelInfo : CalibrationStatus.CreatePanelInfo);
+                double[,] targets = Targets();
+                ColorCalibration.ColorPrimary.Primary[] panelInfo = Enumerable.Range(0, 4).Select(i => new ColorCalibration.ColorPrimary.Primary { x = Math.Round(targets[i, 0] / 0.00002), y = Math.Round(targets[i, 1] / 0.00002) }).ToArray();
+                CalibrationStatusChanged?.Invoke(CalibrationStatus.UploadHDRPanelGamma);
+                if (!Enumerable.Range(0, 3).All(channel => helper.UploadHDRPanelGamma(gammaTable, (byte)channel) == Status.Success))
+                {
+                    return false;
+                }
+                CalibrationStatusChanged?.Invoke(CalibrationStatus.SetMatrixCalibration);
+                if (helper.UploadHDRPanelInfo(panelInfo, luminance, 0) != Status.Success)
+                {
+                    return false;
+                }
+                CalibrationStatusChanged?.Invoke(CalibrationStatus.SaveHDRAdjustment);
+                return helper.SaveHDRAdjustment() == Status.Success && helper.RecallColorSettings() == Status.Success;
+            }
+            finally
+            {
+                GLCommandHelperInstance.ResetHandler();
+            }
         }
 
         /// <summary>
