@@ -23,9 +23,13 @@ namespace IXVEVO.ExternalDisplayControl
     {
         private readonly ResolutionOrientationHelper resolutionOrientationHelper = new ResolutionOrientationHelper();
 
+        /// <summary>
+        /// The sharpness level: the raw value of the monitor's SHARPNESS_ choice.
+        /// </summary>
         public bool GetSharpness(string serialNumber, out int value)
         {
-            return MonitorHelperInstance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.Sharpness, out value);
+            value = -1;
+            return GetChoice(serialNumber, VCPMasterFunction.Sharpness, out VCPSubFunction level) && VCPCodeHandler.Instance.GetHexValueOfVCPSubFunction(VCPMasterFunction.Sharpness, level, out value);
         }
 
         public bool SetSharpness(string serialNumber, int value)
@@ -344,19 +348,23 @@ namespace IXVEVO.ExternalDisplayControl
             return MonitorHelperInstance.GetNonContinuousVCPFeatureListWithErrorCode(serialNumber, vCPMasterFunction, out supportedList);
         }
 
+        /// <summary>
+        /// The power mode card's modes (power saver or performance); the power scheduler sets the
+        /// MCCS power state, PowerMode.
+        /// </summary>
         public bool GetSupportedPowerModes(string serialNumber, out List<VCPSubFunction> vcpSubFunction)
         {
-            return MonitorHelperInstance.GetSupportedVCPSubFunction(serialNumber, VCPMasterFunction.PowerMode, out vcpSubFunction);
+            return MonitorHelperInstance.GetSupportedVCPSubFunction(serialNumber, VCPMasterFunction.POWER_MODE, out vcpSubFunction);
         }
 
         public bool GetPowerMode(string serialNumber, out VCPSubFunction vcpSubFunction)
         {
-            return GetChoice(serialNumber, VCPMasterFunction.PowerMode, out vcpSubFunction);
+            return GetChoice(serialNumber, VCPMasterFunction.POWER_MODE, out vcpSubFunction);
         }
 
         public bool SetPowerMode(string serialNumber, VCPSubFunction vcpSubFunction)
         {
-            return SetChoice(serialNumber, VCPMasterFunction.PowerMode, vcpSubFunction);
+            return SetChoice(serialNumber, VCPMasterFunction.POWER_MODE, vcpSubFunction);
         }
 
         /// <summary>

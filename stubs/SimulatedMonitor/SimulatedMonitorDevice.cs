@@ -3,7 +3,10 @@
  * IXVEVO_MONITOR_DEVICE=simulated (see CreatorFactory). It reports one monitor, answers its MCCS
  * capability string, keeps a value per VCP code that a set changes and a get reads back, puts the
  * factory values back on the MCCS restore commands, and fails a get or set of a code the capability
- * string does not list, as a monitor does.
+ * string does not list, or of a value above the last it lists, as a monitor does. Beside the MCCS
+ * codes it lists the vendor codes that part 003's VCP table chooses (a real monitor does not answer
+ * them): choices on E0-F7, and sub codes of F8, where a set with bit 15 (0x8000 | sub << 8)
+ * selects the sub code that the next get of F8 reads, and sub << 8 | value sets it.
  */
 using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Model;
@@ -16,7 +19,10 @@ namespace IXVEVO.Stubs.SimulatedMonitor
     public class SimulatedMonitorDevice : IDdcCiDevice
     {
         public const string SerialNumber = "SIM0000001";
-        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(04 05 08 10 12 14(04 05 06 08) 16 18 1A 60(0F 11 12) 62 6B 87 8D(01 02) C0 C9 D6(01 04 05) DF)mccs_ver(2.2))";
+        public const string Capabilities = "(prot(monitor)type(LCD)model(IXVEVO Simulated 27)cmds(01 02 03 07 0C E3 F3)vcp(04 05 08 10 12 14(04 05 06 08) 16 18 1A 60(0F 11 12) 62 6B 87 8D(01 02) C0 C9 D6(01 04 05) DF " +
+            "E0(00 01 02 03) E1(00 01 02 03) E2(00 01 02) E3(01 02 03) E4(01 02 03 04 05 06) E5(01 02 03) E6(00 01 02 03) E7(00 01 02 03) E8(01 02) " +
+            "E9(00 01 02 03) EA(00 01 02 03 04 05 06 07) EB(00 01 02 03) EC(0F 11 12) ED(0F 11 12) EE(00 01 02 03 04) EF(00 01 02) F1(00 01 02 03 04 05 06) " +
+            "F2(00 01 02 03 04 05 06 07 08 09 0A) F3(01 02) F4(01 02) F5(00 01 02 03) F6(00 01) F8(01 02 03 04 05 06 07 08 09 0A 0B 0C 0D 0E 0F 10 11 12 13 14))mccs_ver(2.2))";
 
         private static readonly IntPtr handle = new IntPtr(1);
 
@@ -35,13 +41,41 @@ namespace IXVEVO.Stubs.SimulatedMonitor
             { 0x60, new[] { 0x0F, 0x12 } },
             { 0x62, new[] { 30, 100 } },
             { 0x6B, new[] { 50, 100 } },
-            { 0x87, new[] { 5, 10 } },
+            { 0x87, new[] { 5, 8 } },
             { 0x8D, new[] { 0x02, 0x02 } },
             { 0xC0, new[] { 1200, 0xFFFF } },
             { 0xC9, new[] { 0x0102, 0xFFFF } },
             { 0xD6, new[] { 0x01, 0x05 } },
-            { 0xDF, new[] { 0x0202, 0xFFFF } }
+            { 0xDF, new[] { 0x0202, 0xFFFF } },
+            { 0xE0, new[] { 0, 3 } },
+            { 0xE1, new[] { 0, 3 } },
+            { 0xE2, new[] { 0, 2 } },
+            { 0xE3, new[] { 1, 3 } },
+            { 0xE4, new[] { 0, 6 } },
+            { 0xE5, new[] { 0, 3 } },
+            { 0xE6, new[] { 0, 3 } },
+            { 0xE7, new[] { 0, 3 } },
+            { 0xE8, new[] { 1, 2 } },
+            { 0xE9, new[] { 0, 3 } },
+            { 0xEA, new[] { 3, 7 } },
+            { 0xEB, new[] { 1, 3 } },
+            { 0xEC, new[] { 0x0F, 0x12 } },
+            { 0xED, new[] { 0x11, 0x12 } },
+            { 0xEE, new[] { 2, 4 } },
+            { 0xEF, new[] { 0, 2 } },
+            { 0xF1, new[] { 0, 6 } },
+            { 0xF2, new[] { 0, 0x0A } },
+            { 0xF3, new[] { 1, 2 } },
+            { 0xF4, new[] { 1, 2 } },
+            { 0xF5, new[] { 0, 3 } },
+            { 0xF6, new[] { 0, 1 } }
         };
+
+        // Sub code of F8 => (current value, maximum value): on/off features, then the theft
+        // time-out and PINs.
+        private readonly Dictionary<byte, int[]> subCodeValues = new Dictionary<byte, int[]>();
+
+        private byte selectedSubCode;
 
         // The MCCS restore commands (0x04 all, 0x05 luminance and contrast, 0x08 colour) and the
         // codes each puts back to its factory value.
@@ -58,6 +92,8 @@ namespace IXVEVO.Stubs.SimulatedMonitor
         {
             foreach (KeyValuePair<byte, int[]> value in values)
                 factoryValues[value.Key] = value.Value[0];
+            for (byte subCode = 0x01; subCode <= 0x14; subCode++)
+                subCodeValues[subCode] = subCode == 0x08 ? new[] { 5, 0xFF } : subCode == 0x09 || subCode == 0x0A ? new[] { 0, 0xFF } : new[] { 0, 1 };
         }
 
         public List<MonitorInfo> GetMonitors()
@@ -83,7 +119,8 @@ namespace IXVEVO.Stubs.SimulatedMonitor
         {
             currentValue = 0;
             maximumValue = 0;
-            if (monitorHandle != handle || !values.TryGetValue(code, out int[] value))
+            int[] value = null;
+            if (monitorHandle != handle || !(code == 0xF8 ? subCodeValues.TryGetValue(selectedSubCode, out value) : values.TryGetValue(code, out value)))
                 return false;
             currentValue = value[0];
             maximumValue = value[1];
@@ -92,6 +129,8 @@ namespace IXVEVO.Stubs.SimulatedMonitor
 
         public bool SetVCPFeature(IntPtr monitorHandle, byte code, int value)
         {
+            if (monitorHandle == handle && code == 0xF8)
+                return SetSubCode((byte)(value >> 8 & 0x7F), (value & 0x8000) != 0, value & 0xFF);
             if (monitorHandle != handle || !values.TryGetValue(code, out int[] current) || value < 0 || value > current[1])
                 return false;
             if (restoredCodes.TryGetValue(code, out byte[] restored))
@@ -102,6 +141,17 @@ namespace IXVEVO.Stubs.SimulatedMonitor
                 return true;
             }
             current[0] = value;
+            return true;
+        }
+
+        private bool SetSubCode(byte subCode, bool select, int value)
+        {
+            if (!subCodeValues.TryGetValue(subCode, out int[] current) || (!select && value > current[1]))
+                return false;
+            if (select)
+                selectedSubCode = subCode;
+            else
+                current[0] = value;
             return true;
         }
     }

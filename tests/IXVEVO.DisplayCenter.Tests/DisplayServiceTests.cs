@@ -88,7 +88,13 @@ namespace IXVEVO.DisplayCenter.Tests
             // The feature panel opens the cards by the VESA code names, the cards ask by their own.
             foreach (var card in new[] { VcpFunction.DP_V1_4_VESA_CODE_BACKLIGHT_LEVEL_WHITE, VcpFunction.DP_V1_4_VESA_CODE_SHARPNESS, VcpFunction.DP_V1_4_VESA_CODE_RED_VIDEO_GAIN_DRIVE,
                 VcpFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE, VcpFunction.DP_V1_4_VESA_CODE_VCP_VERSION, VcpFunction.Luminance, VcpFunction.SDK_VESA_PICTURE_CONTRAST, VcpFunction.SHARPNESS, VcpFunction.VCP_FEATURE_RED_GAIN,
-                VcpFunction.INPUT_SOURCE_SELECT, VcpFunction.AUDIO_SPEAKER_VOLUME, VcpFunction.SpeakerVolume, VcpFunction.AUDIO_MUTE, VcpFunction.RestoreColorFactoryrGBDefaults })
+                VcpFunction.INPUT_SOURCE_SELECT, VcpFunction.AUDIO_SPEAKER_VOLUME, VcpFunction.SpeakerVolume, VcpFunction.AUDIO_MUTE, VcpFunction.RestoreColorFactoryrGBDefaults,
+                VcpFunction.DP_V1_4_VESA_CODE_BLACK_LEVEL, VcpFunction.NativeColorValueMonitor, VcpFunction.DP_V1_4_HP_CODE_VIDEO_LEVEL, VcpFunction.SetVideoLevel, VcpFunction.DP_V1_4_HP_CODE_HDR_MODE,
+                VcpFunction.HDR_MODE, VcpFunction.HDR_EETF_PRESET, VcpFunction.HotPlugInitiate, VcpFunction.ShowBlueChannelValue, VcpFunction.macOSColorSynCompatibility, VcpFunction.DP_V1_4_HP_CODE_USBC_ALT_MODE,
+                VcpFunction.DP_V1_4_HP_CODE_DP_V14_CONFIGURATION_SELECT, VcpFunction.DP_V1_4_HP_CODE_POWER_MODE_SELECTIONS, VcpFunction.DP_V1_4_HP_CODE_PRESENCE_DETECTION, VcpFunction.DP_V1_4_HP_CODE_PIP,
+                VcpFunction.DP_V1_4_HP_CODE_PIXEL_REFRESH, VcpFunction.DP_V1_4_HP_CODE_TTS, VcpFunction.DP_V1_4_HP_CODE_THEFT_DETERRENCE, VcpFunction.CrPTheftControl, VcpFunction.DP_V1_4_HP_CODE_MARKERS,
+                VcpFunction.DP_V14_HP_CODE_KVM_SWITCH, VcpFunction.ConferenceMode, VcpFunction.MicrophoneMode, VcpFunction.MicrophoneNoiseCancellation, VcpFunction.AINoiseCancellation, VcpFunction.DTXVirtualX,
+                VcpFunction.AudioPreset, VcpFunction.ResponseTime, VcpFunction.Color_Preset, VcpFunction.Selecting_Color_Preset })
             {
                 Assert.True(service.IsFeatureSupported(Serial, Map(card)), card.ToString());
             }
@@ -103,7 +109,12 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetNonContinuousVCPFeatureValue(Serial, Map(VcpFunction.InputSelect), out VCPSubFunction input));
             Assert.Equal(VCPSubFunction.HDMI2, input);
 
+            // The save card exports sharpness as the sharpness card's SHARPNESS_ choice and imports it back.
             Assert.True(service.SetSharpness(Serial, 7));
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetNonContinuousVCPFeatureValue(Serial, Map(VcpFunction.Sharpness), out VCPSubFunction exported));
+            int saved = (int)VCPFunctionMapper.MapEnumByName<VCPSubFunction, SubVcpFunction>(exported);
+            Assert.True(service.SetSharpness(Serial, 2));
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetNonContinuousVCPFeatureValue(Serial, Map(VcpFunction.Sharpness), VCPFunctionMapper.MapEnumByName<SubVcpFunction, VCPSubFunction>((SubVcpFunction)saved)));
             Assert.True(service.GetSharpness(Serial, out int sharpness));
             Assert.Equal(7, sharpness);
 
@@ -120,9 +131,25 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
-        public void FeatureTheMonitorLacks_IsReportedAsMissing()
+        public void VendorFeatures_AreSetAndReadBack_OnTheirCodes_AndAValueOrFeatureTheMonitorLacksIsRefused()
         {
-            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.ReadingError, service.GetConferencingMode(Serial, out _));
+            // A choice on a primary code, an on/off choice and a continuous value on sub codes of F8.
+            Assert.True(service.SetBlackStretch(Serial, VCPSubFunction.BlackStretchHigh));
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetPresenceDetection(Serial, VCPSubFunction.PRESENCE_DETECTION_ON));
+            Assert.True(service.SetTheftTimeOut(Serial, 30));
+            Assert.True(service.GetBlackStretch(Serial, out VCPSubFunction blackStretch));
+            Assert.Equal(VCPSubFunction.BlackStretchHigh, blackStretch);
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetPresenceDetection(Serial, out VCPSubFunction presence));
+            Assert.Equal(VCPSubFunction.PRESENCE_DETECTION_ON, presence);
+            Assert.True(service.GetTheftTimeOut(Serial, out int timeOut));
+            Assert.Equal(30, timeOut);
+
+            // The monitor lists DisplayPort modes up to DP 1.4, and not the PIP/PBP/QPIP feature.
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetDisplayPortMode(Serial, VCPSubFunction.DisplayPortModeDP14));
+            Assert.NotEqual(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetDisplayPortMode(Serial, VCPSubFunction.DisplayPortModeDP20));
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetCurrentDisplayPortMode(Serial, out VCPSubFunction mode));
+            Assert.Equal(VCPSubFunction.DisplayPortModeDP14, mode);
+            Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.ReadingError, service.GetNonContinuousVCPFeatureValue(Serial, VCPMasterFunction.PIPPBPQPIPStatus, out _));
             Assert.False(service.SetInputSelect(Serial, VCPSubFunction.USBC1));
         }
 
@@ -137,13 +164,13 @@ namespace IXVEVO.DisplayCenter.Tests
 
             string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "IXVEVO", "IXVEVO External Control", "Settings");
             var scheduler = new PowerSchedulerHandler(MonitorHelper.Instance, settings);
-            Assert.True(service.SetPowerMode(Serial, VCPSubFunction.On));
+            Assert.True(MonitorHelper.Instance.SetNonContinuousVCPFeatureValue(VCPMasterFunction.PowerMode, Serial, VCPSubFunction.On));
             scheduler.Poll(new DateTime(2026, 12, 26, 23, 0, 0));
             scheduler.Poll(new DateTime(2026, 12, 28, 22, 0, 0));
-            Assert.True(service.GetPowerMode(Serial, out VCPSubFunction mode));
+            Assert.True(MonitorHelper.Instance.GetNonContinuousVCPFeatureValue(Serial, VCPMasterFunction.PowerMode, out VCPSubFunction mode));
             Assert.Equal(VCPSubFunction.On, mode);
             scheduler.Poll(new DateTime(2026, 12, 28, 22, 31, 0));
-            Assert.True(service.GetPowerMode(Serial, out mode));
+            Assert.True(MonitorHelper.Instance.GetNonContinuousVCPFeatureValue(Serial, VCPMasterFunction.PowerMode, out mode));
             Assert.Equal(VCPSubFunction.Off, mode);
 
             Assert.True(service.DisableScheduler(Serial));

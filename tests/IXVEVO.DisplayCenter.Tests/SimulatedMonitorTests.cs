@@ -89,7 +89,7 @@ namespace IXVEVO.DisplayCenter.Tests
             try
             {
                 Assert.True(displayControls.MonitorHelperInstance.GetMonitorInfo(Serial, out MonitorInfo monitor));
-                displayControls.MonitorHelperInstance.GetContinuousVCPFeatureValue(Serial, VCPMasterFunction.Sharpness, out int sharpness);
+                displayControls.GetSharpness(Serial, out int sharpness);
                 Assert.True(ExternalDisplayControl.Factory.CreatorFactory.DeviceInstance.SetVCPFeature(monitor.MonitorHandle, 0x87, sharpness == 7 ? 8 : 7));
 
                 Assert.True(changed.Task.Wait(TimeSpan.FromSeconds(10)));
@@ -134,12 +134,12 @@ namespace IXVEVO.DisplayCenter.Tests
         {
             var helper = displayControls.MonitorHelperInstance;
 
-            Assert.False(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.ColorGamut));
-            Assert.Equal(VCPErrorCode.ReadingError, helper.GetContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.ColorGamut, out _));
-            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.ColorGamut, Serial, 1));
+            Assert.False(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.DSCSwitch));
+            Assert.Equal(VCPErrorCode.ReadingError, helper.GetContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.DSCSwitch, out _));
+            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.DSCSwitch, Serial, 1));
             Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SelectColorPreset, Serial, VCPSubFunction.AdobeRGB));
             Assert.Equal(VCPErrorCode.DisplayNotFound, helper.GetContinuousVCPFeatureWithErrorCode("NOSUCH", VCPMasterFunction.Brightness, out _));
-            Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.ViewingModes, out _));
+            Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.DSCSwitch, out _));
         }
 
         [Fact]

@@ -1,10 +1,14 @@
 /*
  * Keeps the MCCS command byte (and, for features reached through a sub code, the sub code) of
  * each VCPMasterFunction, whether its value is continuous or a choice, and the raw value of each
- * VCPSubFunction a choice feature takes. Only features with a code in the MCCS standard are in
- * the table (with the standard's values for the input sources and the speaker mute), each also
- * under the app's other names for it; a function without an entry has command byte 0 and maps to
- * no feature.
+ * VCPSubFunction a choice feature takes. The features with a code in the MCCS standard have it
+ * (with the standard's values for the input sources and the speaker mute). The codes of the
+ * vendor features are chosen here, as the maker's are not known, so a real monitor will not answer
+ * them: choice features take a primary code in the manufacturer range E0-FF (0xF0 is part 006's
+ * calibration frame), on/off and continuous features a sub code of 0xF8, whose value the monitor
+ * gives after the read selector 0x8000 | sub << 8 and takes as sub << 8 | value. Each feature also
+ * stands under the app's other names for it; a function without an entry has command byte 0 and
+ * maps to no feature.
  */
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using System.Collections.Generic;
@@ -51,14 +55,13 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             new VCPCode
             {
                 Function = VCPMasterFunction.InputSelect, Aliases = new[] { VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT }, Code = 0x60, FeatureType = FeatureType.NonContinuous,
-                Values = new Dictionary<VCPSubFunction, int>
-                {
-                    { VCPSubFunction.VGA1, 0x01 }, { VCPSubFunction.VGA2, 0x02 }, { VCPSubFunction.DVI1, 0x03 }, { VCPSubFunction.DVI2, 0x04 },
-                    { VCPSubFunction.DP1, 0x0F }, { VCPSubFunction.DP2, 0x10 }, { VCPSubFunction.HDMI1, 0x11 }, { VCPSubFunction.HDMI2, 0x12 }
-                }
+                Values = InputValues()
             },
             new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Aliases = new[] { VCPMasterFunction.AUDIO_SPEAKER_VOLUME, VCPMasterFunction.SpeakerVolume, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_SPEAKER_VOLUME }, Code = 0x62, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.Sharpness, Aliases = new[] { VCPMasterFunction.SHARPNESS, VCPMasterFunction.DP_V1_4_VESA_CODE_SHARPNESS }, Code = 0x87, FeatureType = FeatureType.Continuous },
+            // Sharpness is the choice of SHARPNESS_0 to SHARPNESS_8, whose raw value is the level.
+            Choice(VCPMasterFunction.Sharpness, new[] { VCPMasterFunction.SHARPNESS, VCPMasterFunction.DP_V1_4_VESA_CODE_SHARPNESS }, 0x87, 0,
+                VCPSubFunction.SHARPNESS_0, VCPSubFunction.SHARPNESS_1, VCPSubFunction.SHARPNESS_2, VCPSubFunction.SHARPNESS_3, VCPSubFunction.SHARPNESS_4,
+                VCPSubFunction.SHARPNESS_5, VCPSubFunction.SHARPNESS_6, VCPSubFunction.SHARPNESS_7, VCPSubFunction.SHARPNESS_8),
             new VCPCode
             {
                 Function = VCPMasterFunction.AudioMuteOrScreenBlank, Aliases = new[] { VCPMasterFunction.AUDIO_MUTE, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE }, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
@@ -71,8 +74,109 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             {
                 Function = VCPMasterFunction.PowerMode, Code = 0xD6, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.On, 0x01 }, { VCPSubFunction.Standby, 0x04 }, { VCPSubFunction.Off, 0x05 } }
-            }
+            },
+            Choice(VCPMasterFunction.BlackStretch, new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_BLACK_LEVEL, VCPMasterFunction.NativeColorValueMonitor }, 0xE0, 0, VCPSubFunction.BlackStretchOff, VCPSubFunction.BlackStretchLow, VCPSubFunction.BlackStretchMedium, VCPSubFunction.BlackStretchHigh),
+            Choice(VCPMasterFunction.VideoLevelsCurrentSettingStatus, new[] { VCPMasterFunction.SetVideoLevel, VCPMasterFunction.DP_V1_4_HP_CODE_VIDEO_LEVEL }, 0xE1, 0,
+                VCPSubFunction.SVF_Video_Level_Auto, VCPSubFunction.SVF_LIMITED_RANGE, VCPSubFunction.SVF_FULL_RANGE, VCPSubFunction.SVF_Content_Controlled),
+            Choice(VCPMasterFunction.HDR, new[] { VCPMasterFunction.HDR_MODE, VCPMasterFunction.DP_V1_4_HP_CODE_HDR_MODE }, 0xE2, 0, VCPSubFunction.HDROff, VCPSubFunction.HDROn, VCPSubFunction.HDRAuto),
+            Choice(VCPMasterFunction.HDRClippingLevel, new[] { VCPMasterFunction.HDR_EETF_PRESET }, 0xE3, 1, VCPSubFunction.EETF_PRESET_01, VCPSubFunction.EETF_PRESET_02, VCPSubFunction.EETF_PRESET_03),
+            // The colour preset card's lists: colour spaces, and the white points. Their raw values start at 1, so a monitor that
+            // answers 0 has none of them set, and the colour preset handler goes on to the next list.
+            Choice(VCPMasterFunction.ColorGamut, new[] { VCPMasterFunction.Color_Preset }, 0xE4, 1,
+                VCPSubFunction.Full, VCPSubFunction.srgbD65, VCPSubFunction.BT709, VCPSubFunction.Bt601, VCPSubFunction.snippetDcip3, VCPSubFunction.Dcim),
+            Choice(VCPMasterFunction.ViewingModes, new[] { VCPMasterFunction.Selecting_Color_Preset }, 0xE5, 1, VCPSubFunction.Warm, VCPSubFunction.Neutral, VCPSubFunction.Cool),
+            Choice(VCPMasterFunction.USBCConfiguration, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_USBC_ALT_MODE }, 0xE6, 0,
+                VCPSubFunction.SVF_TypeC_AUTO, VCPSubFunction.SVF_TypeC_VIDEO_USB20, VCPSubFunction.SVF_TypeC_VIDEO_USB30, VCPSubFunction.SVF_TypeC_VIDEO_USB32,
+                VCPSubFunction.SVF_Hybrid_1920x1200_60Hz_USB20, VCPSubFunction.SVF_Hybrid_1920x1200_60Hz_USB30, VCPSubFunction.SVF_Hybrid_2560x1440_60Hz_USB20,
+                VCPSubFunction.SVF_Hybrid_2560x1440_60Hz_USB30, VCPSubFunction.SVF_Hybrid_3440x1440_100Hz_USB20, VCPSubFunction.SVF_Hybrid_3440x1440_60Hz_USB30,
+                VCPSubFunction.SVF_Hybrid_3840x2160_30Hz_USB30, VCPSubFunction.SVF_Hybrid_3840x2160_60Hz_USB20, VCPSubFunction.SVF_Hybrid_3840x2160_60Hz_USB30,
+                VCPSubFunction.SVF_Hybrid_5K20_60Hz_USB20, VCPSubFunction.SVF_Hybrid_5K20_60Hz_USB30),
+            Choice(VCPMasterFunction.DisplayPortModeStatus, new[] { VCPMasterFunction.DisplayPortEnableMode, VCPMasterFunction.DP_V1_4_HP_CODE_DP_V14_CONFIGURATION_SELECT }, 0xE7, 0,
+                VCPSubFunction.DisplayPortModeAuto, VCPSubFunction.DisplayPortModeDP11, VCPSubFunction.DisplayPortModeDP12, VCPSubFunction.DisplayPortModeDP14,
+                VCPSubFunction.DisplayPortModeDP20, VCPSubFunction.DisplayPortModeDP21),
+            Choice(VCPMasterFunction.POWER_MODE, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_POWER_MODE_SELECTIONS }, 0xE8, 1, VCPSubFunction.SVF_PowerSaverMode, VCPSubFunction.SVF_PerformanceMode),
+            // Off is the full screen.
+            Choice(VCPMasterFunction.SplitScreen, new[] { VCPMasterFunction.ScreenLayout, VCPMasterFunction.DP_V1_4_HP_CODE_PIP }, 0xE9, 0,
+                VCPSubFunction.Off, VCPSubFunction.PIPSingleInput, VCPSubFunction.PBP, VCPSubFunction.PBPPtoP, VCPSubFunction.PBPPtoL, VCPSubFunction.VDD,
+                VCPSubFunction.VMD, VCPSubFunction.VMD1_3, VCPSubFunction.VMD3_1, VCPSubFunction.VMD2, VCPSubFunction.DeviceBridgeSplit),
+            Choice(VCPMasterFunction.PIPSize, new[] { VCPMasterFunction.PIPSizeStatus }, 0xEA, 0,
+                VCPSubFunction.PIPSizeStep0, VCPSubFunction.PIPSizeStep1, VCPSubFunction.PIPSizeStep2, VCPSubFunction.PIPSizeStep3, VCPSubFunction.PIPSizeStep4,
+                VCPSubFunction.PIPSizeStep5, VCPSubFunction.PIPSizeStep6, VCPSubFunction.PIPSizeStep7, VCPSubFunction.PIPMinimumSize, VCPSubFunction.PIPMaximumSize,
+                VCPSubFunction.PIPEnlargeSize, VCPSubFunction.PIPReduceSize, VCPSubFunction.PIPSizeDefaultvalue),
+            Choice(VCPMasterFunction.PIPPosition, new[] { VCPMasterFunction.PIPPositionStatus }, 0xEB, 0, VCPSubFunction.PIP_TL, VCPSubFunction.PIP_TR, VCPSubFunction.PIP_BL, VCPSubFunction.PIP_BR),
+            new VCPCode { Function = VCPMasterFunction.CurrentPIPPrimaryInputSetting, Code = 0xEC, FeatureType = FeatureType.NonContinuous, Values = InputValues() },
+            new VCPCode { Function = VCPMasterFunction.CurrentPIPSecondaryInputSetting, Code = 0xED, FeatureType = FeatureType.NonContinuous, Values = InputValues() },
+            Choice(VCPMasterFunction.TTSVolumeStatus, new[] { VCPMasterFunction.CrPTTSVolumeStatus }, 0xEE, 0,
+                VCPSubFunction.SVF_TTSVolume_OFF, VCPSubFunction.SVF_TTSVolume_Low, VCPSubFunction.SVF_TTSVolume_Medium, VCPSubFunction.SVF_TTSVolume_High, VCPSubFunction.SVF_TTSVolume_Max),
+            Choice(VCPMasterFunction.MarkerAspectRatio, new[] { VCPMasterFunction.AspectRatio }, 0xEF, 0, VCPSubFunction.MarkersAspectRatioOff, VCPSubFunction.MarkersAspectRatio1851, VCPSubFunction.MarkersAspectRatio2391),
+            Choice(VCPMasterFunction.MarkerColorStatus, new[] { VCPMasterFunction.MarkerColor }, 0xF1, 0,
+                VCPSubFunction.MarkersColorRed, VCPSubFunction.MarkersColorGreen, VCPSubFunction.MarkersColorBlue, VCPSubFunction.MarkersColorCyan,
+                VCPSubFunction.MarkersColorMagenta, VCPSubFunction.MarkersColorYellow, VCPSubFunction.MarkersColorWhite),
+            Choice(VCPMasterFunction.AudioPreset, new VCPMasterFunction[0], 0xF2, 0,
+                VCPSubFunction.AudioModeOff, VCPSubFunction.AudioModeMovie, VCPSubFunction.AudioModeMusic, VCPSubFunction.AudioModeVoice, VCPSubFunction.AudioModeMedia,
+                VCPSubFunction.AudioModeCustom, VCPSubFunction.AudioModeDtsMusic, VCPSubFunction.AudioModeDtsVideo, VCPSubFunction.AudioModeHyperXGaming,
+                VCPSubFunction.AudioPresetBasic, VCPSubFunction.AudioVolumeReset),
+            Choice(VCPMasterFunction.MicrophoneMode, new VCPMasterFunction[0], 0xF3, 1, VCPSubFunction.MicrophoneConferenceOn, VCPSubFunction.MicrophonePersonalOn),
+            Choice(VCPMasterFunction.ConferenceMode, new VCPMasterFunction[0], 0xF4, 1, VCPSubFunction.Teams, VCPSubFunction.Zoom),
+            Choice(VCPMasterFunction.ResponseTime, new VCPMasterFunction[0], 0xF5, 0,
+                VCPSubFunction.Off, VCPSubFunction.Fast, VCPSubFunction.Faster, VCPSubFunction.Fastest, VCPSubFunction.FastestPlus, VCPSubFunction.ImprovedMotionOn, VCPSubFunction.UltraFast),
+            Choice(VCPMasterFunction.HotPlugInitiateStatus, new[] { VCPMasterFunction.HotPlugInitiate }, 0xF6, 0, VCPSubFunction.HotPlugDetect_SoftwareControlFlow, VCPSubFunction.HotPlugDetect_ExternalHardwareFlow),
+            Choice(VCPMasterFunction.PIPPBPQPIPStatus, new VCPMasterFunction[0], 0xF7, 1, VCPSubFunction.PIPPBPQPIP, VCPSubFunction.PICTURE_BY_PICTURE),
+            SubCode(VCPMasterFunction.PresenceDetection, new[] { VCPMasterFunction.PRESENCE_DETECTION, VCPMasterFunction.DP_V1_4_HP_CODE_PRESENCE_DETECTION }, 0x01, VCPSubFunction.PRESENCE_DETECTION_OFF, VCPSubFunction.PRESENCE_DETECTION_ON),
+            SubCode(VCPMasterFunction.MacOSColorSyncCompatibilityStatus, new[] { VCPMasterFunction.macOSColorSynCompatibility }, 0x02, VCPSubFunction.V_MaxOsRgbOption_off, VCPSubFunction.V_MaxOsRgbOption_on),
+            SubCode(VCPMasterFunction.CurrentBlueChannel, new[] { VCPMasterFunction.ShowBlueChannelValue }, 0x03, VCPSubFunction.V_ColorMode_WhitePoint_Normal, VCPSubFunction.V_ColorMode_WhitePoint_BlueChannel),
+            // Starting a pixel refresh (On) is answered as the refresh in progress.
+            new VCPCode
+            {
+                Function = VCPMasterFunction.PixelRefresh, Aliases = new[] { VCPMasterFunction.DP_V1_4_HP_CODE_PIXEL_REFRESH }, Code = 0xF8, SubCode = 0x04, IsSubCode = true, FeatureType = FeatureType.NonContinuous,
+                Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.Off, 0 }, { VCPSubFunction.PR_REFRESH_SUCCESS_IN_PROGRESS, 1 }, { VCPSubFunction.On, 1 } }
+            },
+            SubCode(VCPMasterFunction.TTSStatus, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_TTS, VCPMasterFunction.CrPTTTSVolumeControl }, 0x05, VCPSubFunction.TTSVolumeControlDisable, VCPSubFunction.TTSVolumeControlEnable),
+            SubCode(VCPMasterFunction.TheftDeterrence, new[] { VCPMasterFunction.CrPTheftControl, VCPMasterFunction.DP_V1_4_HP_CODE_THEFT_DETERRENCE }, 0x06, VCPSubFunction.TheftDeterrenceOff, VCPSubFunction.TheftDeterrenceOn),
+            SubCode(VCPMasterFunction.TheftMode, new VCPMasterFunction[0], 0x07, VCPSubFunction.Off, VCPSubFunction.TheftModeOffToOnInstantTheft),
+            SubCode(VCPMasterFunction.TheftTimeOut, new VCPMasterFunction[0], 0x08),
+            SubCode(VCPMasterFunction.TheftLowPin, new VCPMasterFunction[0], 0x09),
+            SubCode(VCPMasterFunction.TheftHighPin, new VCPMasterFunction[0], 0x0A),
+            SubCode(VCPMasterFunction.Markers, new[] { VCPMasterFunction.Marker, VCPMasterFunction.DP_V1_4_HP_CODE_MARKERS }, 0x0B, VCPSubFunction.MarkerOff, VCPSubFunction.MarkerOn),
+            SubCode(VCPMasterFunction.EBUR95CaptionSafeArea, new[] { VCPMasterFunction.CaptionSafeArea }, 0x0C, VCPSubFunction.CaptionSafeAreaOff, VCPSubFunction.CaptionSafeAreaOn),
+            SubCode(VCPMasterFunction.EBUR95SafeArea, new[] { VCPMasterFunction.SafeArea }, 0x0D, VCPSubFunction.SafeAreaOff, VCPSubFunction.SafeAreaOn),
+            SubCode(VCPMasterFunction.CenterCrosshair, new[] { VCPMasterFunction.Crosshair }, 0x0E, VCPSubFunction.CenterCrossOff, VCPSubFunction.CenterCrossOn),
+            SubCode(VCPMasterFunction.Thirds, new VCPMasterFunction[0], 0x0F, VCPSubFunction.ThirdsOff, VCPSubFunction.ThirdsOn),
+            SubCode(VCPMasterFunction.KVMSwitch, new[] { VCPMasterFunction.DP_V14_HP_CODE_KVM_SWITCH }, 0x10, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.MicrophoneNoiseCancellation, new VCPMasterFunction[0], 0x11, VCPSubFunction.MicrophoneNoiseCancellationOff, VCPSubFunction.MicrophoneNoiseCancellationOn),
+            SubCode(VCPMasterFunction.AINoiseCancellation, new VCPMasterFunction[0], 0x12, VCPSubFunction.AINoiseCancellationOff, VCPSubFunction.AINoiseCancellationOn),
+            SubCode(VCPMasterFunction.DTXVirtualX, new VCPMasterFunction[0], 0x13, VCPSubFunction.DTXVirtualXOff, VCPSubFunction.DTXVirtualXOn),
+            SubCode(VCPMasterFunction.AudioMenuStatus, new VCPMasterFunction[0], 0x14, VCPSubFunction.AudioMenuDisabled, VCPSubFunction.AudioMenuEnabled)
         };
+
+        /// <summary>
+        /// A choice on a primary code, its values numbered from first in the order given.
+        /// </summary>
+        private static VCPCode Choice(VCPMasterFunction function, VCPMasterFunction[] aliases, byte code, int first, params VCPSubFunction[] values)
+        {
+            return new VCPCode { Function = function, Aliases = aliases, Code = code, FeatureType = FeatureType.NonContinuous, Values = values.Select((value, index) => new { value, index }).ToDictionary(item => item.value, item => first + item.index) };
+        }
+
+        /// <summary>
+        /// A sub code of 0xF8: continuous without values, else an off/on choice numbered from 0.
+        /// </summary>
+        private static VCPCode SubCode(VCPMasterFunction function, VCPMasterFunction[] aliases, byte subCode, params VCPSubFunction[] values)
+        {
+            VCPCode vcpCode = Choice(function, aliases, 0xF8, 0, values);
+            vcpCode.SubCode = subCode;
+            vcpCode.IsSubCode = true;
+            vcpCode.FeatureType = values.Length == 0 ? FeatureType.Continuous : FeatureType.NonContinuous;
+            return vcpCode;
+        }
+
+        private static Dictionary<VCPSubFunction, int> InputValues()
+        {
+            return new Dictionary<VCPSubFunction, int>
+            {
+                { VCPSubFunction.VGA1, 0x01 }, { VCPSubFunction.VGA2, 0x02 }, { VCPSubFunction.DVI1, 0x03 }, { VCPSubFunction.DVI2, 0x04 },
+                { VCPSubFunction.DP1, 0x0F }, { VCPSubFunction.DP2, 0x10 }, { VCPSubFunction.HDMI1, 0x11 }, { VCPSubFunction.HDMI2, 0x12 }
+            };
+        }
 
         public static VCPCodeHandler Instance
         {
@@ -123,11 +227,20 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             return vcpCode?.Values.FirstOrDefault(pair => pair.Value == value).Key ?? VCPSubFunction.Default;
         }
 
+        /// <summary>
+        /// The raw value to write for a choice; a choice on a sub code carries the sub code in its
+        /// high byte, as a continuous value on a sub code is written.
+        /// </summary>
         public bool GetHexValueOfVCPSubFunction(VCPMasterFunction masterFunction, VCPSubFunction subFunction, out int value)
         {
             value = 0;
             VCPCode vcpCode = Find(masterFunction);
-            return vcpCode != null && vcpCode.Values.TryGetValue(subFunction, out value);
+            if (vcpCode == null || !vcpCode.Values.TryGetValue(subFunction, out value))
+            {
+                return false;
+            }
+            value |= vcpCode.IsSubCode ? vcpCode.SubCode << 8 : 0;
+            return true;
         }
     }
 }
