@@ -148,5 +148,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
             // checks IsOpen itself, so no check is needed here.
             CloseBrightnessToolTip();
         }
+
+        private void SliderDragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
+        {
+            BrightnessViewModelObj.SliderMouseButtonDown?.Execute(null);
+        }
+
+        private void SliderDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            BrightnessViewModelObj.SliderMouseButtonUp?.Execute(null);
+        }
     }
 }

@@ -91,5 +91,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 CloseContrastToolTip();
             }
         }
+
+        private void SliderDragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
+        {
+            _contrastViewModel.SliderMouseButtonDown?.Execute(null);
+        }
+
+        private void SliderDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            _contrastViewModel.SliderMouseButtonUP?.Execute(null);
+        }
     }
 }
