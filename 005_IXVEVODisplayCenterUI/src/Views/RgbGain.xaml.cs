@@ -106,5 +106,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             CloseRGBGainToolTip();
         }
+
+        private void SliderDragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
+        {
+            RgbGainViewModelObj.SliderMouseButtonDown?.Execute(null);
+        }
+
+        private void SliderDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            RgbGainViewModelObj.SliderMouseButtonUP?.Execute(null);
+        }
     }
 }

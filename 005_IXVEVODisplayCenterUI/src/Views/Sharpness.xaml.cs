@@ -32,5 +32,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
             sharpnessViewModel.InitializeViewModelAsync();
             sharpnessViewModel.StartOSDSync();
         }
+
+        private void SliderDragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
+        {
+            ((SharpnessViewModel)DataContext).SliderMouseButtonDown?.Execute(null);
+        }
+
+        private void SliderDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            ((SharpnessViewModel)DataContext).SliderMouseButtonUP?.Execute(null);
+        }
     }
 }

@@ -16,5 +16,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
             speakerViewModel.InitializeViewModelAsync();
             speakerViewModel.StartOSDSync();
         }
+
+        private void SliderDragStarted(object sender, System.Windows.Controls.Primitives.DragStartedEventArgs e)
+        {
+            ((SpeakerViewModel)DataContext).SliderMouseButtonDown?.Execute(null);
+        }
+
+        private void SliderDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
+        {
+            ((SpeakerViewModel)DataContext).SliderMouseButtonUP?.Execute(null);
+        }
     }
 }
