@@ -2,9 +2,9 @@
  * Drives a group of radio buttons for the layout setting. Each button binds the same
  * SubVcpFunction value and passes its own lowercase ConverterParameter, and Convert reports
  * whether that value is the member the parameter names. ConvertBack works the other way: it turns
- * a button's checked state into the member for its parameter, or SubVcpFunction.Undefined when the
- * button is not checked. Both methods share the thirteen parameter strings in their switch
- * statements, so a new option needs a matching case in each.
+ * a button's checked state into the member for its parameter, or SubVcpFunction.None, which the
+ * layout setter ignores, when the button is not checked. Both methods share the thirteen
+ * parameter strings in their switch statements, so a new option needs a matching case in each.
  */
 using System;
 using System.Globalization;
@@ -33,7 +33,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
             SubVcpFunction SelectedItem;
 
             // The value is turned into text and parsed back. A boxed SubVcpFunction gives its
-            // member name, so SVF_PDB parses to SVF_PDB, and a numeric string also parses because
+            // member name, so PBP parses to PBP, and a numeric string also parses because
             // Enum.TryParse accepts numbers. A null value, text that is neither a name nor a
             // number, or a null parameter all skip the switch and return false.
             if (Enum.TryParse(System.Convert.ToString(value), out SelectedItem) && parameter != null)
@@ -42,12 +42,12 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                 // "PDB" match no case and the button stays unchecked.
                 switch (parameter.ToString())
                 {
-                    // Trace: with value SVF_OFF and parameter "off" the result is true, while the
+                    // Trace: with value Enable and parameter "off" the result is true, while the
                     // same value bound to a button with parameter "pdb" returns false, which is
                     // how the other buttons of the group show as unchecked.
                     case "off":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_OFF)
+                            if (SelectedItem == SubVcpFunction.Enable)
                             {
                                 bResult = true;
                             }
@@ -56,19 +56,19 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "virtualdualdisplay":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_VirtualDualDisplay)
+                            if (SelectedItem == SubVcpFunction.VDD)
                             {
                                 bResult = true;
                             }
 
                             break;
                         }
-                    // vmd3_1 maps to SVF_VMD3_1 and vmd1_3 to SVF_VMD1_3, and pbp1_3 and pbp3_1
-                    // below pair up the same way, so swapping the strings in markup swaps the
+                    // vmd3_1 maps to VMD3_1 and vmd1_3 to VMD1_3, and pbp1_3 and pbp3_1 below
+                    // (PBPPtoP and PBPPtoL) pair up the same way, so swapping the strings in markup swaps the
                     // options.
                     case "vmd3_1":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_VMD3_1)
+                            if (SelectedItem == SubVcpFunction.VMD3_1)
                             {
                                 bResult = true;
                             }
@@ -77,7 +77,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "vmd1_3":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_VMD1_3)
+                            if (SelectedItem == SubVcpFunction.VMD1_3)
                             {
                                 bResult = true;
                             }
@@ -86,7 +86,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "pdb":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PDB)
+                            if (SelectedItem == SubVcpFunction.PBP)
                             {
                                 bResult = true;
                             }
@@ -95,7 +95,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "pbp1_3":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PBP1_3)
+                            if (SelectedItem == SubVcpFunction.PBPPtoP)
                             {
                                 bResult = true;
                             }
@@ -104,7 +104,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "pbp3_1":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PBP3_1)
+                            if (SelectedItem == SubVcpFunction.PBPPtoL)
                             {
                                 bResult = true;
                             }
@@ -113,7 +113,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "pipbottomright":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PIP_BottomRight)
+                            if (SelectedItem == SubVcpFunction.PIP_BR)
                             {
                                 bResult = true;
                             }
@@ -122,7 +122,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "pipbottomleft":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PIP_BottomLeft)
+                            if (SelectedItem == SubVcpFunction.PIP_BL)
                             {
                                 bResult = true;
                             }
@@ -131,7 +131,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "piptopleft":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PIP_TopLeft)
+                            if (SelectedItem == SubVcpFunction.PIP_TL)
                             {
                                 bResult = true;
                             }
@@ -140,7 +140,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "piptopright":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_PIP_TopRight)
+                            if (SelectedItem == SubVcpFunction.PIP_TR)
                             {
                                 bResult = true;
                             }
@@ -152,7 +152,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                     // parameter text.
                     case "vmd":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_VMD)
+                            if (SelectedItem == SubVcpFunction.VMD)
                             {
                                 bResult = true;
                             }
@@ -161,7 +161,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         }
                     case "vmd2":
                         {
-                            if (SelectedItem == SubVcpFunction.SVF_VMD2)
+                            if (SelectedItem == SubVcpFunction.VMD2)
                             {
                                 bResult = true;
                             }
@@ -186,14 +186,14 @@ namespace IXVEVO.DisplayCenter.UI.Converters
         /// <returns></returns>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Undefined is the result for an unchecked button, a value that does not parse as a
+            // None is the result for an unchecked button, a value that does not parse as a
             // Boolean, a null parameter, or a parameter with no case.
-            var PIPSize = SubVcpFunction.Undefined;
+            var PIPSize = SubVcpFunction.None;
             bool ButtonSelected;
 
             // Boolean.TryParse accepts "True" or "False" in any letter case, which is what
             // Convert.ToString gives for a boxed bool. A null IsChecked from a three-state button
-            // fails to parse and yields Undefined.
+            // fails to parse and yields None.
             if (Boolean.TryParse(System.Convert.ToString(value), out ButtonSelected) && parameter != null)
             {
                 // Uses the same parameter strings as Convert, so one ConverterParameter serves
@@ -203,10 +203,10 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                     case "off":
                         {
                             // Only a checked button writes its member; an unchecked button falls
-                            // through with Undefined rather than its own member.
+                            // through with None rather than its own member.
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_OFF;
+                                PIPSize = SubVcpFunction.Enable;
                             }
 
                             break;
@@ -215,7 +215,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_VirtualDualDisplay;
+                                PIPSize = SubVcpFunction.VDD;
                             }
 
                             break;
@@ -224,7 +224,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_VMD3_1;
+                                PIPSize = SubVcpFunction.VMD3_1;
                             }
 
                             break;
@@ -233,7 +233,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_VMD1_3;
+                                PIPSize = SubVcpFunction.VMD1_3;
                             }
 
                             break;
@@ -242,7 +242,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PDB;
+                                PIPSize = SubVcpFunction.PBP;
                             }
 
                             break;
@@ -251,7 +251,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PBP1_3;
+                                PIPSize = SubVcpFunction.PBPPtoP;
                             }
 
                             break;
@@ -260,7 +260,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PBP3_1;
+                                PIPSize = SubVcpFunction.PBPPtoL;
                             }
 
                             break;
@@ -269,7 +269,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PIP_BottomRight;
+                                PIPSize = SubVcpFunction.PIP_BR;
                             }
 
                             break;
@@ -278,7 +278,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PIP_BottomLeft;
+                                PIPSize = SubVcpFunction.PIP_BL;
                             }
 
                             break;
@@ -287,7 +287,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PIP_TopLeft;
+                                PIPSize = SubVcpFunction.PIP_TL;
                             }
 
                             break;
@@ -296,7 +296,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_PIP_TopRight;
+                                PIPSize = SubVcpFunction.PIP_TR;
                             }
 
                             break;
@@ -305,7 +305,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_VMD;
+                                PIPSize = SubVcpFunction.VMD;
                             }
 
                             break;
@@ -314,7 +314,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                         {
                             if (ButtonSelected)
                             {
-                                PIPSize = SubVcpFunction.SVF_VMD2;
+                                PIPSize = SubVcpFunction.VMD2;
                             }
 
                             break;

@@ -229,5 +229,9 @@ namespace IXVEVO.DisplayCenter.UI.Views
             CloseSchedulerToolTip();
         }
 
+        private void SchedulerLoaded(object sender, RoutedEventArgs e)
+        {
+            schedulerViewModel?.PageLoaded?.Execute(null);
+        }
     }
 }

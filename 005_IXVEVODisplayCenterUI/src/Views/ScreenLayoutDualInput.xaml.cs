@@ -65,6 +65,15 @@ namespace IXVEVO.DisplayCenter.UI.Views
             }
         }
 
+        private void LayoutMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            (DataContext as ScreenLayoutViewModel)?.MouseEnterCommand?.Execute(((FrameworkElement)sender).Name);
+        }
+
+        private void LayoutMouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            (DataContext as ScreenLayoutViewModel)?.MouseLeaveCommand?.Execute(((FrameworkElement)sender).Name);
+        }
     }
 
 }
