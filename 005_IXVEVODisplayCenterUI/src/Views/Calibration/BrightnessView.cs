@@ -44,5 +44,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
         {
             BrightnessToolTip.IsOpen = false;
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.BrightnessLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -19,5 +19,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
         }
 
         public CustomBrightnessViewModel ViewModel { get; } = new CustomBrightnessViewModel();
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.CustomBrightnessLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -80,5 +80,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             var targetTootTip = isRealtekScalr ? R_GamutToolTip : GamutToolTip;
             targetTootTip.IsOpen = false;
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            GamutViewModelObj.GamutLoadedCommand?.Execute(null);
+        }
     }
 }

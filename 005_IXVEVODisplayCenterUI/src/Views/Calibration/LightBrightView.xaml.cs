@@ -18,5 +18,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             InitializeComponent();
             this.DataContext = ViewModel;
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.LightBrightLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -15,4 +15,9 @@ public partial class TypeOfWorkView : UserControl
         InitializeComponent();
         DataContext = ViewModel;
     }
+
+    private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+    {
+        ViewModel.TypeOfWorkLoadedCommand?.Execute(null);
+    }
 }

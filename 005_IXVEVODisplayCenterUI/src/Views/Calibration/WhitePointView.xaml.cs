@@ -37,4 +37,9 @@ public partial class WhitePointView : UserControl
     {
         WhitePointToolTip.IsOpen = false;
     }
+
+    private void ViewLoaded(object sender, RoutedEventArgs e)
+    {
+        ViewModel.WhitePointLoadedCommand?.Execute(null);
+    }
 }
