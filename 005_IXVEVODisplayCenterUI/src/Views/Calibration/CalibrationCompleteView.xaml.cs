@@ -21,5 +21,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             this.Owner = System.Windows.Application.Current.MainWindow;
             DataContext = ViewModel;
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.CalibrationCompleteLoadedCommand?.Execute(null);
+        }
     }
 }

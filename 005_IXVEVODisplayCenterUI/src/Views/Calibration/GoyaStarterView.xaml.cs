@@ -117,5 +117,15 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             // event is not handled.
             ViewModel.GoyaStarterInitializationCompleted -= OnGoyaStarterInitilizationCompleted;
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.GoyaStarterLoadedCommand?.Execute(null);
+        }
+
+        private void ViewClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ViewModel.GoyaStarterClosingCommand?.Execute(null);
+        }
     }
 }

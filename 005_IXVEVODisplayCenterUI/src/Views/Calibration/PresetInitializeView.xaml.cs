@@ -144,5 +144,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             }));
         }
 
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.PresetInitializeViewLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -89,4 +89,9 @@ public partial class UseCaseSummaryView : UserControl
         UseCasePresetName.Select(0, 0);
         CalibrationData.PresetName = UseCasePresetName.Text;
     }
+
+    private void ViewLoaded(object sender, RoutedEventArgs e)
+    {
+        ViewModel.UseCaseSummaryLoadedCommand?.Execute(null);
+    }
 }
