@@ -52,5 +52,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             // arguments are left untouched, so closing always goes ahead.
             ViewModel.CloseSimDevicesCalibrationWindow();
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.ColorCalibrationSimDeviceLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -38,5 +38,15 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
         /// Gets view model for the current view.
         /// </summary>
         public ColorCalibrationStandardViewModel ViewModel { get; private set; }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.ColorCalibrationStdLoadedCommand?.Execute(null);
+        }
+
+        private void ViewClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ViewModel.ColorCalibrationStdClosingCommand?.Execute(null);
+        }
     }
 }

@@ -34,5 +34,15 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
         /// Gets view model for the current view.
         /// </summary>
         public ColorCalibrationUseCaseViewModel ViewModel { get; private set; }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ViewModel.ColorCalibrationUseCaseLoadedCommand?.Execute(null);
+        }
+
+        private void ViewClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            ViewModel.ColorCalibrationUseCaseClosingCommand?.Execute(null);
+        }
     }
 }

@@ -325,5 +325,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 				this.statusImage.Source = bitmap;
 			}
 		}
+
+		private void ViewLoaded(object sender, RoutedEventArgs e)
+		{
+			this.ViewModel.SimDevicesLoadedCommand?.Execute(null);
+		}
 	}
 }

@@ -41,5 +41,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 			// Only forwards the ID; how it maps to a screen is up to the view model.
 			this.ViewModel.StatusAlertScreen(StatusScreenID);
 		}
+
+		private void ViewLoaded(object sender, RoutedEventArgs e)
+		{
+			this.ViewModel.StatusAlertDialogLoadedCommand?.Execute(null);
+		}
 	}
 }
