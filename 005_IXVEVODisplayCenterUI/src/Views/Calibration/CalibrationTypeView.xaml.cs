@@ -27,5 +27,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             // still receives whatever logger was passed in.
             loggerInstance?.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, " Load Color Preset Type Page ");
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            (DataContext as CalibrationTypeViewModel)?.CalibrationTypeViewLoadedCommand?.Execute(null);
+        }
     }
 }

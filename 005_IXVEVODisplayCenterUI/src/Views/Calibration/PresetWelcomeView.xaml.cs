@@ -32,5 +32,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             this.DataContext = new PresetWelcomeViewModel(logger, calibrationHandler, monitor);
             
         }
+
+        private void ViewLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            (DataContext as PresetWelcomeViewModel)?.PresetWelcomeLoadedCommand?.Execute(null);
+        }
     }
 }

@@ -153,5 +153,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 			this.StdSumPresetName.Select(0, 0);
 			CalibrationData.PresetName = this.StdSumPresetName.Text;
 		}
+
+		private void ViewLoaded(object sender, RoutedEventArgs e)
+		{
+			(this.DataContext as StdSummaryViewModel)?.StdSummaryLoadedCommand?.Execute(null);
+		}
 	}
 }

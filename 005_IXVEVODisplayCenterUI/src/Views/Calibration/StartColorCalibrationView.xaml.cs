@@ -30,5 +30,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 				calibrationHandler.CalibrationSucceeded -= (this.DataContext as StartColorCalibrationViewModel).CalibrationHandler_CalibrationSucceeded;
 			};
 		}
+
+		private void ViewLoaded(object sender, RoutedEventArgs e)
+		{
+			(this.DataContext as StartColorCalibrationViewModel)?.StartColorCalibrationLoadedCommand?.Execute(null);
+		}
 	}
 }

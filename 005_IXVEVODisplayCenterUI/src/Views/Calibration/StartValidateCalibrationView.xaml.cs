@@ -34,5 +34,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
                 calibrationHandler.ValidationSucceeded -= (this.DataContext as StartValidateCalibrationViewModel).CalibrationHandler_ValidationSucceeded;
             };
 		}
+
+        private void ViewLoaded(object sender, RoutedEventArgs e)
+        {
+            (this.DataContext as StartValidateCalibrationViewModel)?.StartValidationCalibrationLoadedCommand?.Execute(null);
+        }
     }
 }

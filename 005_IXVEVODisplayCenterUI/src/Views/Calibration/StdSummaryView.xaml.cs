@@ -91,4 +91,9 @@ public partial class StdSummaryView : UserControl
         StdSumPresetName.Select(0, 0);
         CalibrationData.PresetName = StdSumPresetName.Text;
     }
+
+    private void ViewLoaded(object sender, RoutedEventArgs e)
+    {
+        (DataContext as StdSummaryViewModel)?.StdSummaryLoadedCommand?.Execute(null);
+    }
 }
