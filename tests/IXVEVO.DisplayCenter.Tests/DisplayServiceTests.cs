@@ -144,6 +144,20 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(service.GetTheftTimeOut(Serial, out int timeOut));
             Assert.Equal(30, timeOut);
 
+            // The contrast card's dynamic contrast, found by the name the card asks for it by.
+            Assert.True(service.IsFeatureSupported(Serial, VCPMasterFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE));
+            Assert.True(service.SetDynamicContrast(Serial, VCPSubFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE_ON));
+            Assert.True(service.GetDynamicContrast(Serial, out VCPSubFunction dynamicContrast));
+            Assert.Equal(VCPSubFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE_ON, dynamicContrast);
+
+            // The audio reset puts the speaker volume and mute back to their factory values.
+            Assert.True(service.SetDisplaySpeakerVolume(Serial, 77));
+            Assert.True(service.SetSpeakerMute(Serial, VCPSubFunction.SPEAKER_MUTE));
+            Assert.True(service.ExecuteAudioReset(Serial));
+            Assert.True(service.GetDisplaySpeakerVolume(Serial, out int volume));
+            Assert.True(service.GetSpeakerMuteStatus(Serial, out bool muted));
+            Assert.Equal((30, false), (volume, muted));
+
             // The monitor lists DisplayPort modes up to DP 1.4, and not the PIP/PBP/QPIP feature.
             Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetDisplayPortMode(Serial, VCPSubFunction.DisplayPortModeDP14));
             Assert.NotEqual(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.SetDisplayPortMode(Serial, VCPSubFunction.DisplayPortModeDP20));

@@ -110,7 +110,7 @@ namespace IXVEVO.DisplayCenter.Tests
 
             // Each feature also stands under the app's other names for it, with the same values.
             Assert.Equal(new[] { VCPMasterFunction.Brightness, VCPMasterFunction.Luminance, VCPMasterFunction.LUMINANCE, VCPMasterFunction.Contrast,
-                VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SDK_VESA_PICTURE_CONTRAST, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET,
+                VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SDK_VESA_PICTURE_CONTRAST, VCPMasterFunction.SelectColorPreset, VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET, VCPMasterFunction.VCP_FEATURE_COLOR_PRESET,
                 VCPMasterFunction.InputSelect, VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT, VCPMasterFunction.DisplayUsageTime },
                 monitor.VCPMasterFeatures.Select(feature => feature.MasterFeature));
             Assert.Equal(new[] { VCPSubFunction.Talor5000k, VCPSubFunction.Talor6500k, VCPSubFunction.Talor9300k },
@@ -134,12 +134,12 @@ namespace IXVEVO.DisplayCenter.Tests
         {
             var helper = displayControls.MonitorHelperInstance;
 
-            Assert.False(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.DSCSwitch));
-            Assert.Equal(VCPErrorCode.ReadingError, helper.GetContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.DSCSwitch, out _));
-            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.DSCSwitch, Serial, 1));
+            Assert.False(displayControls.IsFeatureSupported(Serial, VCPMasterFunction.SplitMode));
+            Assert.Equal(VCPErrorCode.ReadingError, helper.GetContinuousVCPFeatureWithErrorCode(Serial, VCPMasterFunction.SplitMode, out _));
+            Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SplitMode, Serial, 1));
             Assert.Equal(VCPErrorCode.ApplyChangeError, helper.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.SelectColorPreset, Serial, VCPSubFunction.AdobeRGB));
             Assert.Equal(VCPErrorCode.DisplayNotFound, helper.GetContinuousVCPFeatureWithErrorCode("NOSUCH", VCPMasterFunction.Brightness, out _));
-            Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.DSCSwitch, out _));
+            Assert.Equal(VCPErrorCode.Timeout, helper.GetNonContinuousVCPFeatureListWithErrorCode(Serial, VCPMasterFunction.SplitMode, out _));
         }
 
         [Fact]

@@ -37,19 +37,19 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             new VCPCode { Function = VCPMasterFunction.Contrast, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_CONTRAST, VCPMasterFunction.SDK_VESA_PICTURE_CONTRAST }, Code = 0x12, FeatureType = FeatureType.Continuous },
             new VCPCode
             {
-                Function = VCPMasterFunction.SelectColorPreset, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET }, Code = 0x14, FeatureType = FeatureType.NonContinuous,
+                Function = VCPMasterFunction.SelectColorPreset, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_SELECT_COLOR_PRESET, VCPMasterFunction.VCP_FEATURE_COLOR_PRESET }, Code = 0x14, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int>
                 {
                     { VCPSubFunction.srgb, 0x01 }, { VCPSubFunction.Native, 0x02 }, { VCPSubFunction.Talor5000k, 0x04 },
                     { VCPSubFunction.Talor6500k, 0x05 }, { VCPSubFunction.Talor7500k, 0x06 }, { VCPSubFunction.Talor8200k, 0x07 },
-                    { VCPSubFunction.Talor9300k, 0x08 }
+                    { VCPSubFunction.Talor9300k, 0x08 }, { VCPSubFunction.VCP_SUBFEATURE_USER_2, 0x0C }
                 }
             },
             new VCPCode { Function = VCPMasterFunction.DisplayUsageTime, Code = 0xC0, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.RestoreFactoryDefault, Aliases = new[] { VCPMasterFunction.RestoreFactoryResetValues }, Code = 0x04, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.RestoreLuminanceContrastDefaults, Aliases = new[] { VCPMasterFunction.RestoreBrightnessContrastDefaults }, Code = 0x05, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.RestoreFactoryColorDefaults, Aliases = new[] { VCPMasterFunction.RestoreColorFactoryrGBDefaults }, Code = 0x08, FeatureType = FeatureType.Continuous },
-            new VCPCode { Function = VCPMasterFunction.VideoGainRed, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_RED_GAIN, VCPMasterFunction.DP_V1_4_VESA_CODE_RED_VIDEO_GAIN_DRIVE }, Code = 0x16, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VideoGainRed, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_RED_GAIN, VCPMasterFunction.DP_V1_4_VESA_CODE_RED_VIDEO_GAIN_DRIVE, VCPMasterFunction.HCRGB_VIDEO_GAIN_DB }, Code = 0x16, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.VideoGainGreen, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_GREEN_GAIN }, Code = 0x18, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.VideoGainBlue, Aliases = new[] { VCPMasterFunction.VCP_FEATURE_BLUE_GAIN }, Code = 0x1A, FeatureType = FeatureType.Continuous },
             new VCPCode
@@ -57,7 +57,7 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                 Function = VCPMasterFunction.InputSelect, Aliases = new[] { VCPMasterFunction.INPUT_SOURCE_SELECT, VCPMasterFunction.DP_V1_4_VESA_CODE_INPUT_SELECT }, Code = 0x60, FeatureType = FeatureType.NonContinuous,
                 Values = InputValues()
             },
-            new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Aliases = new[] { VCPMasterFunction.AUDIO_SPEAKER_VOLUME, VCPMasterFunction.SpeakerVolume, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_SPEAKER_VOLUME }, Code = 0x62, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.AudioSpeakerVolume, Aliases = new[] { VCPMasterFunction.AUDIO_SPEAKER_VOLUME, VCPMasterFunction.SpeakerVolume, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_SPEAKER_VOLUME, VCPMasterFunction.HCRGB_AUDIO_SPKR_VOL }, Code = 0x62, FeatureType = FeatureType.Continuous },
             // Sharpness is the choice of SHARPNESS_0 to SHARPNESS_8, whose raw value is the level.
             Choice(VCPMasterFunction.Sharpness, new[] { VCPMasterFunction.SHARPNESS, VCPMasterFunction.DP_V1_4_VESA_CODE_SHARPNESS }, 0x87, 0,
                 VCPSubFunction.SHARPNESS_0, VCPSubFunction.SHARPNESS_1, VCPSubFunction.SHARPNESS_2, VCPSubFunction.SHARPNESS_3, VCPSubFunction.SHARPNESS_4,
@@ -67,6 +67,9 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                 Function = VCPMasterFunction.AudioMuteOrScreenBlank, Aliases = new[] { VCPMasterFunction.AUDIO_MUTE, VCPMasterFunction.DP_V1_4_VESA_CODE_AUDIO_MUTE }, Code = 0x8D, FeatureType = FeatureType.NonContinuous,
                 Values = new Dictionary<VCPSubFunction, int> { { VCPSubFunction.SPEAKER_MUTE, 0x01 }, { VCPSubFunction.SPEAKER_UNMUTE, 0x02 } }
             },
+            new VCPCode { Function = VCPMasterFunction.VCP_FEATURE_DOWNSTREAM_RED, Aliases = new[] { VCPMasterFunction.DP_V1_4_VESA_CODE_RED_BLACK_LEVEL_DRIVE }, Code = 0x6C, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VCP_FEATURE_DOWNSTREAM_GREEN, Code = 0x6E, FeatureType = FeatureType.Continuous },
+            new VCPCode { Function = VCPMasterFunction.VCP_FEATURE_DOWNSTREAM_BLUE, Code = 0x70, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.DisplayFirmwareLevel, Code = 0xC9, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.DP_V1_4_VESA_CODE_BACKLIGHT_LEVEL_WHITE, Code = 0x6B, FeatureType = FeatureType.Continuous },
             new VCPCode { Function = VCPMasterFunction.DP_V1_4_VESA_CODE_VCP_VERSION, Code = 0xDF, FeatureType = FeatureType.Continuous },
@@ -82,9 +85,11 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             Choice(VCPMasterFunction.HDRClippingLevel, new[] { VCPMasterFunction.HDR_EETF_PRESET }, 0xE3, 1, VCPSubFunction.EETF_PRESET_01, VCPSubFunction.EETF_PRESET_02, VCPSubFunction.EETF_PRESET_03),
             // The colour preset card's lists: colour spaces, and the white points. Their raw values start at 1, so a monitor that
             // answers 0 has none of them set, and the colour preset handler goes on to the next list.
-            Choice(VCPMasterFunction.ColorGamut, new[] { VCPMasterFunction.Color_Preset }, 0xE4, 1,
+            Choice(VCPMasterFunction.ColorGamut, new[] { VCPMasterFunction.Color_Preset, VCPMasterFunction.DP_V1_4_HP_CODE_COLOR_SPACE_PRIMARIES_SELECT }, 0xE4, 1,
                 VCPSubFunction.Full, VCPSubFunction.srgbD65, VCPSubFunction.BT709, VCPSubFunction.Bt601, VCPSubFunction.snippetDcip3, VCPSubFunction.Dcim),
-            Choice(VCPMasterFunction.ViewingModes, new[] { VCPMasterFunction.Selecting_Color_Preset }, 0xE5, 1, VCPSubFunction.Warm, VCPSubFunction.Neutral, VCPSubFunction.Cool),
+            Choice(VCPMasterFunction.ViewingModes, new[] { VCPMasterFunction.Selecting_Color_Preset, VCPMasterFunction.LowBlueMode, VCPMasterFunction.DP_V1_4_VESA_CODE_WHITE_POINT }, 0xE5, 1,
+                VCPSubFunction.Warm, VCPSubFunction.Neutral, VCPSubFunction.Cool, VCPSubFunction.LegacyLowBlueLight, VCPSubFunction.PanelNative, VCPSubFunction.LegacyNight,
+                VCPSubFunction.LegacyReading, VCPSubFunction.LegacyNightColor, VCPSubFunction.LegacyTradLowBlueLight),
             Choice(VCPMasterFunction.USBCConfiguration, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_USBC_ALT_MODE }, 0xE6, 0,
                 VCPSubFunction.SVF_TypeC_AUTO, VCPSubFunction.SVF_TypeC_VIDEO_USB20, VCPSubFunction.SVF_TypeC_VIDEO_USB30, VCPSubFunction.SVF_TypeC_VIDEO_USB32,
                 VCPSubFunction.SVF_Hybrid_1920x1200_60Hz_USB20, VCPSubFunction.SVF_Hybrid_1920x1200_60Hz_USB30, VCPSubFunction.SVF_Hybrid_2560x1440_60Hz_USB20,
@@ -96,7 +101,7 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                 VCPSubFunction.DisplayPortModeDP20, VCPSubFunction.DisplayPortModeDP21),
             Choice(VCPMasterFunction.POWER_MODE, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_POWER_MODE_SELECTIONS }, 0xE8, 1, VCPSubFunction.SVF_PowerSaverMode, VCPSubFunction.SVF_PerformanceMode),
             // Off is the full screen.
-            Choice(VCPMasterFunction.SplitScreen, new[] { VCPMasterFunction.ScreenLayout, VCPMasterFunction.DP_V1_4_HP_CODE_PIP }, 0xE9, 0,
+            Choice(VCPMasterFunction.SplitScreen, new[] { VCPMasterFunction.ScreenLayout, VCPMasterFunction.DP_V1_4_HP_CODE_PIP, VCPMasterFunction.DP_V1_4_VESA_CODE_PIP_SWAP, VCPMasterFunction.SDK_SPLIT_SCREEN_CIRCUMSTANCE }, 0xE9, 0,
                 VCPSubFunction.Off, VCPSubFunction.PIPSingleInput, VCPSubFunction.PBP, VCPSubFunction.PBPPtoP, VCPSubFunction.PBPPtoL, VCPSubFunction.VDD,
                 VCPSubFunction.VMD, VCPSubFunction.VMD1_3, VCPSubFunction.VMD3_1, VCPSubFunction.VMD2, VCPSubFunction.DeviceBridgeSplit),
             Choice(VCPMasterFunction.PIPSize, new[] { VCPMasterFunction.PIPSizeStatus }, 0xEA, 0,
@@ -122,6 +127,29 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                 VCPSubFunction.Off, VCPSubFunction.Fast, VCPSubFunction.Faster, VCPSubFunction.Fastest, VCPSubFunction.FastestPlus, VCPSubFunction.ImprovedMotionOn, VCPSubFunction.UltraFast),
             Choice(VCPMasterFunction.HotPlugInitiateStatus, new[] { VCPMasterFunction.HotPlugInitiate }, 0xF6, 0, VCPSubFunction.HotPlugDetect_SoftwareControlFlow, VCPSubFunction.HotPlugDetect_ExternalHardwareFlow),
             Choice(VCPMasterFunction.PIPPBPQPIPStatus, new VCPMasterFunction[0], 0xF7, 1, VCPSubFunction.PIPPBPQPIP, VCPSubFunction.PICTURE_BY_PICTURE),
+            // Writing the reset's value resets the RGB gains and biases to unity.
+            Choice(VCPMasterFunction.VCP_FEATURE_RGB_RESET_CTRL, new[] { VCPMasterFunction.ResetMenuToUnityValues }, 0xF9, 1, VCPSubFunction.VCP_SUBFEATURE_RGB_RESET_ALWAYS),
+            Choice(VCPMasterFunction.VCP_FEATURE_COLOR_PRESET_EXTENDED, new VCPMasterFunction[0], 0xFA, 1, VCPSubFunction.VCP_SUBFEATURE_USER_2_EXT_COLOR_ADJUST),
+            // The colour preset of the monitors with nested capabilities: the colour preset card's traditional, low blue light and
+            // user calibrated lists, and the legacy presets that turn dynamic contrast off.
+            Choice(VCPMasterFunction.NonLegacyViewingModes, new[] { VCPMasterFunction.AdditionalColorPresetsB01, VCPMasterFunction.AdditionalColorPresets, VCPMasterFunction.SDK_COLORSPACE_SRGB }, 0xFB, 1,
+                VCPSubFunction.FullNative, VCPSubFunction.snippetCustom, VCPSubFunction.Custom2Color, VCPSubFunction.Custom3Color, VCPSubFunction.Custom4Color, VCPSubFunction.Custom5,
+                VCPSubFunction.TradWarm, VCPSubFunction.TradCool, VCPSubFunction.TradNeutral, VCPSubFunction.Movie, VCPSubFunction.Gaming, VCPSubFunction.Multimedia, VCPSubFunction.Photo,
+                VCPSubFunction.HPSRGB, VCPSubFunction.HPEnhance, VCPSubFunction.snippetSrgb, VCPSubFunction.GameRemasterMode, VCPSubFunction.ColorMatch, VCPSubFunction.TraditionalPreset1,
+                VCPSubFunction.TraditionalPreset2, VCPSubFunction.ECO, VCPSubFunction.FPS, VCPSubFunction.RPG, VCPSubFunction.RTS, VCPSubFunction.LowBlueLight,
+                VCPSubFunction.DownloadColorPresetToLowBlueLight, VCPSubFunction.LegacyNightColor, VCPSubFunction.UserCalibrated1, VCPSubFunction.UserCalibrated2, VCPSubFunction.UserCalibrated3,
+                VCPSubFunction.UserCalibrated4, VCPSubFunction.UserCalibrated5, VCPSubFunction.UserCalibrated6, VCPSubFunction.UserCalibrated7, VCPSubFunction.UserCalibrated8,
+                VCPSubFunction.UserCalibrated9, VCPSubFunction.UserCalibrated10, VCPSubFunction.UserCalibrated11, VCPSubFunction.UserCalibrated12, VCPSubFunction.UserCalibrated13,
+                VCPSubFunction.UserCalibrated14, VCPSubFunction.UserCalibrated15, VCPSubFunction.UserCalibrated16, VCPSubFunction.UserCalibrated17, VCPSubFunction.DesignForPrint,
+                VCPSubFunction.DesignForWeb, VCPSubFunction.Photography, VCPSubFunction.HDVideo, VCPSubFunction.srgbD50, VCPSubFunction.DownloadColorPresetToTraditional, VCPSubFunction.BT601,
+                VCPSubFunction.P3_D65, VCPSubFunction.adobeRGBD50, VCPSubFunction.ADBE_RGB_D65, VCPSubFunction.BT2020, VCPSubFunction.srgbD65, VCPSubFunction.DownloadColorPreset,
+                VCPSubFunction.HPDCIM, VCPSubFunction.srgb, VCPSubFunction.adobeRGB, VCPSubFunction.SDK_VIEWING_MODE_LEGACY_PICTURE, VCPSubFunction.SDK_VIEWING_MODE_LEGACY_VIDEO),
+            // The USB and type-C input lists: an audio capable input, the type-C camera.
+            Choice(VCPMasterFunction.UsbInputSelect, new VCPMasterFunction[0], 0xFC, 1, VCPSubFunction.SubUsbInputType),
+            Choice(VCPMasterFunction.DP_V1_RESERVED_CODE_TYPEC_INPUT, new VCPMasterFunction[0], 0xFD, 1, VCPSubFunction.DP_V1_A2_RESERVED_CODE_READ_ONLY_TYPEC_CAMERA),
+            Choice(VCPMasterFunction.MicrophoneNoiseCancellationSupport, new VCPMasterFunction[0], 0xFE, 1, VCPSubFunction.MicrophoneNoiseCancellationAvailable),
+            // Lists the audio preset's reset when the monitor takes it.
+            Choice(VCPMasterFunction.VCPInformationRequest, new VCPMasterFunction[0], 0xFF, 1, VCPSubFunction.AudioVolumeReset),
             SubCode(VCPMasterFunction.PresenceDetection, new[] { VCPMasterFunction.PRESENCE_DETECTION, VCPMasterFunction.DP_V1_4_HP_CODE_PRESENCE_DETECTION }, 0x01, VCPSubFunction.PRESENCE_DETECTION_OFF, VCPSubFunction.PRESENCE_DETECTION_ON),
             SubCode(VCPMasterFunction.MacOSColorSyncCompatibilityStatus, new[] { VCPMasterFunction.macOSColorSynCompatibility }, 0x02, VCPSubFunction.V_MaxOsRgbOption_off, VCPSubFunction.V_MaxOsRgbOption_on),
             SubCode(VCPMasterFunction.CurrentBlueChannel, new[] { VCPMasterFunction.ShowBlueChannelValue }, 0x03, VCPSubFunction.V_ColorMode_WhitePoint_Normal, VCPSubFunction.V_ColorMode_WhitePoint_BlueChannel),
@@ -142,11 +170,57 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
             SubCode(VCPMasterFunction.EBUR95SafeArea, new[] { VCPMasterFunction.SafeArea }, 0x0D, VCPSubFunction.SafeAreaOff, VCPSubFunction.SafeAreaOn),
             SubCode(VCPMasterFunction.CenterCrosshair, new[] { VCPMasterFunction.Crosshair }, 0x0E, VCPSubFunction.CenterCrossOff, VCPSubFunction.CenterCrossOn),
             SubCode(VCPMasterFunction.Thirds, new VCPMasterFunction[0], 0x0F, VCPSubFunction.ThirdsOff, VCPSubFunction.ThirdsOn),
-            SubCode(VCPMasterFunction.KVMSwitch, new[] { VCPMasterFunction.DP_V14_HP_CODE_KVM_SWITCH }, 0x10, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.KVMSwitch, new[] { VCPMasterFunction.DP_V14_HP_CODE_KVM_SWITCH, VCPMasterFunction.DP_V1_4_VESA_CODE_SWAP_CONTROL }, 0x10, VCPSubFunction.Off, VCPSubFunction.On),
             SubCode(VCPMasterFunction.MicrophoneNoiseCancellation, new VCPMasterFunction[0], 0x11, VCPSubFunction.MicrophoneNoiseCancellationOff, VCPSubFunction.MicrophoneNoiseCancellationOn),
             SubCode(VCPMasterFunction.AINoiseCancellation, new VCPMasterFunction[0], 0x12, VCPSubFunction.AINoiseCancellationOff, VCPSubFunction.AINoiseCancellationOn),
             SubCode(VCPMasterFunction.DTXVirtualX, new VCPMasterFunction[0], 0x13, VCPSubFunction.DTXVirtualXOff, VCPSubFunction.DTXVirtualXOn),
-            SubCode(VCPMasterFunction.AudioMenuStatus, new VCPMasterFunction[0], 0x14, VCPSubFunction.AudioMenuDisabled, VCPSubFunction.AudioMenuEnabled)
+            SubCode(VCPMasterFunction.AudioMenuStatus, new VCPMasterFunction[0], 0x14, VCPSubFunction.AudioMenuDisabled, VCPSubFunction.AudioMenuEnabled),
+            SubCode(VCPMasterFunction.AmbientLightSensor, new[] { VCPMasterFunction.SDK_AMBIENT_LIGHT_SENSOR_STATUS }, 0x15, VCPSubFunction.AmbientLightSensorDisable, VCPSubFunction.AmbientLightSensor),
+            SubCode(VCPMasterFunction.DynamicContrast, new[] { VCPMasterFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE }, 0x16, VCPSubFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE_OFF, VCPSubFunction.SDK_VESA_PICTURE_DISPLAY_PERFORMANCE_ON),
+            SubCode(VCPMasterFunction.InputAutoSwitch, new[] { VCPMasterFunction.INPUT_SOURCE_AUTO_SWITCH_ENABLE }, 0x17, VCPSubFunction.DISABLE_INPUT_AUTO_SWITCH, VCPSubFunction.ENABLE_INPUT_AUTO_SWITCH),
+            SubCode(VCPMasterFunction.HotPlugDetection, new[] { VCPMasterFunction.HOT_PLUG_DETECTION }, 0x18, VCPSubFunction.DISABLE_HOTPLUG_DEDECTION, VCPSubFunction.ENABLE_HOT_PLUG_DETECTION),
+            SubCode(VCPMasterFunction.PersistentUSBCInputState, new[] { VCPMasterFunction.SWITCH_FROM_USB_C }, 0x19, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.DeviceBridgeFileTransfer, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_HUB_INFORMATION }, 0x1A, VCPSubFunction.DBFileTransferReset, VCPSubFunction.DBFileTransferSet),
+            // Whether the IT admin lets the device bridge be installed and transfer files.
+            SubCode(VCPMasterFunction.ITAdminDeviceBridgeFileTransferStatus, new[] { VCPMasterFunction.DeviceBridge }, 0x1B, VCPSubFunction.DisplayPortPowerDeliveryFeatureDisabled, VCPSubFunction.DisplayPortPowerDeliveryFeatureEnabled),
+            SubCode(VCPMasterFunction.PowerConception, new[] { VCPMasterFunction.PowerConsumption }, 0x1C),
+            SubCode(VCPMasterFunction.AutoSleepMode, new[] { VCPMasterFunction.SchedulerEnable }, 0x1D, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.PowerOnLogo, new VCPMasterFunction[0], 0x1E, VCPSubFunction.PowerOnLogoDisable, VCPSubFunction.PowerOnLogoEnable),
+            SubCode(VCPMasterFunction.NoInputSignalWarning, new VCPMasterFunction[0], 0x1F, VCPSubFunction.NoInputSignalWarningDisable, VCPSubFunction.NoInputSignalWarningEnable),
+            SubCode(VCPMasterFunction.OSDLanguage, new VCPMasterFunction[0], 0x20),
+            SubCode(VCPMasterFunction.OSD, new VCPMasterFunction[0], 0x21, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.DSCSwitch, new VCPMasterFunction[0], 0x22, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.SinglePowerOnSettings, new VCPMasterFunction[0], 0x23, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.TTSAdapterStatus, new VCPMasterFunction[0], 0x24, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.WebCam, new[] { VCPMasterFunction.BuiltInCameraStatus }, 0x25, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.CameraControl, new[] { VCPMasterFunction.DP_V1_4_HP_CODE_CAMERA_DIGITALZOOM_SETTING, VCPMasterFunction.DP_V1_4_HP_CODE_CAMERA_DIGITALZOOM_CONTROL }, 0x26),
+            SubCode(VCPMasterFunction.AutoFraming, new VCPMasterFunction[0], 0x27, VCPSubFunction.CameraAutoFramingOff, VCPSubFunction.CameraAutoFramingOn),
+            SubCode(VCPMasterFunction.BackgroundBlur, new VCPMasterFunction[0], 0x28, VCPSubFunction.BackgroundBlurOff, VCPSubFunction.BackgroundBlurOn),
+            SubCode(VCPMasterFunction.WebcamHDR, new VCPMasterFunction[0], 0x29, VCPSubFunction.HdrOff, VCPSubFunction.HdrOn),
+            SubCode(VCPMasterFunction.ITAdminSpeakerStatus, new VCPMasterFunction[0], 0x2A, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminPresenceDetection, new VCPMasterFunction[0], 0x2B, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminEthernetPortStatus, new VCPMasterFunction[0], 0x2C, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminUSBHubMenuStatus, new VCPMasterFunction[0], 0x2D, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminDDCCIMenuStatus, new VCPMasterFunction[0], 0x2E, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminMicrophoneStatus, new VCPMasterFunction[0], 0x2F, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminAudioMenuStatus, new VCPMasterFunction[0], 0x30, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.ITAdminWebCamStatus, new VCPMasterFunction[0], 0x31, VCPSubFunction.Disable, VCPSubFunction.Enable),
+            SubCode(VCPMasterFunction.AutoPivotCapability, new VCPMasterFunction[0], 0x32, VCPSubFunction.Off, VCPSubFunction.On),
+            // Default is the reading of a monitor without the named value.
+            SubCode(VCPMasterFunction.CalibrationReportSupportStatus, new VCPMasterFunction[0], 0x33, VCPSubFunction.Default, VCPSubFunction.CalibrationReportSupported),
+            SubCode(VCPMasterFunction.HdrCalibrationStatus, new VCPMasterFunction[0], 0x34),
+            SubCode(VCPMasterFunction.RGBGainControl, new[] { VCPMasterFunction.VCP_FEATURE_RGB_GAIN_CTRL }, 0x35, VCPSubFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_DIS, VCPSubFunction.VCP_SUBFEATURE_RGB_GAIN_ADJ_EN),
+            SubCode(VCPMasterFunction.RGBBiasControl, new[] { VCPMasterFunction.G7777 }, 0x36, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.VCP_XML_COMMANDS_INTERFACE, new VCPMasterFunction[0], 0x37),
+            SubCode(VCPMasterFunction.ERCONTROL, new[] { VCPMasterFunction.RDRLOWMODESETTINGS }, 0x38),
+            SubCode(VCPMasterFunction.PREMIUM_COLOUR, new VCPMasterFunction[0], 0x39),
+            SubCode(VCPMasterFunction.CLASSIC_COLOUR, new VCPMasterFunction[0], 0x3A),
+            SubCode(VCPMasterFunction.Gamma, new VCPMasterFunction[0], 0x3B),
+            SubCode(VCPMasterFunction.Version, new VCPMasterFunction[0], 0x3C),
+            SubCode(VCPMasterFunction.GrayScaleExpansion, new VCPMasterFunction[0], 0x3D),
+            SubCode(VCPMasterFunction.CurrentSplitScreenMode, new VCPMasterFunction[0], 0x3E, VCPSubFunction.Off, VCPSubFunction.SplitScreenModeOn, VCPSubFunction.SplitScreenModeSemiOn),
+            SubCode(VCPMasterFunction.SplitMode, new VCPMasterFunction[0], 0x3F, VCPSubFunction.Off, VCPSubFunction.On),
+            SubCode(VCPMasterFunction.WARMTH_TEMP, new VCPMasterFunction[0], 0x40, VCPSubFunction.Default, VCPSubFunction.USER_DEFINED)
         };
 
         /// <summary>
