@@ -8,6 +8,7 @@
  * them): choices on E0-FF, and sub codes of F8, where a set with bit 15 (0x8000 | sub << 8)
  * selects the sub code that the next get of F8 reads, and sub << 8 | value sets it. Setting the
  * audio preset to its reset value puts the speaker volume and mute back to their factory values.
+ * It holds one colour preset at a time: a choice on the MCCS preset (0x14), E4 or E5 clears one on E4 or E5.
  */
 using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Model;
@@ -100,9 +101,9 @@ namespace IXVEVO.Stubs.SimulatedMonitor
         // codes each puts back to its factory value.
         private static readonly Dictionary<byte, byte[]> restoredCodes = new Dictionary<byte, byte[]>
         {
-            { 0x04, new byte[] { 0x10, 0x12, 0x14, 0x16, 0x18, 0x1A, 0x62, 0x87, 0x8D } },
+            { 0x04, new byte[] { 0x10, 0x12, 0x14, 0x16, 0x18, 0x1A, 0x62, 0x87, 0x8D, 0xE4, 0xE5 } },
             { 0x05, new byte[] { 0x10, 0x12 } },
-            { 0x08, new byte[] { 0x14, 0x16, 0x18, 0x1A } }
+            { 0x08, new byte[] { 0x14, 0x16, 0x18, 0x1A, 0xE4, 0xE5 } }
         };
 
         private readonly Dictionary<byte, int> factoryValues = new Dictionary<byte, int>();
@@ -162,6 +163,11 @@ namespace IXVEVO.Stubs.SimulatedMonitor
                 return true;
             }
             current[0] = value;
+            // One colour preset at a time: a choice on 0x14, E4 or E5 clears the one on the others of E4 and E5.
+            if (code == 0x14 || code == 0xE4 || code == 0xE5)
+                foreach (byte presetCode in new byte[] { 0xE4, 0xE5 })
+                    if (presetCode != code)
+                        values[presetCode][0] = 0;
             // The audio preset's reset puts the speaker volume and mute back.
             if (code == 0xF2 && value == 0x0A)
                 foreach (byte restoredCode in new byte[] { 0x62, 0x8D })

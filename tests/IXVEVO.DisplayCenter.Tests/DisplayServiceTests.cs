@@ -70,6 +70,15 @@ namespace IXVEVO.DisplayCenter.Tests
             Assert.True(service.SetColorPresetValue(Serial, VCPSubFunction.Talor5000k));
             Assert.True(service.GetColorPresetValue(Serial, out VCPSubFunction preset));
             Assert.Equal(VCPSubFunction.Talor5000k, preset);
+            // The card's legacy lists: a colour space lands on E4, a white point on E5, and each reads back as the preset.
+            foreach (var (choice, list) in new[] { (VCPSubFunction.srgbD65, VCPMasterFunction.ColorGamut), (VCPSubFunction.Warm, VCPMasterFunction.ViewingModes) })
+            {
+                Assert.True(service.SetColorPresetValue(Serial, choice));
+                Assert.Equal(ExternalDisplayControl.Enumerations.VCPErrorCode.Success, service.GetNonContinuousVCPFeatureValue(Serial, list, out VCPSubFunction held));
+                Assert.Equal(choice, held);
+                Assert.True(service.GetColorPresetValue(Serial, out preset));
+                Assert.Equal(choice, preset);
+            }
 
             Assert.True(service.SetInputSelect(Serial, VCPSubFunction.HDMI1));
             Assert.True(service.GetInputSelect(Serial, out VCPSubFunction input));

@@ -143,20 +143,10 @@ namespace IXVEVO.DisplayCenter.Tests
         }
 
         [Fact]
-        public void ColorPreset_SetThroughTheHandler_ReadsBack_AndAnUnlistedPresetIsRefused()
+        public void ColorPreset_ThatNoListOfTheMonitorHolds_IsRefusedBeforeAWrite()
         {
-            Assert.True(displayControls.ColorPreset.SetColorPresetValue(Serial, VCPSubFunction.Talor5000k));
-            VCPSubFunction preset = VCPSubFunction.Default;
-            Assert.True(displayControls.ColorPreset.GetColorPresetValue(Serial, ref preset));
-            Assert.Equal(VCPSubFunction.Talor5000k, preset);
-
-            // The simulated monitor lists its codes without nesting, so it is a legacy monitor:
-            // the preset goes to the master feature that lists it.
-            var presets = (IColorPresetHandlerV2)displayControls.ColorPreset;
-            Assert.Equal(VCPErrorCode.Success, presets.SetColorPresetValue(Serial, VCPSubFunction.Talor9300k));
-            Assert.Equal(VCPErrorCode.Success, presets.GetColorPresetValue(Serial, out VCPSubFunction read));
-            Assert.Equal(VCPSubFunction.Talor9300k, read);
-            Assert.Equal(VCPErrorCode.Failure, presets.SetColorPresetValue(Serial, VCPSubFunction.AdobeRGB));
+            // The set and read back of a listed preset run through DisplayServiceTests.
+            Assert.Equal(VCPErrorCode.Failure, ((IColorPresetHandlerV2)displayControls.ColorPreset).SetColorPresetValue(Serial, VCPSubFunction.AdobeRGB));
         }
 
         [Fact]

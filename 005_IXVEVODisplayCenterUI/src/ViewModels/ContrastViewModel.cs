@@ -162,7 +162,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // With the ambient light sensor on, or split screen in image-only or partial
                     // mode, the toggle is shown off and locked. Only the field changes here, so no
                     // off command is sent to the monitor.
-                    if (status ==  SubVcpFunction.SDK_AMBIENT_LIGHT_SENSOR_ON
+                    if (status ==  SubVcpFunction.AmbientLightSensor
                         || mode == SubVcpFunction.SDK_SPLIT_SCREEN_IMAGE_ONLY 
                         || mode == SubVcpFunction.SDK_SPLIT_SCREEN_PARTIAL)
                     {
@@ -297,7 +297,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         {
                             SubVcpFunction status = default;
                             _displayHandler.GetAmbientLightSensorStatus(_monitorDetail.SerialNum, out status);
-                            if (status != SubVcpFunction.SDK_FEATURENOTSUPPORTED && status == SubVcpFunction.SDK_AMBIENT_LIGHT_SENSOR_ON)
+                            if (status != SubVcpFunction.SDK_FEATURENOTSUPPORTED && status == SubVcpFunction.AmbientLightSensor)
                             {
                                 alsOnOffStatus = true;
                             }

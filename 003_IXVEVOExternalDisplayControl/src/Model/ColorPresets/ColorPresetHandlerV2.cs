@@ -65,6 +65,14 @@ namespace IXVEVO.ExternalDisplayControl.Model.ColorPresets
         }
 
         /// <summary>
+        /// The bool read that DisplayService calls takes the legacy-aware read above.
+        /// </summary>
+        bool IColorPresetHandler.GetColorPresetValue(string serialNumber, ref VCPSubFunction vcpSubFunction)
+        {
+            return GetColorPresetValue(serialNumber, out vcpSubFunction) == VCPErrorCode.Success;
+        }
+
+        /// <summary>
         /// Reads the gain-control state directly by serial number, without the monitor-info lookup
         /// that the preset methods do.
         /// </summary>
@@ -139,6 +147,14 @@ namespace IXVEVO.ExternalDisplayControl.Model.ColorPresets
                 }
             }
             return vcpErrorCode;
+        }
+
+        /// <summary>
+        /// The bool write that DisplayService calls takes the legacy-aware write above.
+        /// </summary>
+        bool IColorPresetHandler.SetColorPresetValue(string serialNumber, VCPSubFunction vcpSubFunction)
+        {
+            return SetColorPresetValue(serialNumber, vcpSubFunction) == VCPErrorCode.Success;
         }
 
         /// <summary>
