@@ -29,6 +29,9 @@ namespace IXVEVO.DesktopPartition
 
         private static readonly Brush _splitterColor = Brushes.Gray;
 
+        private static readonly object _partitionIDLock = new();
+        private static ulong _lastPartitionID;
+
         internal static GridSplitter AddPartitionSplitterColumns(Grid grid, double offset, bool permanent)
         {
             // The Auto column sizes to the splitter, so it is PartitionThickness wide: with offset
@@ -102,10 +105,19 @@ namespace IXVEVO.DesktopPartition
         internal static ulong CreatePartitionID()
         {
             DateTime time = DateTime.Now;
-            // Year, month, day, hour, minute, second and millisecond are written as unpadded
-            // decimals and joined, giving at most 17 digits, which Convert.ToUInt64 parses without
-            // overflow.
-            return Convert.ToUInt64(string.Format(@"{0}{1}{2}{3}{4}{5}{6}", time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second, time.Millisecond));
+            // Year, month, day, hour, minute, second and millisecond are written as zero-padded
+            // decimals and joined, giving 17 digits, which Convert.ToUInt64 parses without
+            // overflow. Each ID is kept above the previous one so repeated calls stay distinct.
+            lock (_partitionIDLock)
+            {
+                ulong id = Convert.ToUInt64(string.Format(@"{0:D4}{1:D2}{2:D2}{3:D2}{4:D2}{5:D2}{6:D3}", time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second, time.Millisecond));
+                if (id <= _lastPartitionID)
+                {
+                    id = _lastPartitionID + 1;
+                }
+                _lastPartitionID = id;
+                return id;
+            }
         }
     }
 }
