@@ -135,6 +135,10 @@ namespace IXVEVO.DesktopPartition
             // grid.
             Application.Current?.Dispatcher.Invoke(() =>
             {
+                if (PartitionControl is UIElement oldControl)
+                {
+                    _grid.Children.Remove(oldControl);
+                }
                 _grid.Children.Add(partitionControl);
             });
             return partitionControl as IPartitionControl;
