@@ -187,6 +187,7 @@ namespace IXVEVO.ExternalDisplayControl.CalibrationSupport
                         catch (Exception e)
                         {
                             _logger.WriteLog(EventLevel.Error, $"Read stream from response to local file fail: {localFilePath}, exception: {e.Message}");
+                            fsDownloadFile.Dispose();
                             return null;
                         }
                     }
