@@ -109,7 +109,7 @@ namespace IXVEVO.ExternalDisplayControl.Helpers
             var rc = WinApi.GetDisplayConfigBufferSizes(
                 QueryDeviceConfigFlags.QdcDatabaseCurrent, out numOfPathElements,
                 out numOfModeElements);
-            if (rc == (uint)0)
+            while (rc == (uint)0)
             {
                 // Create the arrays for the path and mode info
                 DisplayConfigPathInfo[] pathInfoArray = new DisplayConfigPathInfo[(int)numOfPathElements];
@@ -119,12 +119,27 @@ namespace IXVEVO.ExternalDisplayControl.Helpers
                 int modeElementSize = Marshal.SizeOf<DisplayConfigModeInfo>(default(DisplayConfigModeInfo));
 
                 // Query for the display config
-                WinApi.QueryDisplayConfig(
+                var queryRc = WinApi.QueryDisplayConfig(
                     QueryDeviceConfigFlags.QdcDatabaseCurrent,
                     ref numOfPathElements,
                     pathInfoArray,
                     ref numOfModeElements,
                     modeInfoArray, out currentTopologyId);
+                if (queryRc == 0)
+                {
+                    break;
+                }
+
+                currentTopologyId = DisplayConfigTopologyId.Zero;
+                if (queryRc != 122)
+                {
+                    break;
+                }
+
+                // The configuration changed between the two queries; get the new sizes and retry
+                rc = WinApi.GetDisplayConfigBufferSizes(
+                    QueryDeviceConfigFlags.QdcDatabaseCurrent, out numOfPathElements,
+                    out numOfModeElements);
             }
 
             return currentTopologyId;
