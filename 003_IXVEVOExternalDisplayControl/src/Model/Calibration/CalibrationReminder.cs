@@ -22,14 +22,25 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
         
         private ILogger _logger;
 
+        private static readonly object _subscriptionLock = new object();
+        private static CalibrationReminder _subscribedInstance;
+
         public CalibrationReminder()
         {
             _logger = CreatorFactory.loggerInstance;
             CalibrationReminderHandler = new CalibrationReminderHandler(_logger);
             CalibrationReminderHandler.CalibrationReminderEvent += CalibrationReminderHandler_CalibrationReminderEvent;
-            // Each new instance adds its own subscription to the singleton EventWindowHandler, so
-            // every instance processes each window message.
-            EventWindowHandler.Instance.CalibrationReminderEvent += Instance_CalibrationReminderEvent;
+            // Only the most recently created instance stays subscribed to the singleton
+            // EventWindowHandler, so each window message is processed once.
+            lock (_subscriptionLock)
+            {
+                if (_subscribedInstance != null)
+                {
+                    EventWindowHandler.Instance.CalibrationReminderEvent -= _subscribedInstance.Instance_CalibrationReminderEvent;
+                }
+                _subscribedInstance = this;
+                EventWindowHandler.Instance.CalibrationReminderEvent += Instance_CalibrationReminderEvent;
+            }
         }
 
         public bool EnableCalibrationReminder(string serialNumber, ReminderType reminderType, Int32 occurrenceValue, NotificationType notificationType, DayOfWeek dayOfWeek = DayOfWeek.Sunday)
