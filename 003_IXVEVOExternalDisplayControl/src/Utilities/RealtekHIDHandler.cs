@@ -65,6 +65,10 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// </summary>
         private AutoResetEvent _writeComplete = new AutoResetEvent(false);
         /// <summary>
+        /// Success status reported by the last OnWriteCompleted call.
+        /// </summary>
+        private bool _writeSucceeded = false;
+        /// <summary>
         /// Auto-reset event raised by ReadData once a matching reply has been stored in
         /// _receivedDat.
         /// </summary>
@@ -154,12 +158,14 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                             acReport.Data[3] = _lf;
 
                             //Send the request to device
+                            _writeComplete.Reset();
+                            _writeSucceeded = false;
                             device.WriteReport(acReport, OnWriteCompleted);
 
                             //wait for the callback event.
-                            if (_writeComplete.WaitOne(_defaultTimeOut))
+                            if (_writeComplete.WaitOne(_defaultTimeOut) && _writeSucceeded)
                             {
-                                // Reached only when OnWriteCompleted fired within ten seconds; a
+                                // Reached only when OnWriteCompleted reported success within ten seconds; a
                                 // timeout leaves writeResult false without throwing.
                                 writeResult = true;
                                 _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::SetAudioPreset-Writing success for the device VID:{device.Attributes.VendorHexId}, PID:{device.Attributes.ProductHexId}");
@@ -222,6 +228,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     device.MonitorDeviceEvents = true; // solves the read timeout issue
 
                     //Start reading
+                    _readComplete.Reset();
                     _isReading = true;
                     //start reading in new thread
                     new Thread(() => ReadData(device, HidCommand.GetAudioPreset)).Start();
@@ -342,10 +349,12 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         acReport.Data[3] = _lf;
 
                         //Send the request to device
+                        _writeComplete.Reset();
+                        _writeSucceeded = false;
                         device.WriteReport(acReport, OnWriteCompleted);
 
                         //wait for the callback event.
-                        if (_writeComplete.WaitOne(_defaultTimeOut))
+                        if (_writeComplete.WaitOne(_defaultTimeOut) && _writeSucceeded)
                         {
                             writeResult = true;
                             _logger.WriteLog(EventLevel.Informational, $"RealtekHidHandler::SetNoiseCancellation-Writing success for the device VID:{device.Attributes.VendorHexId}, PID:{device.Attributes.ProductHexId}");
@@ -408,6 +417,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     device.MonitorDeviceEvents = true; // solves the read timeout issue
 
                     //Start reading
+                    _readComplete.Reset();
                     _isReading = true;
                     //start reading in new thread
                     new Thread(() => ReadData(device, HidCommand.GetNoiseCancellation)).Start();
@@ -497,6 +507,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     device.MonitorDeviceEvents = true; // solves the read timeout issue
 
                     //Start reading
+                    _readComplete.Reset();
                     _isReading = true;
                     //start reading in new thread
                     new Thread(() => ReadData(device, HidCommand.GetDspReady)).Start();
@@ -587,8 +598,9 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         /// <param name="success"></param>
         private void OnWriteCompleted(bool success)
         {
-            // The success argument is not checked; any completion releases the waiting Set method,
-            // which then counts the write as successful.
+            // Any completion releases the waiting Set method, which counts the write as
+            // successful only if the success argument was true.
+            _writeSucceeded = success;
             _writeComplete.Set(); // to signal the event.
             _logger.WriteLog(EventLevel.Warning, $"RealtekHidHandler::OnWriteCompleted- Event signaled");
         }
