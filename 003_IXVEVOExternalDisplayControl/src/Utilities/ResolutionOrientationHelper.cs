@@ -145,7 +145,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         {
                             // Matches entries by the frequency text at their end and keeps each
                             // WxH once, largest first, following the sorted list.
-                            if (str.EndsWith(frequency.ToString()))
+                            if (str.EndsWith($":{frequency}"))
                             {
                                 string[] values = str.Split('|');
                                 if (!details.Contains(values[0]))
@@ -156,9 +156,9 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         }
                         monitor.SupportedResolutions.Add(frequency, details);
                     }
-                    // Max throws on an empty list, for example when no mode passed the filter; the
-                    // catch then ends processing for this monitor and any later ones.
-                    monitor.MaximumFrequency = monitor.SupportedFrequencies.Max(z => z);
+                    // An empty list, for example when no mode passed the filter, gives 0, so later
+                    // monitors are still processed.
+                    monitor.MaximumFrequency = monitor.SupportedFrequencies.DefaultIfEmpty().Max();
                 }
             }
             catch (Exception ex)
@@ -284,10 +284,10 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                             devMode.dmFields = DM.DisplayFrequency;
                             break;
                     }
-                    // Dry run that only validates the mode; a -1 result skips the real change and
-                    // falls through to the default log below.
+                    // Dry run that only validates the mode; a negative result skips the real change
+                    // and falls through to the default log below.
                     retResultCode = WinApi.ChangeDisplaySettingsExA(deviceName, ref devMode, 0, cdsTest, IntPtr.Zero);
-                    if (retResultCode == _displayChangeFailed)
+                    if (retResultCode < _displayChangeSuccessfull)
                     {
                         _logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Error, $"Unable to change {property} your request");
                     }
@@ -344,11 +344,18 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         // Duplicate mode takes the current resolution of the video controllers
                         // from WMI; with several controllers the last one read wins, and
                         // unparsable values leave 0.
-                        ManagementObjectSearcher videoControllerInfoList = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController");
-                        foreach (var videoController in videoControllerInfoList.Get())
+                        using (ManagementObjectSearcher videoControllerInfoList = new ManagementObjectSearcher("SELECT * FROM Win32_VideoController"))
+                        using (ManagementObjectCollection videoControllers = videoControllerInfoList.Get())
                         {
-                            int.TryParse(videoController["CurrentHorizontalResolution"].ToString(), out hAddr);
-                            int.TryParse(videoController["CurrentVerticalResolution"].ToString(), out vAddr);
+                            foreach (var videoController in videoControllers)
+                            {
+                                if (videoController["CurrentHorizontalResolution"] == null || videoController["CurrentVerticalResolution"] == null)
+                                {
+                                    continue;
+                                }
+                                int.TryParse(videoController["CurrentHorizontalResolution"].ToString(), out hAddr);
+                                int.TryParse(videoController["CurrentVerticalResolution"].ToString(), out vAddr);
+                            }
                         }
                     }
                     else if(monitorInfo.Is4KAboveDisplay)
