@@ -87,7 +87,11 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
 
                 if (MonitorHelper.Instance.ValidateFilePath(zipFilePath))
                 {
-                    FolderExtractor(zipFilePath, downloadFolder);
+                    if (!FolderExtractor(zipFilePath, downloadFolder))
+                    {
+                        DeleteTempDirectory(downloadFolder);
+                        return false;
+                    }
                     _installationStatus = false;
                     _logger.WriteLog(EventLevel.Informational, $"InstallHandler : StartInstallThread : Application installation started");
                     // Signatures are checked over the whole folder after extraction, so the
@@ -248,8 +252,20 @@ namespace IXVEVO.DisplayCenter.SDKBridge.Services
                 _logger.WriteLog(EventLevel.Informational, "Colorfilter Service is not installed");
                 return null;
             }
-            var serviceInfo = FileVersionInfo.GetVersionInfo(serviceFilePath);
+            var serviceInfo = FileVersionInfo.GetVersionInfo(GetExecutablePath(serviceFilePath));
             return $"{serviceInfo.ProductMajorPart}.{serviceInfo.ProductMinorPart}.{serviceInfo.ProductBuildPart}.{serviceInfo.ProductPrivatePart}";
+        }
+
+        private static string GetExecutablePath(string imagePath)
+        {
+            var path = imagePath.Trim();
+            if (path.StartsWith("\""))
+            {
+                var end = path.IndexOf('"', 1);
+                return end > 0 ? path.Substring(1, end - 1) : path.Trim('"');
+            }
+            var exeEnd = path.IndexOf(".exe", StringComparison.OrdinalIgnoreCase);
+            return exeEnd >= 0 ? path.Substring(0, exeEnd + 4) : path;
         }
 
         /// <summary>
