@@ -28,8 +28,13 @@ namespace IXVEVO.DisplayCenter.UI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Back-conversion returns the parameter as it is, whatever the checked state.
-            return parameter;
+            // Back-conversion returns the parameter as it is when checked, and leaves the source alone otherwise.
+            if (value is bool isChecked && isChecked)
+            {
+                return parameter;
+            }
+
+            return Binding.DoNothing;
         }
     }
 }
