@@ -77,14 +77,14 @@ namespace IXVEVO.DisplayCenter.UI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The value cast from -1 is returned when nothing below matches: a value that is not a
+            // Binding.DoNothing is returned when nothing below matches: a value that is not a
             // boolean, a null or unknown parameter, or an unchecked button.
-            SubVcpFunction ret = (SubVcpFunction)(-1);
+            object ret = Binding.DoNothing;
             if (bool.TryParse(System.Convert.ToString(value), out bool isChecked) && parameter != null)
             {
                 // Each case tests isChecked itself, so a false value passes through the switch but
-                // keeps the -1 result. For example, true with "magenta" gives MarkersColorMagenta,
-                // and false with "magenta" gives the -1 value.
+                // keeps the Binding.DoNothing result. For example, true with "magenta" gives
+                // MarkersColorMagenta, and false with "magenta" gives Binding.DoNothing.
                 switch (parameter.ToString())
                 {
                     case "white":
