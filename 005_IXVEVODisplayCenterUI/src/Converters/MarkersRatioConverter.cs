@@ -51,10 +51,10 @@ namespace IXVEVO.DisplayCenter.UI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The result stays the value cast from -1 for an unchecked button, a non-boolean
+            // The result stays Binding.DoNothing for an unchecked button, a non-boolean
             // value, or a null or unknown parameter. For example, true with "ratioOff" gives
             // MarkersAspectRatioOff.
-            SubVcpFunction ret = (SubVcpFunction)(-1);
+            object ret = Binding.DoNothing;
             if (bool.TryParse(System.Convert.ToString(value), out bool isChecked) && parameter != null)
             {
                 // isChecked is tested inside each case, so a false value passes through the switch
