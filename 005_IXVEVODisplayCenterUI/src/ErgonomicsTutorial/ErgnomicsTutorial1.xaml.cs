@@ -77,6 +77,13 @@ namespace IXVEVO.DisplayCenter.UI.ErgonomicsTutorial
             // ToolTipReset subscribed at most once.
             ergonomicReset.ErgonomicTutorialResetEvent -= new ErgonomicsViewModel.ErgonomicTutorialReset(ToolTipReset);
             ergonomicReset.ErgonomicTutorialResetEvent += new ErgonomicsViewModel.ErgonomicTutorialReset(ToolTipReset);
+            Loaded += (s, e) =>
+            {
+                ergonomicReset.ErgonomicTutorialResetEvent -= new ErgonomicsViewModel.ErgonomicTutorialReset(ToolTipReset);
+                ergonomicReset.ErgonomicTutorialResetEvent += new ErgonomicsViewModel.ErgonomicTutorialReset(ToolTipReset);
+            };
+            Unloaded += (s, e) =>
+                ergonomicReset.ErgonomicTutorialResetEvent -= new ErgonomicsViewModel.ErgonomicTutorialReset(ToolTipReset);
             RestoreToolTipState();
         }
 
