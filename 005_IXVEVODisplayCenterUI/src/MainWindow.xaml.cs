@@ -211,7 +211,9 @@ namespace IXVEVO.DisplayCenter.UI
             LoadView();
             InitializeSystemTray();
 
+            Titlebar.MiniScreen -= OnMinimizeWindowClicked;
             Titlebar.MiniScreen += OnMinimizeWindowClicked;
+            Titlebar.CloseScreen -= OnCloseWindowClicked;
             Titlebar.CloseScreen += OnCloseWindowClicked;
             _displayHandler.OnWindowDropped += _displayHandler_OnWindowDropped;
 
@@ -581,14 +583,14 @@ namespace IXVEVO.DisplayCenter.UI
         {
             mainWindowViewModel.MonitorError -= MonitorLoadError;
             Titlebar.MoveScreen -= TitlebarMoveScreen;
-            Titlebar.MiniScreen -= Titlebar_MinimizeScreen;
-            Titlebar.CloseScreen -= TitleBarCloseClick;
+            Titlebar.MiniScreen -= OnMinimizeWindowClicked;
+            Titlebar.CloseScreen -= OnCloseWindowClicked;
             mainWindowViewModel.PageChangeEvent -= UpdateGridView;
 
             mainWindowViewModel.MonitorError += MonitorLoadError;
             Titlebar.MoveScreen += TitlebarMoveScreen;
-            Titlebar.MiniScreen += Titlebar_MinimizeScreen;
-            Titlebar.CloseScreen += TitleBarCloseClick;
+            Titlebar.MiniScreen += OnMinimizeWindowClicked;
+            Titlebar.CloseScreen += OnCloseWindowClicked;
             mainWindowViewModel.PageChangeEvent += UpdateGridView;
 
             EulaViewGrid.Visibility = Visibility.Collapsed;
@@ -2094,6 +2096,7 @@ namespace IXVEVO.DisplayCenter.UI
         private void RunTimer()
         {
             timer.Interval = 7000;
+            timer.Elapsed -= TimerElapsed;
             timer.Elapsed += TimerElapsed;
             timer.Start();
         }
@@ -2346,6 +2349,7 @@ namespace IXVEVO.DisplayCenter.UI
                 System.Runtime.InteropServices.Marshal.SizeOf(notifySubscribeSettings));
             System.Runtime.InteropServices.Marshal.StructureToPtr(notifySubscribeSettings, pointerToSettings, false);
             uint result = PowerStatus.PowerRegisterSuspendResumeNotification(PowerStatus.DeviceNotifyCallback, ref notifySubscribeSettings, ref devicePowerSettingHandle);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(pointerToSettings);
             if (result != 0)
             {
                 _logger.WriteLog(EventLevel.Informational, "Error registering for power notifications: " + System.Runtime.InteropServices.Marshal.GetLastWin32Error());
