@@ -108,10 +108,9 @@ namespace IXVEVO.DisplayCenter.UI.Model
             _displayHandler.GetBrightness(_monitorDetail.SerialNum, out int brightness, out int MonitorBrightnessMaxValue);
 
             // calculate the brightnessRatio to use it to normalize the brightness to 0 to 100
-            brightnessRatio = MonitorBrightnessMaxValue / 100;
-            // MonitorBrightnessMaxValue / 100 is integer division: a maximum of 100 gives 1 and
-            // any maximum below 100 gives 0. 0 is replaced by 1 so the division below and the
-            // multiplication in SetBrightness keep the monitor's raw scale.
+            brightnessRatio = MonitorBrightnessMaxValue / 100.0;
+            // A maximum of 100 gives 1 and a maximum of 0 gives 0. 0 is replaced by 1 so the
+            // division below and the multiplication in SetBrightness keep the monitor's raw scale.
             if (brightnessRatio == 0)
             {
                 brightnessRatio = 1;
@@ -824,8 +823,8 @@ namespace IXVEVO.DisplayCenter.UI.Model
             _displayHandler.GetBrightness(_monitorDetail.SerialNum, out int brightness, out int MonitorBrightnessMaxValue);
 
             // calculate the brightnessRatio to use it to normalize the brightness to 0 to 100
-            brightnessRatio = MonitorBrightnessMaxValue / 100;
-            // Uses the same integer-division ratio and the same fallback to 1 as the constructor,
+            brightnessRatio = MonitorBrightnessMaxValue / 100.0;
+            // Uses the same ratio and the same fallback to 1 as the constructor,
             // recomputed from the fresh reading.
             if (brightnessRatio == 0)
             {
