@@ -112,14 +112,14 @@ namespace IXVEVO.DisplayCenter.UI
         }
 
         /// <summary>
-        /// Joins year, month, day, hour, minute, second and millisecond as unpadded decimal text
+        /// Joins year, month, day, hour, minute, second and millisecond as zero-padded decimal text
         /// and parses the result as ulong. That is at most 17 digits, within the ulong range. Two
         /// calls in the same millisecond return the same id.
         /// </summary>
         internal static ulong CreatePartitionID()
         {
             DateTime dt = DateTime.Now;
-            string strTemp = string.Format("{0}{1}{2}{3}{4}{5}{6}", dt.Year, dt.Month, dt.Day, dt.Hour,
+            string strTemp = string.Format("{0:D4}{1:D2}{2:D2}{3:D2}{4:D2}{5:D2}{6:D3}", dt.Year, dt.Month, dt.Day, dt.Hour,
               dt.Minute, dt.Second, dt.Millisecond);  // get the current time information
             return  Convert.ToUInt64(strTemp);   // generate a partition id from the current time
         }
