@@ -5,7 +5,7 @@
  * Sync methods as callbacks so that changes made on the monitor's own menu are read back. Most
  * loaders write backing fields and raise notifications directly, so refreshed values are not sent
  * back to the monitor. The valueChanging flag, set while the speaker slider is held, makes the
- * loaders and the volume setter stand still. Turning the audio menu off can go through a modal
+ * loaders stand still and holds volume writes until release. Turning the audio menu off can go through a modal
  * popup whose answer arrives later as a message.
  */
 using CommunityToolkit.Mvvm.Input;
@@ -60,7 +60,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private readonly MonitorDetail _monitorDetail;
         /// <summary>
         /// True between SliderMouseDown and SliderMouseUp. While it is set, the Load methods and
-        /// SyncSpeakerVolume return early and SelectedSpeakerVolume ignores new values, so
+        /// SyncSpeakerVolume return early and SelectedSpeakerVolume stores new values without writing them, so
         /// readbacks cannot move the slider during a drag.
         /// </summary>
         private bool valueChanging;
@@ -199,7 +199,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             }
         }
 
-        private void AudioMessage(object recipient, AudioMessageModel audioMessage)
+        private async void AudioMessage(object recipient, AudioMessageModel audioMessage)
         {
             try
             {
@@ -210,11 +210,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // Blocks the calling thread, so the reads below start at least 500 ms after
                     // the reset request.
                     Thread.Sleep(500);
-                    // The async loaders are started without being awaited, so this handler returns
-                    // before their feature-support checks finish.
-                    LoadMicrophoneNoiseCancellationAsync(VcpFunction.MicrophoneNoiseCancellation);
-                    LoadAINoiseCancellationAsync(VcpFunction.AINoiseCancellation);
-                    LoadDTXVirtualStatusAsync(VcpFunction.DTXVirtualX);
+                    // The async loaders are awaited in turn, so the steps below see their
+                    // refreshed values.
+                    await LoadMicrophoneNoiseCancellationAsync(VcpFunction.MicrophoneNoiseCancellation);
+                    await LoadAINoiseCancellationAsync(VcpFunction.AINoiseCancellation);
+                    await LoadDTXVirtualStatusAsync(VcpFunction.DTXVirtualX);
                     LoadConferenceMode(VcpFunction.None);
                     LoadMicrophoneMode(VcpFunction.None);
                     LoadAudioPreset(VcpFunction.AudioPreset);
@@ -777,15 +777,19 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             get { return selectedSpeakerVolume; }
             set
             {
-                // While the slider is held, values are ignored completely: they are neither stored
-                // nor written.
-                if (value != selectedSpeakerVolume && !valueChanging)
+                // While the slider is held, values are stored and shown but written only on
+                // release.
+                if (value != selectedSpeakerVolume)
                 {
                     int newValue = value;
                     // Stored and announced before the write, so the view updates at once; the
                     // write result is not reflected back.
                     selectedSpeakerVolume = value;
                     OnPropertyRaised("SelectedSpeakerVolume");
+                    if (valueChanging)
+                    {
+                        return;
+                    }
                     // The monitor write runs off the caller's thread. It uses the captured local
                     // so later changes to the field do not affect this write.
                     Task.Run(() =>
@@ -1184,11 +1188,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         }
 
         /// <summary>
-        /// Releasing the slider lets the loaders and the volume setter act again.
+        /// Releasing the slider lets the loaders and the volume setter act again and writes the held volume.
         /// </summary>
         private void SliderMouseUp()
         {
             valueChanging = false;
+            int newValue = selectedSpeakerVolume;
+            Task.Run(() => SetSpeakerVolume(newValue));
         }
 
         /// <summary>
