@@ -352,17 +352,17 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void UpdateUIBlackstretch()
         {
-            // The read runs on the callback's thread and fills selectedBlackStretch before the
-            // dispatch. If it yields Skip, the field holds Skip but UpdateUi raises no
-            // notification.
-            _displayHandler.GetBlackStretch(_monitorDetail.SerialNum, out selectedBlackStretch);
+            // The read runs on the callback's thread into a local before the dispatch. The field
+            // is assigned only by UpdateUi on the UI thread, which ignores Skip.
+            SubVcpFunction blackStretchValue;
+            _displayHandler.GetBlackStretch(_monitorDetail.SerialNum, out blackStretchValue);
 
             //Modify UI on main thread
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // Dispatcher.Invoke runs this synchronously on the application's dispatcher
                 // thread, so the callback thread waits until the UI has been updated.
-                UpdateUi(selectedBlackStretch);
+                UpdateUi(blackStretchValue);
             });
         }
 
