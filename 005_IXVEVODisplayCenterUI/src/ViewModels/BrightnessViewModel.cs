@@ -342,8 +342,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             displayHandler.GetBrightness(monitorDetail.SerialNum, out var vcpCurrentValue, out var vcpMaxValue);
             // Assigning the field skips the setter, so the re-read brightness is not written back
             // and does not turn the sensor off again. Example: with a ratio of 0.5 and a monitor
-            // value of 40, the field becomes 20.
-            selectedBrightness = (int)(vcpCurrentValue * brightnessRatio);
+            // value of 40, the field becomes 80.
+            selectedBrightness = (int)(vcpCurrentValue / brightnessRatio);
             OnPropertyRaised(nameof(SelectedBrightness));
         }
        
@@ -377,7 +377,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
                 // Both the static and the field are set without notification; the single raise at
                 // the end of the method covers them.
-                curBrightnessValue = selectedBrightness = (int)(value * brightnessRatio);
+                curBrightnessValue = selectedBrightness = (int)(value / brightnessRatio);
                 ApplicationSetter.CurrentBrightness = selectedBrightness;
                 // Subscribing only on this branch means an unsupported monitor never reacts to
                 // FeatureValueChangedMessage or BrightnessMessageModel.
@@ -494,9 +494,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 return;
             }
-            // The band is chosen from the scaled field, while the formulas use the unscaled
-            // argument. In each shown caller that argument equals selectedBrightness.
-            var val = (int)(selectedBrightness * brightnessRatio);
+            // The band and the formulas both use the unscaled argument. In each shown caller that
+            // argument equals selectedBrightness.
+            var val = brightness;
             double power;
             // Example: with 10 stored under key 2 and 20 under key 3, the slope is (20 - 10) / 50
             // = 0.2, so brightness 25 gives 10 + 5 = "15 W".
@@ -565,9 +565,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // -1 is ignored, so the card keeps its current value.
                 if (value != -1)
                 {
-                    // Uses the same ratio multiplication as CheckVisibilityAsync, not the inverse
-                    // that SetBrightness would need.
-                    curBrightnessValue = selectedBrightness = (int)(value * brightnessRatio);
+                    // Divides by the ratio, as CheckVisibilityAsync does, the inverse of the
+                    // mapping SetBrightness uses.
+                    curBrightnessValue = selectedBrightness = (int)(value / brightnessRatio);
                     if (EnablePowerCons == Visibility.Visible)
                     {
                         GetPowerConception(curBrightnessValue);
