@@ -133,10 +133,6 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         {
             try
             {
-                // The read is started before the progress ring is queued; its result arrives later
-                // through OnCalibrationPresetReadCompleted or CalibrationFailed.
-                calibrationHandler.ExecutePresetReadOnReCalibrate();
-                logger.WriteLog(EventLevel.Informational, "Read selected presets calibartion parameters  from monitor");
                 // Hiding the preset window and showing the ring are queued together; ShowDialog
                 // blocks inside this queued action until the completion handler closes the ring.
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -145,14 +141,20 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     this.progressRing = new ProgressRingView(Resources.Resources.FetchingPresetData, null, false);
                     this.progressRing.ShowDialog();
                 }));
+                // The read is started after the progress ring is queued; its result arrives later
+                // through OnCalibrationPresetReadCompleted or CalibrationFailed.
+                calibrationHandler.ExecutePresetReadOnReCalibrate();
+                logger.WriteLog(EventLevel.Informational, "Read selected presets calibartion parameters  from monitor");
             }
             catch (InvalidOperationException exception)
             {
                 logger.LogException(exception);
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => progressRing?.Close()));
             }
             catch (Exception ex)
             {
                 logger.LogException(ex);
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => progressRing?.Close()));
             }
         }
         private static void ResetCalibrationValues()
