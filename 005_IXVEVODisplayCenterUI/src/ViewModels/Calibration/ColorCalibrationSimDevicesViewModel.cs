@@ -94,6 +94,8 @@ public class ColorCalibrationSimDevicesViewModel : ObservableObject
         WeakReferenceMessenger.Default.Unregister<SettingFinishEventArgs>(this);
         WeakReferenceMessenger.Default.Unregister<InvalidSummaryDataEventArgs>(this);
 
+        this.Calibration.ButtonClicked -= new ColorCalibrationViewModel.ButtonClickEventHandler(ButtonClicked);
+
         // The summary view and its data context registered their own messages. They are released
         // here because this class reaches the view only through the host's control.
         var view = this.Calibration.CalibrationControl as SimDeviceSummaryView;
@@ -142,6 +144,7 @@ public class ColorCalibrationSimDevicesViewModel : ObservableObject
         this.Calibration.BackVisibility = Visibility.Visible;
         this.Calibration.NextVisibility = Visibility.Visible;
         // Button presses from the host arrive in ButtonClicked below as numeric IDs.
+        this.Calibration.ButtonClicked -= new ColorCalibrationViewModel.ButtonClickEventHandler(ButtonClicked);
         this.Calibration.ButtonClicked += new ColorCalibrationViewModel.ButtonClickEventHandler(ButtonClicked);
         // The earlier window is hidden rather than closed, so going back can show it again.
         this.PreviousWindow?.Hide();
