@@ -172,6 +172,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                 {
                     if (6U == (uint)e.ScreenID)
                     {
+                        CalibrationData.BrightnessType = "BrightCustom";
+                        WeakReferenceMessenger.Default.Send(new BrightnessCustomImageEventArgs());
                         this.DisplayScreen((int)(e.ScreenID + 1U));
                     }
                     else
