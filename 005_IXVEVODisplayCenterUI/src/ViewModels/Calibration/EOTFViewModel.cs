@@ -248,14 +248,16 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
     }
 
     /// <summary>
-    /// Plain data holder for one curve option; unlike the view model, it does not raise change
+    /// Data holder for one curve option; only IsChecked raises change
     /// notification.
     /// </summary>
-    public class GammaOption
+    public class GammaOption : ObservableObject
     {
+        private bool isChecked;
+
         public string Name { get; set; }
         public string Label { get; set; }
-        public bool IsChecked { get; set; }
+        public bool IsChecked { get => isChecked; set => SetProperty(ref isChecked, value); }
 
         public ICommand Command { get; set; }
     }
