@@ -22,6 +22,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Diagnostics.Tracing;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using static IXVEVO.DisplayCenter.SDKBridge.Handlers.CalibrationHandler;
@@ -36,6 +37,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         private MonitorDetail monitor;
         private ICalibrationHandler calibrationHandler;
         private uint calibrationMode;
+        private CancellationTokenSource loadCancellation;
         /// <summary>
         /// Holds the wizard's choices (mode, preset list, theme), which are copied into
         /// CalibrationOptions each time the view loads.
@@ -83,7 +85,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
             try
             {
                 logger.WriteLog(EventLevel.Informational, " *** Color Calibration *** ");
-                logger.WriteLog(EventLevel.Informational, $"Starting color calibration. CalibrationMode = {calibrationMode}," +
+                var cancellation = loadCancellation = new CancellationTokenSource();
+                logger.WriteLog(EventLevel.Informational, $"Starting color calibration. CalibrationMode = {goyaData.CalibrationMode}," +
                     $" SerialNumber=" + monitor.SerialNum + ", Monitor Model " + monitor.UserFriendlyName);
 
                 // These subscriptions are removed in GoyaStarterClosingExecute, so each load must
@@ -124,6 +127,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
                     await Task.Delay(1000);
                     logger.WriteLog(EventLevel.Error, String.Format("Preparing for calibration {0}", i));
                 }
+                if (cancellation.IsCancellationRequested)
+                    return;
                 // The stored mode number is turned into the handler's mode; the handler answers
                 // through the three events subscribed above.
                 calibrationHandler.ReadMonitorData(monitor.SerialNum, HandlerMode(CalibrationOptions.CalibrationMode));
@@ -194,9 +199,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
             else if (mode == CalibrationMode.CALIBRATION_MODE)
             {
                 // A new preset needs a free slot. With presetCount 3, PresetNum becomes 4 and the
-                // welcome view opens. At 7 or more, the error is shown modally and the starter
-                // window is closed afterwards.
-                if (presetCount < 7)
+                // welcome view opens. At the queried maximum or more, the error is shown modally
+                // and the starter window is closed afterwards.
+                if (presetCount < presetCount1)
                 {
                     CalibrationOptions.PresetNum = (byte)(presetCount + 1);
                     PresetWelcomeView wnd = new PresetWelcomeView(logger, calibrationHandler, monitor);
@@ -244,6 +249,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         private void GoyaStarterClosingExecute()
         {
             logger.WriteLog(EventLevel.Informational, "GoyaStarter window- Closing.");
+            loadCancellation?.Cancel();
 
             calibrationHandler.CalibrationInitializationStarted -= CalibrationHandler_CalibrationInitializationStarted;
             calibrationHandler.CalibrationInitializationCompleted -= CalibrationHandler_CalibrationInitializationCompleted;
