@@ -184,6 +184,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (calibrationHandler != null)
+                calibrationHandler.Xritei1ProMeterCheckStatusChanged -= CalibrationHandler_Xritei1ProMeterCheckStatusChanged;
             bgworker?.Dispose();
             waitForcancellationEvent?.Dispose();
         }
