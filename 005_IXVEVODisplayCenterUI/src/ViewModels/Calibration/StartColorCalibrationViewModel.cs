@@ -166,6 +166,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels.Calibration
         internal void CalibrationHandler_calibrationFailed(object sender, EventArgs e)
         {
             this.logger.WriteLog(EventLevel.Error, "CAlibration Event: Calibration Failed ");
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (this.progressRing != null)
+                {
+                    this.progressRing.Close();
+                    this.progressRing = null;
+                }
+            }));
             // The alert is given an empty owner name.
             CommonDialogHandler.ShowAlertWindow(0, "");
         }
