@@ -595,6 +595,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             StopCamera();
             // The backing field is cleared directly, so no setter runs and no stream starts until
             // SetSelectedDevice below.
+            var previousDevicePath = selectedDevice?.DevicePath;
             selectedDevice = null;
             // Uses no null check before building the collection, so a null list throws into the
             // caller's catch.
@@ -604,7 +605,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 foreach (var device in Devices)
                 {
-                    if (device.DevicePath == SelectedDevice?.DevicePath)
+                    if (device.DevicePath == previousDevicePath)
                     {
                         _logger.WriteLog(EventLevel.Informational, "Current camera instance matches with the camera in the camera list in ResumeSleepOrHibernate ");
                         SetSelectedDevice(device);
@@ -613,7 +614,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     }
                     else
                     {
-                        if (Devices.Count != 0)
+                        if (ReferenceEquals(device, Devices[Devices.Count - 1]))
                         {
                             SetSelectedDevice(Devices[0]);
                             _logger.WriteLog(EventLevel.Informational, "First Device is selected for Camera Streaming in ResumeSleepOrHibernate");
