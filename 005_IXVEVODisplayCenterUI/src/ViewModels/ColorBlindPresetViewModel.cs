@@ -61,6 +61,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// platform status.
         /// </summary>
         private ColorBlindMessageState updateMessagePopup;
+        private readonly object visibilityLock = new object();
         private ColorBlindImage filterImage;
         private Visibility colorShiftStrengthControlVisibility;
         private bool preferredColorShift;
@@ -453,8 +454,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void UpdateLaterButtonExecute()
         {
-            updateMessagePopup = ColorBlindMessageState.Closed;
-            UpdateUIVisibility();
+            lock (visibilityLock)
+            {
+                updateMessagePopup = ColorBlindMessageState.Closed;
+                UpdateUIVisibility();
+            }
         }
 
         /// <summary>
@@ -479,13 +483,16 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void RestartLaterButtonExecute()
         {
-            restartMessagePopup = ColorBlindMessageState.Closed;
-            UpdateUIVisibility();
+            lock (visibilityLock)
+            {
+                restartMessagePopup = ColorBlindMessageState.Closed;
+                UpdateUIVisibility();
+            }
         }
 
         /// <summary>
         /// Re-reads the enable state, type and strength into the backing fields. This bypasses the
-        /// setters, so nothing is written back to the device and no change events are raised for
+        /// setters, so nothing is written back to the device; change events are then raised for
         /// these three values.
         /// </summary>
         private void CheckVisibility()
@@ -500,6 +507,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             preferredColorShift = isColorblindFilterEnabled;
             selectedFilterStrength = shiftStrength;
             selectedBlindList = CBTypetoResourceString(selectedType);
+            OnPropertyRaised("PreferredColorShift");
+            OnPropertyRaised("SelectedFilterStrength");
+            OnPropertyRaised("SelectedBlindList");
         }
 
         /// <summary>
@@ -552,6 +562,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void UpdateUIVisibility()
         {
+            lock (visibilityLock)
+            {
             ColorBlindFilterPlatformStatus colorFilterPlatformStatus = default;
             displayHandler.GetColorBlindFilterPlatformStatus(monitorDetail.SerialNum, out colorFilterPlatformStatus);
 
@@ -589,6 +601,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                              (isUpdateAvailable == true) ? Visibility.Visible : Visibility.Hidden;
             UpdateGridVisibility = (updateMessagePopup == ColorBlindMessageState.Active) &&
                              (isUpdateAvailable == true) ? Visibility.Visible : Visibility.Hidden;
+            }
         }
 
         /// <summary>
