@@ -497,9 +497,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         }
 
         /// <summary>
-        /// Holds an entry from CalibrationHours. The number is recovered by cutting the last six
-        /// characters, so every entry must end with a space plus a five-character unit word. For
-        /// example, if Resources.Hours is 'Hours', '1500 Hours' (10 characters) becomes '1500'.
+        /// Holds an entry from CalibrationHours. The number is recovered as the text before the
+        /// first space. For example, if Resources.Hours is 'Hours', '1500 Hours' becomes '1500'.
         /// </summary>
         private String selectedBacklightHours = string.Empty;
         public String SelectedBacklightHours
@@ -520,9 +519,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         }
 
         /// <summary>
-        /// Holds an entry from CalibrationDays; the number is recovered by cutting five characters,
-        /// a space plus a four-character unit word. For example, if Resources.Days is 'Days', '120
-        /// Days' (8 characters) becomes '120'.
+        /// Holds an entry from CalibrationDays; the number is recovered as the text before the
+        /// first space. For example, if Resources.Days is 'Days', '120 Days' becomes '120'.
         /// </summary>
         private String selectedDay = string.Empty;
         public String SelectedDay
@@ -934,14 +932,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Example: enabled false with pbpWarn true disables the buttons, shows the split-screen
         /// warning, hides the pixel-refresh warning, and hides the reminder, because the reminder
-        /// needs enabled and no warning.
+        /// needs enabled, no warning and no driver install panel.
         /// </summary>
         private void SetCalibrationCardState(bool enabled, bool pixelRefreshWarn, bool pbpWarn)
         {
             EnableColorCalibCardButtons = enabled;
             PixelRefreshWarningMsgVisibility = pixelRefreshWarn ? Visibility.Visible : Visibility.Collapsed;
             PbpWarningMsgVisibility = pbpWarn ? Visibility.Visible : Visibility.Collapsed;
-            CalibrationReminderVisibility = (!pixelRefreshWarn && !pbpWarn) && enabled ? Visibility.Visible : Visibility.Collapsed;
+            CalibrationReminderVisibility = (!pixelRefreshWarn && !pbpWarn) && enabled && CalibDriverVisibility != Visibility.Visible ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
@@ -1269,7 +1267,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             // Example: a last calibration 100 days ago with '90 Days' selected
                             // gives 100 >= 90, so the threshold counts as reached; at 60 days the
                             // schedule is saved instead.
-                            var diffDays = Convert.ToInt32(SelectedDay.Substring(0, SelectedDay.Length - 5));
+                            var diffDays = Convert.ToInt32(SelectedDay.Split(' ')[0]);
                             // Now is formatted and parsed back with the current culture, which
                             // drops fractions of a second before the subtraction.
                             var totalDays = DateTime.Parse(System.DateTime.Now.ToString(), System.Globalization.CultureInfo.CurrentCulture) - lastCalibrationDate;
@@ -1303,7 +1301,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         // 350 backlight hours with '500 Hours' gives 350 < 500, so the schedule is
                         // saved.
                         int monitorBackLightHrs = Convert.ToInt32(Monitor.BackLightHours);
-                        int diff = Convert.ToInt32(SelectedBacklightHours.Substring(0, SelectedBacklightHours.Length - 6));
+                        int diff = Convert.ToInt32(SelectedBacklightHours.Split(' ')[0]);
                         if (monitorBackLightHrs - lastCalibrationBacklightHours >= diff)
                         {
                             SpecificDayCheckTask();
@@ -1329,7 +1327,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             logger.WriteLog(EventLevel.Informational, "Checking conditions for Back-light Hours.");
             int monitorBackLightHrs = Convert.ToInt32(Monitor.BackLightHours);
-            int diff = Convert.ToInt32(SelectedBacklightHours.Substring(0, SelectedBacklightHours.Length - 6));
+            int diff = Convert.ToInt32(SelectedBacklightHours.Split(' ')[0]);
             if (monitorBackLightHrs - lastCalibrationBacklightHours >= diff)
             {
                 SpecificDayCheckTask();
@@ -1343,8 +1341,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Builds the schedule from the current selections. The reminder type and gap follow the
         /// condition radio, and the notification type follows the notification radio. The weekday
-        /// starts as Sunday and changes only when SelectedDayofWeek parses as a DayOfWeek name, so
-        /// weekday text that matches no enum name leaves Sunday.
+        /// starts as Sunday and changes only when SelectedDayofWeek matches a DaysofWeek entry or
+        /// parses as a DayOfWeek name, so other weekday text leaves Sunday.
         /// </summary>
         private void SaveSchedulerCheckTask()
         {
@@ -1359,12 +1357,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     reminderType = CalibrationEnums.ReminderType.BackLightHours;
                     // If the cut text is not a number, the conversion throws; the catch logs it
                     // and no schedule is saved.
-                    timeGap = Convert.ToInt32(this.SelectedBacklightHours.Substring(0, SelectedBacklightHours.Length - 6));
+                    timeGap = Convert.ToInt32(this.SelectedBacklightHours.Split(' ')[0]);
                 }
                 else
                 {
                     reminderType = CalibrationEnums.ReminderType.DaysSinceLastCalibration;
-                    timeGap = Convert.ToInt32(this.SelectedDay.Substring(0, SelectedDay.Length - 5));
+                    timeGap = Convert.ToInt32(this.SelectedDay.Split(' ')[0]);
                 }
                 if (ImmediatelyChecked)
                 {
@@ -1374,7 +1372,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 else
                 {
                     notificationType = CalibrationEnums.NotificationType.SpecificDay;
-                    if (Enum.TryParse<System.DayOfWeek>(this.SelectedDayofWeek, out var day))
+                    int dayIndex = DaysofWeek != null ? DaysofWeek.IndexOf(this.SelectedDayofWeek) : -1;
+                    if (dayIndex >= 0)
+                    {
+                        // DaysofWeek starts with Monday, while DayOfWeek starts with Sunday.
+                        specificDay = (DayOfWeek)((dayIndex + 1) % 7);
+                    }
+                    else if (Enum.TryParse<System.DayOfWeek>(this.SelectedDayofWeek, out var day))
                     {
                         specificDay = day;
                     }
