@@ -602,14 +602,15 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             get => selectedColorEnumPreset;
             set
             {
-                // The write happens before the field changes. defaultColor is rejected outright;
-                // any other color is translated to its sub-VCP value through the map for the
-                // monitor's kind and sent to the monitor. The field changes only when
+                // The write happens before the field changes. defaultColor and colors with no
+                // mapping are rejected outright; any other color is translated to its sub-VCP
+                // value through the map for the monitor's kind and sent to the monitor. The field
+                // changes only when
                 // SetColorPresetValue returns true, so a rejected write leaves
                 // selectedColorEnumPreset and the notifications untouched. Values read back from
                 // the monitor must go through SetSelectedColorEnum instead, which skips this
                 // write.
-                if (value != Color.defaultColor && _displayHandler.SetColorPresetValue(this._monitorDetail.SerialNum, GetSubVcpFromColorEnum(this.isLegacy, value)))
+                if (value != Color.defaultColor && (int)GetSubVcpFromColorEnum(this.isLegacy, value) != -1 && _displayHandler.SetColorPresetValue(this._monitorDetail.SerialNum, GetSubVcpFromColorEnum(this.isLegacy, value)))
                 {
                     selectedColorEnumPreset = value;
                     OnPropertyRaised("SelectedColorEnumPreset");
@@ -2141,7 +2142,10 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // the current preset from the monitor, moves the selection without writing back, and
             // forwards the value to other recipients.
             SubVcpFunction getPresetColor;
-            this._displayHandler.GetColorPresetValue(this._monitorDetail.SerialNum, out getPresetColor);
+            if (!this._displayHandler.GetColorPresetValue(this._monitorDetail.SerialNum, out getPresetColor))
+            {
+                return;
+            }
             // Unlike the initialization path, the message below carries getPresetColor directly
             // rather than a value rebuilt through the map, so recipients get it even when no Color
             // matched.
