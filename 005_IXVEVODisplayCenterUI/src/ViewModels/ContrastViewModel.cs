@@ -556,7 +556,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             EnableContrastSlider = 0.3;
                             ContrastOpacity = 0.3;
                             selectedDynamicContrast = value;
-                            OnPropertyRaised(nameof(selectedDynamicContrast));
+                            OnPropertyRaised(nameof(SelectedDynamicContrast));
                         }
                     }
                     else
