@@ -83,7 +83,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
         private void UpdateUi(SubVcpFunction currentDisplayPortValue)
         {
-            if (selectedDisplayPortMode != SubVcpFunction.DisplayPortModeUnknown)
+            if (currentDisplayPortValue != SubVcpFunction.DisplayPortModeUnknown)
             {
                 selectedDisplayPortMode = currentDisplayPortValue;
                 OnPropertyRaised(nameof(SelectedDisplayPortMode));
