@@ -616,6 +616,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void FlashCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             UpdatingVisibility = Visibility.Collapsed;
+            DownloadVisibility = Visibility.Collapsed;
 
             if (downloadStatus)
             {
@@ -657,13 +658,15 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Runs on the worker thread. It hides the update-found card and shows the download card
         /// before DownloadAndFlash blocks. Any result other than Success is logged by name and
-        /// leaves updateSuccess as it was.
+        /// leaves updateSuccess false.
         /// </summary>
         private void StartFlashThread(object sender, DoWorkEventArgs e)
         {
+            updateSuccess = false;
             CheckUpdateVisibility = Visibility.Collapsed;
             DownloadVisibility = Visibility.Visible;
             var result = _displayHandler.DownloadAndFlash();
+            downloadStatus = true;
             if (result == Common.Enums.FirmwareFlashStatus.Success)
             {
                 updateSuccess = true;
@@ -715,8 +718,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
         /// <summary>
         /// Completion of the automatic check. It shows the update-found card when an update is
-        /// available and otherwise returns to the idle card. It does not read or clear
-        /// ftpConnectionFailed or ftpFwUpdateNotFound.
+        /// available and otherwise returns to the idle card. It does not read
+        /// ftpConnectionFailed or ftpFwUpdateNotFound, but clears the result flags.
         /// </summary>
         private void WorkerThreadRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -734,6 +737,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             {
                 UpdatesRequiredVisibility = Visibility.Visible;
             }
+            updateAvailable = false;
+            ftpConnectionFailed = false;
+            ftpFwUpdateNotFound = false;
         }
 
         /// <summary>
@@ -789,11 +795,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     PerformUptoDateCancel();
                 }
             }
-            // Clears these three flags so the next check starts from them unset;
-            // ftpFwUpdateNotFound and updateSuccess are not cleared here.
+            // Clears these four flags so the next check starts from them unset;
+            // updateSuccess is not cleared here.
             firmwareToast = false;
             updateAvailable = false;
             ftpConnectionFailed = false;
+            ftpFwUpdateNotFound = false;
         }
 
         private void SaveSchedulerCheckTask()
