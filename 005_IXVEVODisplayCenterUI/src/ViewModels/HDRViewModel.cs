@@ -165,13 +165,16 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             get { return selectedHDRClippingLevel; }
             set
             {
-                // The level is sent to the monitor first and then stored and announced, but only
-                // when it differs from the current one.
+                // The level is sent to the monitor first and then stored and announced once the
+                // write succeeds, but only when it differs from the current one.
                 if (selectedHDRClippingLevel != value)
                 {
-                    _displayHandler.SetHDRClippingLevel(_monitorDetail.SerialNum, value);
-                    selectedHDRClippingLevel = value;
-                    OnPropertyRaised(nameof(SelectedHDRClippingLevel));
+                    var result = _displayHandler.SetHDRClippingLevel(_monitorDetail.SerialNum, value);
+                    if (VCPErrorCode.Success == result)
+                    {
+                        selectedHDRClippingLevel = value;
+                        OnPropertyRaised(nameof(SelectedHDRClippingLevel));
+                    }
                 }
             }
         }
@@ -230,12 +233,15 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void UpdateHDRClipping(VcpFunction function)
         {
             SubVcpFunction subVcpFunction;
-            _displayHandler.GetHDRClippingLevel(_monitorDetail.SerialNum, out subVcpFunction);
+            var errorCode = _displayHandler.GetHDRClippingLevel(_monitorDetail.SerialNum, out subVcpFunction);
 
             // Stored through the field, not the setter, so the synced level is only shown and not
             // re-sent to the monitor.
-            selectedHDRClippingLevel = subVcpFunction;
-            OnPropertyRaised(nameof(SelectedHDRClippingLevel));
+            if (VCPErrorCode.Success == errorCode)
+            {
+                selectedHDRClippingLevel = subVcpFunction;
+                OnPropertyRaised(nameof(SelectedHDRClippingLevel));
+            }
 
             logger.WriteLog(EventLevel.Informational, "HDR Card OSD sync: HDR Clipping UI updated with value" + subVcpFunction.ToString());
         }
