@@ -562,7 +562,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// <summary>
         /// Starts the executable found at construction through the shell with the runas verb, which
         /// asks for elevation and needs UseShellExecute true. Any failure, including a declined
-        /// elevation prompt, is written only to the console and not to _logger.
+        /// elevation prompt, is written to the console and to _logger, and the panel is refreshed.
         /// </summary>
         private void LaunchPolyCam()
         {
@@ -581,6 +581,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             catch (Exception ex)
             {
                 Console.WriteLine("Error launching application: " + ex.Message);
+                _logger.LogException(ex);
+                SetVisibility();
             }
         }
         /// <summary>
