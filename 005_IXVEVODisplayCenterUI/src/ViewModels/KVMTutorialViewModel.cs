@@ -194,8 +194,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     EnableCircle2 = true;
                     EnableCircle3 = false;
                     break;
-                // The last step replaces Next and Skip with Done. TextHeader is not set, so the
-                // header from screen 3 stays, since screen 4 can only be reached from screen 3.
+                // The last step replaces Next and Skip with Done and shows the step 4 header.
                 case 4:
                     KVMIntroScreenVisibility = Visibility.Collapsed;
                     NextImageVisibility = Visibility.Collapsed;
@@ -204,6 +203,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     PrevImageVisibility = Visibility.Visible;
                     DoneButtonVisibility = Visibility.Visible;
                     EclipseVisibility = Visibility.Visible;
+                    TextHeader = Resources.Resources.KVMTutContent_4 + " " + _monitorDetail.UserFriendlyName;
                     EnableCircle1 = false;
                     EnableCircle2 = false;
                     EnableCircle3 = true;
