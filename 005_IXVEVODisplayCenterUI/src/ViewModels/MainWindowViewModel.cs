@@ -149,11 +149,13 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
                 else
                 {
-                    _logger.WriteLog(EventLevel.Error, "Error Initializing Display " + selectedDisplayItem.SerialNum);
+                    _logger.WriteLog(EventLevel.Error, "Error Initializing Display " + selectedDisplayItem?.SerialNum);
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                _logger.LogException(ex);
+            }
         }
 
         #region properties
@@ -228,28 +230,28 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void DeviceChangeEvent(DeviceType deviceType, ConnectionStatus connectionStatus)
         {
-            // Ignore device change events if the time between them is less than 2 seconds and the event is identical to the last one.
-            var TimeNow = DateTime.Now;
-            // A dropped event does not move the timestamp, so it is measured from the last
-            // accepted one: a monitor connect at 0 s, a repeat at 1.5 s (dropped) and another at
-            // 2.5 s (accepted, 2.5 s after the first).
-            if ((TimeNow - lastDeviceChangeEventTime).TotalSeconds < 2
-                && lastDeviceType == deviceType
-                && lastConnectionStatus == connectionStatus)
-            {
-                _logger.WriteLog(EventLevel.Warning, "Device change event ignored due to less than 2 second gap and identical event.");
-                return;
-            }
-
-            lastDeviceChangeEventTime = TimeNow;
-            lastDeviceType = deviceType;
-            lastConnectionStatus = connectionStatus;
-            // Any device change invalidates restored enhanced-light overlays, so the flag is
-            // cleared before the overlays are closed.
-            ApplicationSetter.IsRestoredEnhancedLightOverlay = false;
-
             lock (lockObj)
             {
+                // Ignore device change events if the time between them is less than 2 seconds and the event is identical to the last one.
+                var TimeNow = DateTime.Now;
+                // A dropped event does not move the timestamp, so it is measured from the last
+                // accepted one: a monitor connect at 0 s, a repeat at 1.5 s (dropped) and another at
+                // 2.5 s (accepted, 2.5 s after the first).
+                if ((TimeNow - lastDeviceChangeEventTime).TotalSeconds < 2
+                    && lastDeviceType == deviceType
+                    && lastConnectionStatus == connectionStatus)
+                {
+                    _logger.WriteLog(EventLevel.Warning, "Device change event ignored due to less than 2 second gap and identical event.");
+                    return;
+                }
+
+                lastDeviceChangeEventTime = TimeNow;
+                lastDeviceType = deviceType;
+                lastConnectionStatus = connectionStatus;
+                // Any device change invalidates restored enhanced-light overlays, so the flag is
+                // cleared before the overlays are closed.
+                ApplicationSetter.IsRestoredEnhancedLightOverlay = false;
+
                 if (deviceType == DeviceType.Monitor)
                 {
                     _logger.WriteLog(EventLevel.Informational, $"Device Change event received for {deviceType} with status {connectionStatus}");
@@ -341,9 +343,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         SelectedDisplayItem = DisplayDetails.FirstOrDefault(x => x.SerialNum.Equals(ApplicationSetter.SelectedDeviceSerial));
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-                    
+                    _logger.LogException(ex);
                 }
 
                 // The reminder check runs only on the first load that finds displays; a load with
