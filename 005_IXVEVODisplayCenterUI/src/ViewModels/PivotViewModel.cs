@@ -155,13 +155,20 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private async Task CheckAutoPivotVisibility()
         {
-            var isAutoPivotControlVisible = await displayHandler.IsFeatureSupportedAsync(monitorDetail.SerialNum, VcpFunction.AutoPivotCapability);
-            if (isAutoPivotControlVisible)
+            try
             {
-                AutoPivotControlVisibility = Visibility.Visible;
-                // The VCP code is recorded only for monitors that report the auto-pivot
-                // capability.
-                SetAutoPivotVcpCodeInRegistry();
+                var isAutoPivotControlVisible = await displayHandler.IsFeatureSupportedAsync(monitorDetail.SerialNum, VcpFunction.AutoPivotCapability);
+                if (isAutoPivotControlVisible)
+                {
+                    AutoPivotControlVisibility = Visibility.Visible;
+                    // The VCP code is recorded only for monitors that report the auto-pivot
+                    // capability.
+                    SetAutoPivotVcpCodeInRegistry();
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger?.LogException(ex);
             }
         }
 
