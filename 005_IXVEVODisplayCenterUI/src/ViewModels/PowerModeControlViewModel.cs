@@ -129,7 +129,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             // When the read fails, the UI keeps its previous value.
             if (displayHandler.GetPowerMode(monitorDetail.SerialNum, out SelectedPowerMode))
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     UpdateUi(SelectedPowerMode);
                 });
