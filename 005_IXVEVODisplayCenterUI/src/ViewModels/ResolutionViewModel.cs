@@ -115,10 +115,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 var result = displayHandler.SetResolutionAndFrequency(monitorDetail.SerialNum, value, checkFreq);
                 if (result == ErrorCode.Success)
                 {
-                    // Goes through the SelectedFrequency setter, which makes no device call when
-                    // checkFreq equals the current frequency.
-                    SelectedFrequency = checkFreq;
+                    // Both fields are written directly, since the monitor already holds the new
+                    // resolution and frequency.
                     selectedResolution = value;
+                    selectedFrequency = checkFreq;
+                    OnPropertyRaised("SelectedFrequency");
                     OnPropertyRaised("SelectedResolution");
                 }
 
@@ -167,12 +168,17 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 if (preferredResolution && selectedResolution != prefRes)
                 {
                     // set potentially new frequency based on selected resolution
-                    SelectedFrequency = ResolutionCollection.FirstOrDefault(x => x.Value.Contains(prefRes.Replace("X", "x").Replace(" ", ""))).Key;
+                    var currentFrequency = selectedFrequency;
+                    selectedFrequency = ResolutionCollection.FirstOrDefault(x => x.Value.Contains(prefRes.Replace("X", "x").Replace(" ", ""))).Key;
 
                     // The field is already true here, so the nested preferred check inside
                     // SelectedResolution changes nothing on success. If the apply fails, that
                     // check sets the flag back to false.
                     SelectedResolution = prefRes;
+                    if (selectedResolution != prefRes)
+                    {
+                        selectedFrequency = currentFrequency;
+                    }
                 }
                 else if (preferredResolution && selectedResolution == prefRes)
                 {
@@ -264,11 +270,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             get { return selectedResponseTimeValue; }
             set
             {
-                // The field takes the new value before the device call. The change is raised only
-                // when the monitor accepts it.
-                selectedResponseTimeValue = value;
-                if (displayHandler.SetResponseTime(monitorDetail.SerialNum, selectedResponseTimeValue) == VCPErrorCode.Success)
+                // The field takes the new value and the change is raised only when the monitor
+                // accepts it.
+                if (displayHandler.SetResponseTime(monitorDetail.SerialNum, value) == VCPErrorCode.Success)
                 {
+                    selectedResponseTimeValue = value;
                     OnPropertyRaised("SelectedResponseTimeValue");
                 }
             }
