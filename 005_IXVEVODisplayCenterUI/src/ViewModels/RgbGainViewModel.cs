@@ -842,11 +842,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                                          VcpFunction.VCP_FEATURE_DOWNSTREAM_BLUE,
                                                          out int blueSetup,
                                                          out int maxblueSetup);
-                    // Blue bias goes through its property instead. If it differs from the stored
-                    // value and the card is enabled, it is written to the monitor and stored only
-                    // when that write succeeds. With the card disabled, the blue bias field keeps
-                    // its old value.
-                    SelectedBlueSetup = blueSetup;
+                    // Blue bias is stored in its field like the others, so the read-back value
+                    // is kept whether or not the card is enabled.
+                    selectedBlueSetup = blueSetup;
                     OnPropertyRaised("SelectedBlueSetup");
 
                     _displayHandler.GetRGBDownStreamValue(_monitorDetail.SerialNum,
