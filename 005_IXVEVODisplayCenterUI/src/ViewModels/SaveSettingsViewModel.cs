@@ -306,6 +306,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         // Returns as soon as the worker starts; the writes and any failure message
                         // happen later in the worker's handlers.
                         DoImportBgWork(path);
+                        return;
                     }
                     else
                     {
@@ -321,7 +322,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 customMessage.ShowMessage(ex.Message);
                 logger.LogException(ex);
             }
-            // Reached on success, cancel and failure alike.
+            // Reached on cancel, an invalid file and failure; a started import re-enables in its
+            // completed handler.
             IsActionEnabled = true;
         }
 
@@ -733,6 +735,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         private void BackgroundWorkerRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             logger.WriteLog(EventLevel.Informational, "Import background work completed:  ");
+            IsActionEnabled = true;
             if (!(bool)e.Result)
             {
                 customMessage = new CustomMessage();
