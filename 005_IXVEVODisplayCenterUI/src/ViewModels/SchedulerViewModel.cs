@@ -1462,7 +1462,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     // value SaveScheduler sends for Never. Example: saving with Never gives an end
                     // fifty years on, and reading it back within the same year matches, so Never
                     // is checked.
-                    if (endTime.Year == MaximumEndDateValue.Year)
+                    if (IsEndDateEnabled && endTime.Year == MaximumEndDateValue.Year)
                     {
                         IsEndDateNeverChecked = true;
                         // Setting Never true has already cleared On through its setter, so this
