@@ -715,7 +715,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     {
                         logger.WriteLog(EventLevel.Informational, "ScreenLayoutViewModel : SelectedPiPPosition : Setting SplitScreen to PBP succeeded");
                         deviceBridgeStatus = value;
-                        OnPropertyRaised("SelectedPiPPosition");
+                        OnPropertyRaised("DeviceBridgeStatus");
 
                     }
                 }
