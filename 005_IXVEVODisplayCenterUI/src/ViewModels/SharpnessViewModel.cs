@@ -430,10 +430,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             if (!valueChanging)
             {
                 //Update sharpness value.
-                displayHandler.GetSharpness(monitorDetail.SerialNum, out int sharpnessValue);
-                System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => {
-                    UpdateUi(sharpnessValue);
-                });
+                if (displayHandler.GetSharpness(monitorDetail.SerialNum, out int sharpnessValue))
+                {
+                    System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => {
+                        UpdateUi(sharpnessValue);
+                    });
+                }
             }
         }
         #endregion
