@@ -557,7 +557,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             // The volume branch reads from the same input-dependent source as
             // CheckVisibilityAsync, straight into the field, so nothing is written back.
-            if (feature == VcpFunction.AUDIO_SPEAKER_VOLUME)
+            if (feature == VcpFunction.AUDIO_SPEAKER_VOLUME && !valueChanging)
             {
                 SubVcpFunction InputSelect = default;
                 displayHandler.GetInputSelect(monitorDetail.SerialNum, out InputSelect);
@@ -580,7 +580,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 OnPropertyRaised("SelectedSpeakerVolume");
                 logger.WriteLog(EventLevel.Informational, $"InputSpeakerVolume card OSD sync value updated " + selectedSpeakerVolume);
             }
-            else if (feature == VcpFunction.AUDIO_MUTE && selectedMute != selectedSpeakerVolume)
+            else if (feature == VcpFunction.AUDIO_MUTE)
             {
                 // The mute branch reads the monitor's mute status and mirrors it into the field
                 // and both opacities without any device write.
