@@ -58,13 +58,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                     if (value != SubVcpFunction.TTSVolumeControlEnable)
                     {
                         // Leaving the Enable state takes two writes: status Disable first, then
-                        // the level. The field already takes the new value here, so if the level
-                        // write below fails it still holds that value, but no change notification
-                        // is raised.
+                        // the level. If the status write does not return Success, the level is
+                        // not written and the field keeps its previous value.
                         if (selectedTTSVolume == SubVcpFunction.TTSVolumeControlEnable)
                         {
-                            selectedTTSVolume = value;
-                            displayHandler.SetTTSSTatus(monitorDetail.SerialNum, SubVcpFunction.TTSVolumeControlDisable);
+                            if (displayHandler.SetTTSSTatus(monitorDetail.SerialNum, SubVcpFunction.TTSVolumeControlDisable) != VCPErrorCode.Success)
+                            {
+                                return;
+                            }
                         }
                         // The level is stored and announced only when the monitor returns Success.
                         var result = displayHandler.SetTTSVolumeLevelStatus(monitorDetail.SerialNum, value);
