@@ -154,7 +154,6 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 {
                     return;
                 }
-                theftTime = value;
                 SetProperty(ref theftTime, value);
                 SetTheftTimeOut(theftTime);
             }
@@ -172,7 +171,6 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             }
             set
             {
-                wrongPin = value;
                 SetProperty(ref wrongPin, value);
             }
         }
@@ -189,7 +187,6 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             }
             set
             {
-                theftEnableError = value;
                 SetProperty(ref theftEnableError, value);
             }
         }
@@ -377,8 +374,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             //if disable theft is successful, then enable theft using new pin.
                             logger.WriteLog(EventLevel.Informational, "Pin change: Theft Disabled.");
                             result1 = SplitPassword(newPass, out lowPass, out highPass);
-                            EnableTheft(lowPass, highPass);
-                            pinChange = TheftStatus();
+                            if (result1)
+                            {
+                                EnableTheft(lowPass, highPass);
+                                pinChange = TheftStatus();
+                            }
                             // Only a confirmed re-arm stores the new PIN. If the re-arm is not
                             // confirmed, the read-back shows the lock off, the pin change panel
                             // stays open and no alert is shown.
@@ -391,6 +391,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 logger.WriteLog(EventLevel.Informational, "Pin change: Pin changed successfully");
                                 EnableTheftOffWindow = Visibility.Visible;
                                 EnableTheftPinChangeWindow = Visibility.Collapsed;
+                                InvalidPin = Visibility.Collapsed;
                             }
                             else
                             {
@@ -399,8 +400,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         }
                         else
                         {
-                            // No code in this class collapses this alert again except
-                            // CheckVisibilityAsync.
+                            // This alert is collapsed again by CheckVisibilityAsync or a
+                            // successful pin change.
                             InvalidPin = Visibility.Visible;
                             logger.WriteLog(EventLevel.Warning, "Pin change: Invalid current pin");
                         }
