@@ -51,6 +51,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             DataContext = new CalibColorPresetViewModel(logger, calibrationHandler);
             this.logger = logger;
             CalibrationHandler = calibrationHandler;
+            PreviousWindow = prevWindow;
         }
 
         /// <summary>
