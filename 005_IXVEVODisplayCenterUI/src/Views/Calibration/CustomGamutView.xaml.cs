@@ -107,7 +107,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
             // Works by trimming the text back rather than blocking keystrokes: each change of Text
             // here raises TextChanged again, so this method re-enters on the shortened text and
             // repeats until the text is empty or only digits with at most one dot; pasting "0.6ab"
-            // removes 'b', then on re-entry 'a', leaving "0.6".
+            // removes 'a', then on re-entry 'b', leaving "0.6".
             try
             {
                 if (textBox != null)
@@ -122,12 +122,15 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
                         return;
                     }
 
-                    // More than one '.' removes the last character and moves the caret to the end;
-                    // e.g. typing a dot after "0.6" gives "0.6.", which is cut back to "0.6".
+                    // More than one '.' removes the dot just typed before the caret, or else the
+                    // last dot, and leaves the caret there; e.g. typing a dot after "0.6" gives
+                    // "0.6.", which is cut back to "0.6".
                     if (Regex.Matches(textBox.Text, "[.]").Count > 1)
                     {
-                        textBox.Text = textBox.Text.Remove(textBox.Text.Length - 1);
-                        textBox.Select(textBox.Text.Length, 0);
+                        int caret = textBox.CaretIndex;
+                        int dotIndex = (caret > 0 && caret <= textBox.Text.Length && textBox.Text[caret - 1] == '.') ? caret - 1 : textBox.Text.LastIndexOf('.');
+                        textBox.Text = textBox.Text.Remove(dotIndex, 1);
+                        textBox.Select(dotIndex, 0);
                         return;
                     }
 
@@ -137,8 +140,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 
                     if (!pattern && textBox.Text.Trim().Length > 0)
                     {
-                        textBox.Text = textBox.Text.Remove(textBox.Text.Length - 1);
-                        textBox.Select(textBox.Text.Length, 0);
+                        int badIndex = Regex.Match(textBox.Text, "[^0-9.]").Index;
+                        textBox.Text = textBox.Text.Remove(badIndex, 1);
+                        textBox.Select(badIndex, 0);
                     }
                 }
             }
