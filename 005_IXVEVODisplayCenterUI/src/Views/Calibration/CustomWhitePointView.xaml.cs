@@ -99,11 +99,14 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
                         return;
                     }
 
-                    // A second dot drops the last character, e.g. "0.31." becomes "0.31".
+                    // A second dot drops the dot just typed before the caret, or else the last dot,
+                    // e.g. "0.31." becomes "0.31".
                     if (Regex.Matches(textBox.Text, "[.]").Count > 1)
                     {
-                        textBox.Text = textBox.Text.Remove(textBox.Text.Length - 1);
-                        textBox.Select(textBox.Text.Length, 0);
+                        var caret = textBox.CaretIndex;
+                        var dotIndex = (caret > 0 && caret <= textBox.Text.Length && textBox.Text[caret - 1] == '.') ? caret - 1 : textBox.Text.LastIndexOf('.');
+                        textBox.Text = textBox.Text.Remove(dotIndex, 1);
+                        textBox.Select(dotIndex, 0);
                         return;
                     }
 
@@ -111,8 +114,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 
                     if (!pattern && textBox.Text.Trim().Length > 0)
                     {
-                        textBox.Text = textBox.Text.Remove(textBox.Text.Length - 1);
-                        textBox.Select(textBox.Text.Length, 0);
+                        var charIndex = Regex.Match(textBox.Text, "[^0-9.]").Index;
+                        textBox.Text = textBox.Text.Remove(charIndex, 1);
+                        textBox.Select(charIndex, 0);
                     }
                 }
             }
