@@ -274,6 +274,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
         {
             double xPoint = 0.0;
             int incrementer = 0;
+            deltaEGraphData.Clear();
 
             ValidationData.ForEach(data =>
             {
@@ -301,9 +302,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
 
             deltaEGraphData.ForEach(data =>
             {
-                // Pre-increment means the final entry returns before a label is made; with 6
-                // entries, names are created for entries 1 to 5 only.
-                if (++counter >= deltaEGraphData.Count)
+                // Pre-increment numbers the names from 1; with 6 entries, names are created for
+                // entries 1 to 6.
+                if (++counter > deltaEGraphData.Count)
                 {
                     return;
                 }
@@ -327,12 +328,12 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             int counter = 0;
             deltaEGraphData.ForEach(data =>
             {
-                if (++counter >= deltaEGraphData.Count)
+                if (++counter > deltaEGraphData.Count)
                 {
                     return;
                 }
                 // Clamps the stored entry in place, so a Delta E of 7.2 becomes 5 and is drawn at
-                // full height; the same pre-increment check skips the last entry.
+                // full height.
                 data.X = data.X < 0 ? 0 : data.X;
                 data.X = data.X > Width ? Width : data.X;
                 data.Y = data.Y < 0 ? 0 : data.Y;
