@@ -58,6 +58,8 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
         /// </summary>
         private List<DeltaEitpGraphData> deltaEGraphData = new List<DeltaEitpGraphData>();
         private Rectangle refRect;
+        private readonly List<UIElement> axisElements = new List<UIElement>();
+        private readonly List<UIElement> dataElements = new List<UIElement>();
 
         private const double maxDeltaEITPthreshhold = 8;
         /// <summary>
@@ -174,6 +176,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             // The flag must be computed first so the grid lines and labels drawn next pick the
             // right style.
             CheckDeltaEItpValue();
+            RemoveElements(axisElements);
             DrawGraphLines();
             AddYCoordinatePointLabels();
         }
@@ -231,6 +234,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
                     // Shifting up half the font size roughly centres the text on its grid line.
                     Canvas.SetTop(textBlock, pixelValue - (fontSize / 2));
                     graphAreaCanvas.Children.Add(textBlock);
+                    axisElements.Add(textBlock);
                 }
             }
         }
@@ -271,6 +275,8 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
 
         private void FillDeltaEGraphData()
         {
+            RemoveElements(dataElements);
+            deltaEGraphData.Clear();
             double xPoint = 0;
             int incrementer = 0;
             ValidationData.ForEach(data =>
@@ -298,9 +304,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             Style style = FindResource("DeltaEGraphColorTextBlockStyle") as Style;
             deltaEGraphData.ForEach(data =>
             {
-                // The pre-increment makes the test fail for the last entry, so no name is added
-                // for it; DrawDeltaEGraphBars skips the last entry the same way.
-                if (++counter < deltaEGraphData.Count)
+                // The pre-increment keeps the test true through the last entry, so every entry
+                // gets a name; DrawDeltaEGraphBars walks the entries the same way.
+                if (++counter <= deltaEGraphData.Count)
                 {
                     TextBlock colorTextBlock = new TextBlock()
                     {
@@ -312,6 +318,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
                     Canvas.SetLeft(colorTextBlock, data.X + 2);
                     Canvas.SetTop(colorTextBlock, refRect.Height);
                     graphAreaCanvas.Children.Add(colorTextBlock);
+                    dataElements.Add(colorTextBlock);
                 }
             });
         }
@@ -321,7 +328,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             int counter = 0;
             deltaEGraphData.ForEach(data =>
             {
-                if (++counter < deltaEGraphData.Count)
+                if (++counter <= deltaEGraphData.Count)
                 {
                     // X is clamped to 0..Width and Y to 0..10, so bars above 10 stop at the top of
                     // the plot.
@@ -372,6 +379,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
                 Width = SquareSide
             };
             graphAreaCanvas.Children.Add(dataPoint);
+            dataElements.Add(dataPoint);
             Canvas.SetLeft(dataPoint, localX);
             Canvas.SetTop(dataPoint, y);
         }
@@ -392,6 +400,13 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
                 Style = style
             };
             graphAreaCanvas.Children.Add(line);
+            axisElements.Add(line);
+        }
+
+        private void RemoveElements(List<UIElement> elements)
+        {
+            elements.ForEach(element => graphAreaCanvas.Children.Remove(element));
+            elements.Clear();
         }
     }
 }
