@@ -305,7 +305,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
                 windowHeight >= GraphMargin * 3 && windowWidth >= GraphMargin * 3)
             {
                 // Clearing graphAreaCanvas also removes a triangle drawn earlier by DrawTriangle;
-                // only a later PresetName change draws it again.
+                // it is drawn again at the end of this redraw when a preset name is set.
                 graphAreaCanvas.Children.Clear();
                 DrawRefRect(graphAreaCanvas);
 
@@ -323,6 +323,11 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
                 DrawXYCoordinates();
 
                 SetCIEBackgroundImageSize();
+
+                if (!string.IsNullOrEmpty(PresetName))
+                {
+                    DrawTriangle();
+                }
             }
         }
 
