@@ -202,13 +202,14 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
             textBlock.TextAlignment = System.Windows.TextAlignment.Right;
             textBlock.Width = 100;
 
-            // When rotationAngle is nonzero, a 315-degree turn is used, about (100, 15), near the
-            // label's right end. The text then rises to the right toward its bar.
+            // When rotationAngle is nonzero, the label is turned by that angle about (100, 15),
+            // near its right end. At the default 315 degrees the text rises to the right toward
+            // its bar.
             if (rotationAngle != 0)
             {
                 RotateTransform transform = new RotateTransform
                 {
-                    Angle = 315,
+                    Angle = rotationAngle,
                     CenterX = 100,
                     CenterY = 15
                 };
