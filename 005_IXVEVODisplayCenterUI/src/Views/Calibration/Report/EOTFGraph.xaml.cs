@@ -3,7 +3,7 @@
  * are drawn once, when the canvas loads. DrawBase adds 12 evenly spaced grid lines. DrawEOTF then
  * plots the target in blue, sampled at 101 input levels through LuminanceToEOTFConverter for
  * GamutIndex. After that it plots the measured patches in gray, with each patch's luminance
- * divided by the luminance of the last entry in ChartData. Both curves are built as path markup
+ * divided by the luminance of the last entry in ChartData that has EOTFPatternData. Both curves are built as path markup
  * strings in canvas pixels, with y flipped so that 0 is at the bottom.
  */
 using IXVEVO.DisplayCenter.Common.Models;
@@ -66,8 +66,12 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
             set => SetValue(GamutIndexProperty, value);
         }
 
+        private bool isDrawn;
+
         private void ChartCanvas_Loaded(object sender, RoutedEventArgs e)
         {
+            if (isDrawn) return;
+            isDrawn = true;
             DrawBase();
             DrawEOTF();
         }
@@ -137,9 +141,9 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
                 if (patternData.EOTFPatternData != null)
                 {
                     float normalizedGrayValue = patternData.EOTFPatternData.NormalizedGrayValue;
-                    // Scales each luminance by the last entry's value, so the curve ends at 1. The
-                    // last entry must therefore have EOTFPatternData.
-                    float normalizedLuminanceValue = patternData.EOTFPatternData.NormalizedLuminanceValue / ChartData[ChartData.Count - 1].EOTFPatternData.NormalizedLuminanceValue;
+                    // Scales each luminance by the value of the last entry that has
+                    // EOTFPatternData, so the curve ends at 1.
+                    float normalizedLuminanceValue = patternData.EOTFPatternData.NormalizedLuminanceValue / ChartData.Last(p => p.EOTFPatternData != null).EOTFPatternData.NormalizedLuminanceValue;
 
                     // The first appended point gets M, and every later one gets L.
                     linearPathData.Append(linearPathData.ToString() == string.Empty ? "M " : "L ");
