@@ -76,7 +76,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Report
                     DescriptionAttribute attribute = Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute)) as DescriptionAttribute;
                     // The resource key is the Description text with its spaces removed, so "A B"
                     // looks up "AB".
-                    object localCustomDesc = UI.Resources.Resources.ResourceManager.GetString(attribute?.Description.Replace(" ", ""));
+                    object localCustomDesc = attribute == null ? null : UI.Resources.Resources.ResourceManager.GetString(attribute.Description.Replace(" ", ""));
                     // A missing or empty resource string falls back to the raw Description; if the
                     // field lookup failed, the enum name set above is kept.
                     custDesc = string.IsNullOrEmpty(localCustomDesc as string) ? attribute?.Description : localCustomDesc.ToString();
