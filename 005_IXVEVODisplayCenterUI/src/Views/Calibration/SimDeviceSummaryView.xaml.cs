@@ -85,6 +85,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration
 		{
 			this.UpdateSourceProperty(sender);
 			this.StdSumPresetName.IsReadOnly = true;
+			CalibrationData.PresetName = this.StdSumPresetName.Text;
 		}
 
 		/// <summary>
