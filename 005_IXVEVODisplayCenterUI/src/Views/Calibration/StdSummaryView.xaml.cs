@@ -58,7 +58,7 @@ public partial class StdSummaryView : UserControl
     /// </summary>
     private void StdSumPresetNameKeyDown(object sender, KeyEventArgs e)
     {
-        if (e.Key == Key.Escape)
+        if (e.Key == Key.Escape && !StdSumPresetName.IsReadOnly)
         {
             StdSumPresetName.Text = curPresetName;
             StdSumPresetName.Select(0, 0);
