@@ -46,7 +46,7 @@ public partial class UseCaseSummaryView : UserControl
     }
     private void UseCasePresetNameKeyDown(object sender, KeyEventArgs e)
     {
-        if (e.Key == Key.Escape)
+        if (e.Key == Key.Escape && !UseCasePresetName.IsReadOnly)
         {
             UseCasePresetName.Text = curPresetName;
             UseCasePresetName.Select(0, 0);
