@@ -298,7 +298,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
 
         /// <summary>
         /// Resizes the first definition of grid's parent so that grid gets at least
-        /// PartitionMinSize. It reads the position stored in Tag by AddGridToGrid: 0 for the first
+        /// PartitionMinSize. It reads the column or row set by AddGridToGrid: 0 for the first
         /// cell, 2 for the second. level counts how many splits deep the fix has climbed, and each
         /// level adds room for one more minimum cell and one splitter.
         /// </summary>
@@ -309,7 +309,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
             // Worked example, assuming for illustration a minimum of 50 and a thickness of 4 at
             // level 1 with a parent 300 wide. A first cell gets 50. A second cell gets 300 − 54 =
             // 246 for the first column, which leaves 4 for the splitter and 50 for itself.
-            double gridSize = ((int)grid.Tag == 0) ? 
+            double gridSize = (Grid.GetColumn(grid) == 0 && Grid.GetRow(grid) == 0) ? 
                 PartitionUtils.PartitionMinSize*level + PartitionUtils.PartitionThickness*(level-1) :
                 size - (PartitionUtils.PartitionThickness + PartitionUtils.PartitionMinSize)*level;
             // Smallest parent that fits this many cells and splitters; with the example values at
@@ -318,7 +318,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
 
             // A parent too small to hold both minimum cells is fixed one level up first, by
             // growing it inside its own parent.
-            if(size < limitSize)
+            if(size < limitSize && parent != mainGrid_)
             {
                 AdjustGridSize(parent, level + 1, widthChanged);
             }
@@ -435,12 +435,11 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
                 if (isSelected_)
                 {   
                     border_.BorderBrush = SelectedColor;
-                    foreach (var partition in partitions_)
+                    foreach (var rectangle in rectangles_)
                     {
-                        // Uses Index as a position in rectangles_, which holds only while indices
-                        // match the order ShowPartitions drew them in.
-                        rectangles_[partition.Index].Stroke = SelectedColor;
-                        rectangles_[partition.Index].StrokeThickness = 1;
+                        // Recolours every outline that ShowPartitions drew.
+                        rectangle.Stroke = SelectedColor;
+                        rectangle.StrokeThickness = 1;
                     }
                 }
                 else
@@ -448,19 +447,19 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
                     if (ApplicationSetter.IsLightTheme)
                     {
                         border_.BorderBrush = (SolidColorBrush)new BrushConverter().ConvertFrom("#333333");
-                        foreach (var partition in partitions_)
+                        foreach (var rectangle in rectangles_)
                         {
-                            rectangles_[partition.Index].Stroke = (SolidColorBrush)new BrushConverter().ConvertFrom("#333333");
-                            rectangles_[partition.Index].StrokeThickness = 1;
+                            rectangle.Stroke = (SolidColorBrush)new BrushConverter().ConvertFrom("#333333");
+                            rectangle.StrokeThickness = 1;
                         }
                     }
                     else
                     {
                         border_.BorderBrush = (SolidColorBrush)new BrushConverter().ConvertFrom("#EEEEEE");
-                        foreach (var partition in partitions_)
+                        foreach (var rectangle in rectangles_)
                         {
-                            rectangles_[partition.Index].Stroke = (SolidColorBrush)new BrushConverter().ConvertFrom("#EEEEEE");
-                            rectangles_[partition.Index].StrokeThickness = 1;
+                            rectangle.Stroke = (SolidColorBrush)new BrushConverter().ConvertFrom("#EEEEEE");
+                            rectangle.StrokeThickness = 1;
                         }
                     }
                 }
@@ -769,6 +768,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
             catch (Exception ex)
             {
                 _logger?.LogException(ex);
+                return false;
             }
             return true;
         }
@@ -1004,7 +1004,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
 
         /// <summary>
         /// Creates an empty transparent cell that can itself be hovered, split and size-checked.
-        /// Tag records its position (0 or 2), which AdjustGridSize uses to tell the first cell from
+        /// Tag records its position (0 or 2); AdjustGridSize reads the column or row to tell the first cell from
         /// the second.
         /// </summary>
         private void AddGridToGrid(Grid parent, bool column, int index)
