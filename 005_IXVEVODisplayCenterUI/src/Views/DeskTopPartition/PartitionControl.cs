@@ -509,7 +509,6 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
             // PartitionEnter reports.
             if (IsHeighlightCell)
             {
-                OuterColor = Brushes.Red;
                 Rectangle rectangle = (Rectangle)sender;
                 rectangle.Stroke = HighlightColor;
                 rectangle.StrokeThickness = HighlightThickness;
@@ -557,7 +556,6 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
             // PartitionLeave reports its partition.
             if (IsHeighlightCell)
             {
-                OuterColor = Brushes.Red;
                 Rectangle rectangle = (Rectangle)sender;
                 rectangle.Stroke = SeparatorColor;
                 rectangle.StrokeThickness = SeparatorThickness;
