@@ -124,6 +124,10 @@ namespace IXVEVO.DisplayCenter.UI.Views.DeskTopPartition
             // axes. The setter also re-adds the splitter definitions at the clamped point on each
             // move.
             Orientation = IsShiftKeyPressed() ? Orientation.Horizontal : Orientation.Vertical;
+            if (!mouseInWindow_)
+            {
+                return;
+            }
 
             Point p = e.GetPosition(this);
             var fit = FitPoint(p);
