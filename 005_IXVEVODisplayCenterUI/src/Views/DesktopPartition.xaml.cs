@@ -354,6 +354,11 @@ namespace IXVEVO.DisplayCenter.UI.Views
             int rowCount = 0;
             int columnCount = 0;
             RemoveCustomPartitions();
+            if (_monitorDetail == null)
+            {
+                this.DeleteButton.Visibility = Visibility.Hidden;
+                return;
+            }
             // Recomputed here as well, because this method is also called on its own after a
             // layout is added.
             this.PARTITION_CONTROL_COLUMNS = _monitorDetail?.MonitorType == Common.Enums.DeviceEnums.MonitorType.Internal ? 9 : 4;
