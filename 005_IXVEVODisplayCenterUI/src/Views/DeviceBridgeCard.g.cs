@@ -43,15 +43,20 @@ namespace IXVEVO.DisplayCenter.UI.Views {
             e.Handled = true;
         }
 
+        private System.Windows.Controls.ToolTip GetCardToolTip(object sender) {
+            return (sender as System.Windows.Controls.Button)?.ToolTip as System.Windows.Controls.ToolTip ?? DBCardToolTip;
+        }
+
         private void DBCardToolTipButton_Click(object sender, System.Windows.RoutedEventArgs e) {
-            DBCardToolTip.SetResourceReference(System.Windows.FrameworkElement.StyleProperty, "ToolTipStyle");
-            DBCardToolTip.PlacementTarget = DBCardToolTipButton;
-            DBCardToolTip.IsOpen = true;
+            System.Windows.Controls.ToolTip cardToolTip = GetCardToolTip(sender);
+            cardToolTip.SetResourceReference(System.Windows.FrameworkElement.StyleProperty, "ToolTipStyle");
+            cardToolTip.PlacementTarget = sender as System.Windows.UIElement ?? DBCardToolTipButton;
+            cardToolTip.IsOpen = true;
             IXVEVO.DisplayCenter.UI.Helpers.ApplicationSetter.IsToolTipClicked = true;
         }
 
         private void DBCardToolTipButton_LostFocus(object sender, System.Windows.RoutedEventArgs e) {
-            DBCardToolTip.IsOpen = false;
+            GetCardToolTip(sender).IsOpen = false;
             IXVEVO.DisplayCenter.UI.Helpers.ApplicationSetter.IsToolTipClicked = false;
         }
 
