@@ -94,9 +94,9 @@ namespace IXVEVO.DisplayCenter.UI.Views
         /// </summary>
         private bool screenLayoutVisibility = false;
         /// <summary>
-        /// First set from the KVM switch code alone. LoadFeatureCardsAsync later also sets it to
-        /// true when swap control is supported, which happens after the multi-screen tab and the
-        /// count have been decided.
+        /// First set from the KVM switch and swap control codes, before the multi-screen tab and
+        /// the count are decided. LoadFeatureCardsAsync later sets it to true again when either
+        /// code is supported.
         /// </summary>
         private bool kvmVisibility = false;
         private bool colorManagementCardVisibility = false;
@@ -586,11 +586,14 @@ namespace IXVEVO.DisplayCenter.UI.Views
                     this.selectedMonitor.SerialNum,
                     VcpFunction.DP_V1_4_HP_CODE_HUB_INFORMATION);
 
-                // At this point kvmVisibility reflects only the KVM switch code; swap control
-                // support is added later in LoadFeatureCardsAsync.
+                // kvmVisibility reflects the KVM switch and swap control codes, the same codes
+                // that load the KVM card in LoadFeatureCardsAsync.
                 kvmVisibility= await displayHandler.IsFeatureSupportedAsync(
                     this.selectedMonitor.SerialNum,
-                    VcpFunction.DP_V14_HP_CODE_KVM_SWITCH);
+                    VcpFunction.DP_V14_HP_CODE_KVM_SWITCH)
+                    || await displayHandler.IsFeatureSupportedAsync(
+                    this.selectedMonitor.SerialNum,
+                    VcpFunction.DP_V1_4_VESA_CODE_SWAP_CONTROL);
 
                 markersCardVisibility = await displayHandler.IsFeatureSupportedAsync(
                 this.selectedMonitor.SerialNum,
