@@ -44,8 +44,10 @@ namespace IXVEVO.DisplayCenter.UI.Views {
         }
 
         private void CustomPoPuP_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
-            this.CustomPoPuP.IsOpen = false;
-            _isPopupOpenedByClick = false;
+            if (!_isPopupOpenedByClick) {
+                this.CustomPoPuP.IsOpen = false;
+                _isPopupOpenedByClick = false;
+            }
         }
         private void KVMToolTipButton_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e) {
             if (!_isPopupOpenedByClick) {
@@ -53,18 +55,23 @@ namespace IXVEVO.DisplayCenter.UI.Views {
             }
         }
         private void KVMToolTipButton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
-            if (!this.CustomPoPuP.IsMouseOver) {
+            if (!this.CustomPoPuP.IsMouseOver && !_isPopupOpenedByClick) {
                 this.CustomPoPuP.IsOpen = false;
                 _isPopupOpenedByClick = false;
             }
         }
 
         private void KVMToolTipButton_Click(object sender, System.Windows.RoutedEventArgs e) {
-            if (this.CustomPoPuP.IsOpen)
+            if (this.CustomPoPuP.IsOpen && _isPopupOpenedByClick)
             {
                 this.CustomPoPuP.IsOpen = false;
+                _isPopupOpenedByClick = false;
             }
-            this.CustomPoPuP.IsOpen = true;
+            else
+            {
+                this.CustomPoPuP.IsOpen = true;
+                _isPopupOpenedByClick = true;
+            }
         }
 
         /// <summary>
