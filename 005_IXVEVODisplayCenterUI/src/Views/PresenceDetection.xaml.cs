@@ -61,9 +61,9 @@ namespace IXVEVO.DisplayCenter.UI.Views
         /// <param name="e">RoutedEventArgs</param>
         private void HideToolTip(object sender, RoutedEventArgs e)
         {
-            // Unlike the close method, this leaves ApplicationSetter.IsToolTipClicked with
-            // whatever value it had.
-            this.PresenceDetectionToolTip.IsOpen = false;
+            // Like the close method, this clears ApplicationSetter.IsToolTipClicked when this
+            // tooltip was open.
+            ClosePresenceDetectionToolTip();
         }
 
         /// <summary>
