@@ -60,8 +60,8 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 this.ScreenLayoutToolTip.PlacementTarget = this.ScreenLayoutToolTipButton;
                 this.ScreenLayoutToolTip.IsOpen = true;
             }
-            // Set on every click, even when the name check fails; only CloseScreenLayoutToolTip
-            // clears it in this class.
+            // Set on every click, even when the name check fails; HideToolTip and
+            // CloseScreenLayoutToolTip clear it in this class.
             ApplicationSetter.IsToolTipClicked = true;
         }
 
@@ -69,10 +69,11 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             string controlName = ((ContentControl)sender).Name;
 
-            // Closes the tooltip on focus loss but leaves the shared flag as it is.
+            // Closes the tooltip on focus loss and clears the shared flag.
             if (controlName == "ScreenLayoutToolTipButton")
             {
                 this.ScreenLayoutToolTip.IsOpen = false;
+                ApplicationSetter.IsToolTipClicked = false;
             }
         }
 
