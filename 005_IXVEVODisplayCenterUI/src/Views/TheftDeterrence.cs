@@ -379,7 +379,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         PinChangeButton.IsEnabled = false;
                     }
 
-                    else if (curpasswordnumeric < 1000)
+                    else if (curpasswordnumeric < 1000 || curpasswordnumeric > 999999)
                     {
                         PinMismatchText.Visibility = Visibility.Hidden;
                         CurrentPinValidateText.Visibility = Visibility.Visible;
@@ -471,12 +471,13 @@ namespace IXVEVO.DisplayCenter.UI.Views
                 {
                     PinValidateText.Visibility = Visibility.Hidden;
 
-                    // A valid PIN with an empty confirmation hides the errors but leaves
-                    // TheftEnableButton as it was.
+                    // A valid PIN with an empty confirmation hides the errors and disables
+                    // TheftEnableButton.
                     if (confPassword.Password?.Length == 0)
                     {
                         ErrorText.Visibility = Visibility.Hidden;
                         PinValidateText.Visibility = Visibility.Hidden;
+                        TheftEnableButton.IsEnabled = (false);
                     }
                     else if (password.Password != confPassword.Password)
                     {
