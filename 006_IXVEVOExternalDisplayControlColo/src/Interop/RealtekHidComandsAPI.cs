@@ -47,7 +47,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Interop
         /// <param name="dwCount">The number of available HIDs.</param>
         /// <returns></returns>
         [DllImport(DllPath, CallingConvention = CallingConvention.Cdecl)]
-        public static extern bool RH_ListAllHidDev(ref Device_Info[] devicePtr, ref int dwCount);
+        public static extern bool RH_ListAllHidDev([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ref Device_Info[] devicePtr, ref int dwCount);
 
         /// <summary>
         /// Open a HID(Human Interface Device). After the HID information is retrieved, this function will open the HID device for further accesses.
