@@ -46,7 +46,6 @@ namespace IXVEVO.DisplayCenter.UI.Views {
         private void CustomPoPuP_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
             if (!_isPopupOpenedByClick) {
                 this.CustomPoPuP.IsOpen = false;
-                _isPopupOpenedByClick = false;
             }
         }
         private void KVMToolTipButton_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e) {
@@ -57,7 +56,6 @@ namespace IXVEVO.DisplayCenter.UI.Views {
         private void KVMToolTipButton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
             if (!this.CustomPoPuP.IsMouseOver && !_isPopupOpenedByClick) {
                 this.CustomPoPuP.IsOpen = false;
-                _isPopupOpenedByClick = false;
             }
         }
 
