@@ -605,12 +605,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 // The write happens before the field changes. defaultColor and colors with no
                 // mapping are rejected outright; any other color is translated to its sub-VCP
                 // value through the map for the monitor's kind and sent to the monitor. The field
-                // changes only when
-                // SetColorPresetValue returns true, so a rejected write leaves
+                // changes only when SetColorPresetValue returns true, so a rejected write leaves
                 // selectedColorEnumPreset and the notifications untouched. Values read back from
                 // the monitor must go through SetSelectedColorEnum instead, which skips this
                 // write.
-                if (value != Color.defaultColor && (int)GetSubVcpFromColorEnum(this.isLegacy, value) != -1 && _displayHandler.SetColorPresetValue(this._monitorDetail.SerialNum, GetSubVcpFromColorEnum(this.isLegacy, value)))
+                var subVcpFunction = GetSubVcpFromColorEnum(this.isLegacy, value);
+                if (value != Color.defaultColor && (int)subVcpFunction != -1 && _displayHandler.SetColorPresetValue(this._monitorDetail.SerialNum, subVcpFunction))
                 {
                     selectedColorEnumPreset = value;
                     OnPropertyRaised("SelectedColorEnumPreset");
