@@ -247,7 +247,8 @@ namespace IXVEVO.DisplayCenter.UI
                         String rectModel = JsonConvert.SerializeObject(partitionRect);
                         // Example: title Notes, exe notepad.exe and rect JSON {..} give
                         // #Notes|notepad.exe|{..}. The leading # is the entry separator that every
-                        // parser in this class splits on.
+                        // parser in this class splits on, so the title's separators are escaped.
+                        windowTitle.Replace("%", "%25").Replace("#", "%23").Replace("|", "%7C");
                         partitonRectDetails = String.Format("#{0}|{1}|{2}", windowTitle, exePath, rectModel);
 
                         _logger.WriteLog(EventLevel.Informational, "WindowDropped: " + partitonRectDetails + " monitor: " + selectedModal.UserFriendlyName);
@@ -454,8 +455,8 @@ namespace IXVEVO.DisplayCenter.UI
         }
 
         /// <summary>
-        /// For each display with registry data whose TheftStatus equals the description of the
-        /// authenticated theft feature, reads the encrypted TheftPin and decrypts it. It splits the
+        /// For each display with registry data whose TheftStatus equals the description of
+        /// TheftDeterrenceOn, reads the encrypted TheftPin and decrypts it. It splits the
         /// PIN into low and high parts and sends both to the monitor. Displays without that status
         /// are skipped silently. Missing registry data, an empty PIN or a PIN that will not split
         /// are only logged. An exception ends the pass for the remaining displays and is logged;
@@ -474,7 +475,7 @@ namespace IXVEVO.DisplayCenter.UI
                     if (RegistryHandler.CheckExistance(monitor.SerialNum, RegistryRootKey))
                     {
                         String TheftKey = RegistryHandler.Read(monitor.SerialNum, "TheftStatus", RegistryRootKey);
-                        if (EnumHelper.GetDescription(SubVcpFunction.VCP_THEFT_FEATURE_WITH_AUTHENTICATION) == TheftKey)
+                        if (EnumHelper.GetDescription(SubVcpFunction.TheftDeterrenceOn) == TheftKey)
                         {
                             var Password = RegistryHandler.Read(monitor.SerialNum, "TheftPin", RegistryRootKey);
                             if (!string.IsNullOrEmpty(Password))
@@ -1956,7 +1957,7 @@ namespace IXVEVO.DisplayCenter.UI
                                 string[] detail = app.Split('|');
                                 // Field 0 is the window title. The exe path in field 1 is not used
                                 // for the move.
-                                string exeNameOrWindowTitle = detail[0];
+                                string exeNameOrWindowTitle = Uri.UnescapeDataString(detail[0]);
                                 // Field 2 is the rectangle JSON written by
                                 // _displayHandler_OnWindowDropped.
                                 PartitionRectModel partitionRect = JsonConvert.DeserializeObject<PartitionRectModel>(detail[2]);

@@ -101,10 +101,12 @@ namespace IXVEVO.DisplayCenter.Tests
             }
         }
 
-        [Fact]
-        public void CapabilityParser_FillsFeaturesAndTheirValues_UpToTheLastCode()
+        [Theory]
+        [InlineData("10 12 14(04 05 08) 60(0F 11) C0")]
+        [InlineData("(10 12)(14(04 05 08) 60(0F 11))(C0)")]
+        public void CapabilityParser_FillsFeaturesAndTheirValues_UpToTheLastCode(string vcp)
         {
-            var monitor = new MonitorInfo { SerialNumber = "A", CapabilityString = "(prot(monitor)type(LCD)vcp(10 12 14(04 05 08) 60(0F 11) C0)mccs_ver(2.2))" };
+            var monitor = new MonitorInfo { SerialNumber = "A", CapabilityString = $"(prot(monitor)type(LCD)vcp({vcp})mccs_ver(2.2))" };
 
             new CapabilityParser(new NullLogger()).FillCapabilityBasedFeatures(monitor);
 

@@ -253,7 +253,8 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     int close = 0;
                     bool isConcat = false;
 
-                    if (vcp[i] == '(')
+                    //A brace with no code before it only groups codes
+                    if (vcp[i] == '(' && i >= 2 && vcp[i - 1] != '(' && vcp[i - 1] != ')')
                     {
                         var first = vcp[i - 2];
                         var second = vcp[i - 1];
@@ -319,6 +320,10 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     //Checking here to prevent IndexOutOfRangeException: Index was outside the bounds of the array
                     if ((i + 1) > vcp.Length)
                         break;
+
+                    //Step over the braces that only group codes
+                    if (vcp[i] == '(' || vcp[i] == ')')
+                        continue;
 
                     var data = vcp[i].ToString() + vcp[i + 1].ToString();
                     //Handle where braces are not mantained!

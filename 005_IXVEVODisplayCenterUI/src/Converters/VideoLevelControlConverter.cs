@@ -74,12 +74,12 @@ namespace IXVEVO.DisplayCenter.UI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Undefined is returned for an unchecked button, text that is not a Boolean, or a null
-            // or unknown parameter.
-            var videoLevel = SubVcpFunction.Undefined;
+            // Binding.DoNothing is returned for an unchecked button, text that is not a Boolean, or
+            // a null or unknown parameter.
+            object videoLevel = Binding.DoNothing;
             bool ButtonSelected;
 
-            // A null IsChecked fails to parse, so an indeterminate button also yields Undefined.
+            // A null IsChecked fails to parse, so an indeterminate button also yields DoNothing.
             if (Boolean.TryParse(System.Convert.ToString(value), out ButtonSelected) && parameter != null)
             {
                 switch (parameter.ToString())
@@ -87,7 +87,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                     case "FullRange":
                         {
                             // Only a checked button supplies its member: "FullRange" checked
-                            // returns SVF_FULL_RANGE, and unchecked it returns Undefined.
+                            // returns SVF_FULL_RANGE, and unchecked it returns DoNothing.
                             if (ButtonSelected)
                             {
                                 videoLevel = SubVcpFunction.SVF_FULL_RANGE;
@@ -125,7 +125,7 @@ namespace IXVEVO.DisplayCenter.UI.Converters
                 }
             }
 
-            // Returned as a boxed SubVcpFunction, and targetType is ignored.
+            // A level is returned as a boxed SubVcpFunction, and targetType is ignored.
             return videoLevel;
         }
     }

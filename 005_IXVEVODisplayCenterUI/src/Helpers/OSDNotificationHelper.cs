@@ -5,7 +5,7 @@
  * StartOSDNotification, which schedules a background restart of auto-sync. StopOSDNotification
  * cancels that work and keeps syncing off until a start or a full reset. Change events arrive
  * through DisplayHandler_OSDValueChanged, and OsdUpdateTrigger replays every registered callback
- * on demand. The last-synced count and its semaphore are static, so all instances share them.
+ * on demand. The semaphore around a restart is static, so all instances share it.
  */
 using IXVEVO.DisplayCenter.Common.Enums;
 using IXVEVO.DisplayCenter.SDKBridge.Models;
@@ -78,7 +78,11 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 {
                     logger.WriteLog(EventLevel.Informational, "Inside DisplayHandler_OSDValueChanged " + item.ToString());
                     List<OSDNotificationHandler> existingCallback;
-                    EventRegister.TryGetValue(item, out existingCallback);
+                    // Copied under _lock and called outside it, as callbacks wait on the UI thread.
+                    lock (_lock)
+                    {
+                        existingCallback = EventRegister.GetValueOrDefault(item)?.ToList();
+                    }
                     if (existingCallback != null)
                     {
                         foreach (var updateMethod in existingCallback)
@@ -157,7 +161,6 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
 
                 if (EventRegister.ContainsKey(vcpFunction))
                 {
-                    registeredFunctions.Remove(vcpFunction);
                     List<OSDNotificationHandler> existingCallback;
                     EventRegister.TryGetValue(vcpFunction, out existingCallback);
                     if (existingCallback != null)
@@ -167,6 +170,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                             existingCallback.Remove(callBackEvent);
                             if (existingCallback.Count == 0)
                             {
+                                registeredFunctions.Remove(vcpFunction);
                                 EventRegister.Remove(vcpFunction);
                             }
                         }
@@ -213,7 +217,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 {
                     logger.WriteLog(EventLevel.Informational, "Inside StopOSDNotification");
                     displayHandler.StopOSDAutoSync();
-                    // Zeroing the shared count makes the next returnResult see a difference. It
+                    // Zeroing the count makes the next returnResult see a difference. It
                     // then calls StartOSDAutoSync again even if the registrations are unchanged.
                     lastRegisteredCount = 0;
 
@@ -285,10 +289,9 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
             }
         }
         /// <summary>
-        /// Static, so one instance's restart or stop changes what every other instance compares
-        /// against.
+        /// Number of functions this instance last started auto-sync with.
         /// </summary>
-        private static int lastRegisteredCount = 0;
+        private int lastRegisteredCount = 0;
         private static readonly SemaphoreSlim registerLock = new SemaphoreSlim(1, 1);
         /// <summary>
         /// The static semaphore allows one restart at a time across all instances. A restart
@@ -306,18 +309,26 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 // by StopOSDNotification awaiting this task.
                 if (cancellationTokenSource.IsCancellationRequested == false)
                 {
-                    if (lastRegisteredCount != registeredFunctions.Count)
+                    List<VcpFunction> functions = CopyRegisteredFunctions();
+                    if (lastRegisteredCount != functions.Count)
                     {
                         logger.WriteLog(EventLevel.Informational, "Inside StartOSDNotification");
                         displayHandler.StopOSDAutoSync();
-                        lastRegisteredCount = registeredFunctions.Count;
-                        displayHandler.StartOSDAutoSync(monitorDetail.SerialNum, registeredFunctions);
+                        lastRegisteredCount = functions.Count;
+                        displayHandler.StartOSDAutoSync(monitorDetail.SerialNum, functions);
                     }
                 }
             }
             finally
             {
                 registerLock.Release();
+            }
+        }
+        private List<VcpFunction> CopyRegisteredFunctions()
+        {
+            lock (_lock)
+            {
+                return registeredFunctions.ToList();
             }
         }
         /// <summary>
@@ -332,12 +343,15 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 lock (_importLock)
                 {
 
-                    foreach (var item in registeredFunctions)
+                    foreach (var item in CopyRegisteredFunctions())
                     {
                         logger.WriteLog(EventLevel.Informational, "Inside import operation OsdUpdateTrigger " + item.ToString());
 
                         List<OSDNotificationHandler> existingCallback;
-                        EventRegister.TryGetValue(item, out existingCallback);
+                        lock (_lock)
+                        {
+                            existingCallback = EventRegister.GetValueOrDefault(item)?.ToList();
+                        }
                         if (existingCallback != null)
                         {
                             foreach (var updateMethod in existingCallback)

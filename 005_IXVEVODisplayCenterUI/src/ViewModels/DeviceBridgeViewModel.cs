@@ -501,7 +501,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 DbInstallVisibility = Visibility.Collapsed;
                 CurrentVersion = RegistryHandler.ReadLocalMachineReg(deviceBridgeRegPath, hpDeviceBridge);
 
-                if (displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, out vcpSubFunction))
+                if (displayHandler.GetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, out vcpSubFunction) && vcpSubFunction == SubVcpFunction.DBFileTransferSet)
                 {
                     fileTransferCheck = TRUE;
                     displayHandler.SetDeviceBridgeFileTransfer(_monitorDetail.SerialNum, SubVcpFunction.DBFileTransferSet);
@@ -521,6 +521,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 logger.WriteLog(EventLevel.Informational, "Device Bridge Application not installed");
                 isDeviceBridgeInstalled = false;
                 int.TryParse(RegistryHandler.Read(_monitorDetail.SerialNum, dBTutorialVisitFlag, @"SOFTWARE\IXVEVO\DisplayCenter"), out int isVisited);
+                ITAdminWarning();
                 if (isVisited == 1)
                 {
                     isTutorialVisited = true;
@@ -530,7 +531,6 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 }
                 else
                 {
-                  ITAdminWarning();
                     isTutorialVisited = false;
                     logger.WriteLog(EventLevel.Informational, $"Device Bridge Tutorial visit Reg key Not found");
                     TutorialButtonVisibility = Visibility.Visible;
@@ -597,7 +597,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         {
             try
             {
-                if (status == FirmwareFlashStatus.NONE)
+                if (status == FirmwareFlashStatus.FlashSuccess)
                 {
                     if (displayHandler.DownloadAndInstallHandler.InstallBegin())
                     {
@@ -608,6 +608,11 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                         DbInstallVisibility = Visibility.Collapsed;
                         WeakReferenceMessenger.Default.Send(new DeviceBridgeInstalledModel()
                         { Installed = true });
+                    }
+                    else
+                    {
+                        DbInstallFailVisibility = Visibility.Visible;
+                        DbInstallingVisibility = Visibility.Collapsed;
                     }
                 }
                 else

@@ -657,7 +657,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
 
         /// <summary>
         /// Runs on the worker thread. It hides the update-found card and shows the download card
-        /// before DownloadAndFlash blocks. Any result other than Success is logged by name and
+        /// before DownloadAndFlash blocks. Any result other than FlashSuccess is logged by name and
         /// leaves updateSuccess false.
         /// </summary>
         private void StartFlashThread(object sender, DoWorkEventArgs e)
@@ -667,7 +667,7 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
             DownloadVisibility = Visibility.Visible;
             var result = _displayHandler.DownloadAndFlash();
             downloadStatus = true;
-            if (result == Common.Enums.FirmwareFlashStatus.Success)
+            if (result == Common.Enums.FirmwareFlashStatus.FlashSuccess)
             {
                 updateSuccess = true;
             }

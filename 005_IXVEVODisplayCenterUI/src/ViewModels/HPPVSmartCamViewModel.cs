@@ -400,14 +400,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         }
 
         /// <summary>
-        /// Installation runs only on SUCCESS; any other status sets FAILED and broadcasts, so
+        /// Installation runs only on FlashSuccess; any other status sets FAILED and broadcasts, so
         /// SetVisibility shows the try-again button.
         /// </summary>
         private async Task DownloadCompleted(FirmwareFlashStatus status)
         {
             try
             {
-                if (status == FirmwareFlashStatus.SUCCESS)
+                if (status == FirmwareFlashStatus.FlashSuccess)
                 {
                     _logger.WriteLog(EventLevel.Informational, "HPPVSmartCamViewModel : DownloadCompleted : Smart cam setup Download success");
                     downloadFolder = Path.Combine(Path.GetTempPath(), folderName, appName);

@@ -3,7 +3,7 @@
  * handler by its serial number. InitializeViewModelAsync checks, one feature at a time, whether
  * input selection, auto input switching, hot-plug detection and keeping the USB-C input are
  * supported. It collapses the unsupported parts and loads current values into backing fields. The
- * bindable setters write to the monitor first, and most of them keep a value only when that write
+ * bindable setters write to the monitor first, and they keep a value only when that write
  * succeeds. StartOSDSync registers callbacks so that changes made on the monitor's own menu are
  * re-read, marshalled to the UI thread and passed to UpdateUI, which sets the fields directly so
  * nothing is written back.
@@ -278,18 +278,14 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                 displayHandler.GetHotPlugDetection(monitorDetail.SerialNum, out SubVcpFunction subfeature);
                 if (subfeature == SubVcpFunction.ENABLE_HOT_PLUG_DETECTION)
                 {
-                    // Unlike the auto-switch block, this goes through the public setter. Compared
-                    // with the initial value 0, TRUE sends ENABLE_HOT_PLUG_DETECTION to the
-                    // monitor and is stored only if that call succeeds, while FALSE equals the
-                    // stored value and does nothing.
-                    SelectedHotPlugDetectionEnable = TRUE;
+                    // Set on the field rather than the property, so loading the state does not
+                    // call SetHotPlugDetection.
+                    selectedHotPlugDetection = TRUE;
                 }
                 else
                 {
-                    SelectedHotPlugDetectionEnable = FALSE;
+                    selectedHotPlugDetection = FALSE;
                 }
-                // Raised even when the setter stored nothing, so the binding re-reads whatever
-                // value the field holds.
                 OnPropertyRaised(nameof(SelectedHotPlugDetectionEnable));
             }
             else
@@ -490,11 +486,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             OnPropertyRaised(nameof(SelectedAutoInputEnable));
                         }
                     }
-                    else
+                    else if (displayHandler.SetInputAutoSwitch(monitorDetail.SerialNum, SubVcpFunction.DISABLE_INPUT_AUTO_SWITCH))
                     {
-                        // Disabling does not check the call's result: the field and the
-                        // notification are updated whatever it returns.
-                        displayHandler.SetInputAutoSwitch(monitorDetail.SerialNum, SubVcpFunction.DISABLE_INPUT_AUTO_SWITCH);
                         selectedAutoInputEnable = value;
                         OnPropertyRaised(nameof(SelectedAutoInputEnable));
                     }

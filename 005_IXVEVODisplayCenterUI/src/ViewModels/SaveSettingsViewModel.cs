@@ -752,7 +752,9 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
         /// </summary>
         private void TriggerLiveUpdate()
         {
-            notificationHelper.OsdUpdateTrigger();
+            // Off the UI thread: the trigger waits for a running change event, whose callbacks
+            // wait for the UI thread.
+            Task.Run(notificationHelper.OsdUpdateTrigger);
         }
         /// <summary>
         /// Only Luminance, Contrast and AudioSpeakerVolume are continuous. Every other code, listed

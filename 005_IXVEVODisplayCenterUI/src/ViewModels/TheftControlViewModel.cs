@@ -380,8 +380,8 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                                 pinChange = TheftStatus();
                             }
                             // Only a confirmed re-arm stores the new PIN. If the re-arm is not
-                            // confirmed, the read-back shows the lock off, the pin change panel
-                            // stays open and no alert is shown.
+                            // confirmed, the lock is set and recorded as off, and the enable panel
+                            // is shown with its error alert.
                             if (pinChange)
                             {
                                 // Encrypted with the same cipher as in TheftButtonEnableClick and
@@ -395,6 +395,12 @@ namespace IXVEVO.DisplayCenter.UI.ViewModels
                             }
                             else
                             {
+                                theftMode = SubVcpFunction.TheftDeterrenceOff;
+                                _displayHandler.SetTheftDeterrence(_monitorDetails.SerialNum, SubVcpFunction.TheftDeterrenceOff);
+                                RegistryHandler.Write(_monitorDetails.SerialNum, "TheftStatus", theftMode, "SOFTWARE\\IXVEVO\\DisplayCenter");
+                                EnableTheftPinChangeWindow = Visibility.Collapsed;
+                                EnableTheftOnWindow = Visibility.Visible;
+                                TheftEnableError = Visibility.Visible;
                                 logger.WriteLog(EventLevel.Warning, "Pin change: Theft Enabled Failed using new pin.");
                             }
                         }

@@ -116,7 +116,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             try
             {
-                this.increasebox.Clear();
+                this.UpdateIncreaseBox();
 
                 this._logger.WriteLog(EventLevel.Informational, string.Format("IncreasePreviewKeyDown Modifier = {0}   --Key = {1}", e.KeyboardDevice.Modifiers, e.Key));
 
@@ -156,16 +156,16 @@ namespace IXVEVO.DisplayCenter.UI.Views
         /// <summary>
         /// Captures a new brightness-up combination while the box has focus. Handling the event
         /// keeps the typed character out of the box. A non-modifier key pressed with no modifier
-        /// leaves the box cleared and the fields unchanged, so IncreasePreviewKeyUp then writes the
+        /// leaves the box and the fields unchanged, so IncreasePreviewKeyUp then writes the
         /// previous pair.
         /// </summary>
         private void IncreasePreviewKeyDown(object sender, KeyEventArgs e)
         {
             try
             {
-                // Cleared first. Each accepting branch writes the box again, and
+                // The box keeps the current pair until a new one is accepted, because
                 // IncreasePreviewKeyUp treats a blank box as a request for the default.
-                this.increasebox.Clear();
+                this.UpdateIncreaseBox();
 
                 // Modifier keys alone are ignored, so pressing Ctrl before the main key does not
                 // record half a shortcut.
@@ -191,10 +191,11 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         this.UpdateIncreaseBox();
                     }
                 }
-                else if (e.KeyboardDevice.Modifiers == ModifierKeys.None)
+
+                if (e.KeyboardDevice.Modifiers == ModifierKeys.None)
                 {
-                    // Reached only for a modifier-class key with no modifier flag set; the box is
-                    // refilled with the stored pair.
+                    // A key pressed with no modifier is swallowed; the box is refilled with the
+                    // stored pair.
                     e.Handled = true;
                     this.UpdateIncreaseBox();
                 }
@@ -324,7 +325,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             try
             {
-                this.decreasebox.Clear();
+                this.UpdateDecreaseBox();
 
                 if (!this.IsSystemKey(e.Key))
                 {
@@ -347,7 +348,8 @@ namespace IXVEVO.DisplayCenter.UI.Views
                         this.UpdateDecreaseBox();
                     }
                 }
-                else if (e.KeyboardDevice.Modifiers == ModifierKeys.None)
+
+                if (e.KeyboardDevice.Modifiers == ModifierKeys.None)
                 {
                     e.Handled = true;
                     this.UpdateDecreaseBox();
@@ -384,7 +386,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             try
             {
-                this.decreasebox.Clear();
+                this.UpdateDecreaseBox();
                 this._logger.WriteLog(EventLevel.Informational, string.Format("DecreasePreviewKeyDown Modifier = {0} --Key = {1}", e.KeyboardDevice.Modifiers, e.Key));
 
                 if (!this.IsSystemKey(e.Key) && e.Key != Key.None && e.KeyboardDevice.Modifiers != ModifierKeys.None)
@@ -469,7 +471,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         {
             try
             {
-                this.SoftLightText.Clear();
+                this.SoftLightText.Text = this.SetSoftLightShortCut(this.softLightModifier.ToString(), this.softLightShortCutkey.ToString());
                 this._logger.WriteLog(EventLevel.Informational, string.Format("ShortcutText_PreviewKeyDown Modifier = {0} --Key = {1}", e.KeyboardDevice.Modifiers, e.Key));
                 // Same acceptance rule as the brightness boxes: a non-modifier key with at least
                 // one modifier held.
@@ -556,8 +558,7 @@ namespace IXVEVO.DisplayCenter.UI.Views
         /// <summary>
         /// Turns a modifier flags string and a key name into the box text. It returns empty when
         /// either part is "None" or empty. Otherwise it splits the modifiers on commas and shows
-        /// the second name before the first, so the modifier string is expected to hold at least
-        /// two names.
+        /// the names in reverse order.
         /// </summary>
         private string SetSoftLightShortCut(string softLightShortCutModifier, string softLightShortCutkey)
         {
@@ -568,8 +569,9 @@ namespace IXVEVO.DisplayCenter.UI.Views
             {
                 var softLightArray = softLightShortCutModifier.ToString().Split(',');
                 // Example: "Alt, Control" splits into "Alt" and " Control", and with key "L" gives
-                // " Control + Alt + L" with a leading space. Names after the second are not shown.
-                var textBoxSoftlightShortCutString = $"{softLightArray[1]} + {softLightArray[0]} + {softLightShortCutkey}";
+                // " Control + Alt + L" with a leading space.
+                Array.Reverse(softLightArray);
+                var textBoxSoftlightShortCutString = $"{string.Join(" + ", softLightArray)} + {softLightShortCutkey}";
                 return textBoxSoftlightShortCutString;
             }
 

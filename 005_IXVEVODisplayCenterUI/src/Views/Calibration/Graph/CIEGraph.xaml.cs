@@ -4,10 +4,10 @@
  * canvas and rebuilds the static parts: a transparent reference rectangle, the closed outline from
  * the points table, tick marks, axes, tick labels and the background image bounds. Setting
  * ValidationData queues UpdateCIEGraph on the dispatcher, which adds the primaries triangle,
- * target squares and measured dots on top of what is already there and then raises CIEGraphLoaded.
+ * target squares and measured dots to a freshly drawn chart and then raises CIEGraphLoaded.
  * Chart values from 0 to 0.9 on both axes map into the area right of and above the margin through
- * GetPixelPointX and GetPixelPointY. Only the static pass clears the canvas, so plotted results
- * disappear whenever it runs again, and repeated data changes stack shapes until then.
+ * GetPixelPointX and GetPixelPointY. The static pass clears the canvas, so plotted results
+ * disappear whenever it runs again.
  */
 using System;
 using System.Collections.Generic;
@@ -59,8 +59,8 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
         private double xAxisLenght;
 
         /// <summary>
-        /// Registered without a default, so the value starts null. Its callback only plots results;
-        /// it does not redraw the axes or outline.
+        /// Registered without a default, so the value starts null. Its callback redraws the axes
+        /// and outline, then plots the results.
         /// </summary>
         public static readonly DependencyProperty ValidationDataPropery =
             DependencyProperty.Register("ValidationData", typeof(List<IXVEVO.DisplayCenter.Common.Struct.ValidationData>),
@@ -614,7 +614,7 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             Graph?.DrawUserControl();
         }
         /// <summary>
-        /// Plots through UpdateCIEGraph without clearing, so earlier plots stay on the canvas.
+        /// Plots through UpdateCIEGraph in place of the earlier plot.
         /// </summary>
         private static void OnValidationDataChanged(DependencyObject obj, DependencyPropertyChangedEventArgs eventArg)
         {
@@ -628,6 +628,8 @@ namespace IXVEVO.DisplayCenter.UI.Views.Calibration.Graph
             // before anything is drawn.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
+                graphAreaCanvas.Children.Clear();
+                DrawUserControl();
                 DrawTriangle();
                 DrawSquares();
                 DrawDots();
