@@ -77,12 +77,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 foreach (var item in functions)
                 {
                     logger.WriteLog(EventLevel.Informational, "Inside DisplayHandler_OSDValueChanged " + item.ToString());
-                    List<OSDNotificationHandler> existingCallback;
-                    // Copied under _lock and called outside it, as callbacks wait on the UI thread.
-                    lock (_lock)
-                    {
-                        existingCallback = EventRegister.GetValueOrDefault(item)?.ToList();
-                    }
+                    List<OSDNotificationHandler> existingCallback = CopyCallbacks(item);
                     if (existingCallback != null)
                     {
                         foreach (var updateMethod in existingCallback)
@@ -324,6 +319,16 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                 registerLock.Release();
             }
         }
+        /// <summary>
+        /// Callbacks wait on the UI thread, so they are called from a copy, outside _lock.
+        /// </summary>
+        private List<OSDNotificationHandler> CopyCallbacks(VcpFunction function)
+        {
+            lock (_lock)
+            {
+                return EventRegister.GetValueOrDefault(function)?.ToList();
+            }
+        }
         private List<VcpFunction> CopyRegisteredFunctions()
         {
             lock (_lock)
@@ -347,11 +352,7 @@ namespace IXVEVO.DisplayCenter.UI.Helpers
                     {
                         logger.WriteLog(EventLevel.Informational, "Inside import operation OsdUpdateTrigger " + item.ToString());
 
-                        List<OSDNotificationHandler> existingCallback;
-                        lock (_lock)
-                        {
-                            existingCallback = EventRegister.GetValueOrDefault(item)?.ToList();
-                        }
+                        List<OSDNotificationHandler> existingCallback = CopyCallbacks(item);
                         if (existingCallback != null)
                         {
                             foreach (var updateMethod in existingCallback)
